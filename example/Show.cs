@@ -1,0 +1,43 @@
+// Standing in for the screen: what an object shows, and the saved values.
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public static class Show
+{
+	public static void Print(GameObject go)
+	{
+		if (go == null) return;
+		Host.Print(go.name + ": active " + go.activeInHierarchy + ", at " + go.transform.localPosition);
+		foreach (Component c in go.GetComponents<Component>())
+		{
+			string state = State(c);
+			if (state != null) Host.Print("  " + c.GetType().Name + ": " + state + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
+		}
+	}
+
+	static string State(Component c)
+	{
+		switch (c)
+		{
+			case UILabel l: return "\"" + l.text + "\"";
+			case UISprite s: return s.spriteName + ", fill " + s.fillAmount.ToString(CultureInfo.InvariantCulture);
+			case UITexture t: return t.mainTexture ? t.mainTexture.name : "none";
+			case UIButton b: return b.isEnabled ? "enabled" : "disabled";
+			case UICheckbox x: return x.isChecked ? "checked" : "unchecked";
+			case Animation a: return "playing " + (a.playing ?? "nothing");
+			case Animator a: return string.Join(", ", a.floats.Select(p => p.Key + " " + p.Value.ToString(CultureInfo.InvariantCulture)));
+			case KGFMapSystem m: return "minimap " + (m.minimapEnabled ? "on" : "off");
+			case Transform _: return null;
+			default: return "";
+		}
+	}
+
+	public static string Pref(string key)
+	{
+		int i = PlayerPrefs.GetInt(key, int.MinValue);
+		if (i != int.MinValue) return i.ToString();
+		float f = PlayerPrefs.GetFloat(key);
+		return f != 0 ? f.ToString(CultureInfo.InvariantCulture) : PlayerPrefs.GetString(key);
+	}
+}
