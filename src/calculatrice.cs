@@ -580,4 +580,271 @@ public partial class calculatrice : MonoBehaviour {
 		// Everything above runs synchronously before this single yield.
 		yield return true;
 	}
+
+	public characterControl Hero;
+	public GameObject UIConfirmBox;
+	public GameObject UIInventory;
+	public GameObject UIMerchant;
+	public GameObject UISkills;
+	public GameObject UIStash;
+	public GameObject UIStats;
+	public GameObject dummy;
+	public GameObject myGo;
+	public GameObject[] SpellsButtons = new GameObject[48];
+	public GameObject[] Representations = new GameObject[48];
+	public GameObject[] Inventory = new GameObject[19];
+	public GameObject[] Stuff = new GameObject[10];
+	public GameObject[] Stash = new GameObject[37];
+	public GameObject[] Merchant_weapons = new GameObject[19];
+	public GameObject[] Merchant_Potions = new GameObject[19];
+	public GameObject[] Merchant_Magic = new GameObject[19];
+	public GameObject[] Merchant_Random = new GameObject[19];
+	public int[] PlayerSpells = new int[48];
+
+	public string PlayerName;
+	public int PlayerLevel = 1;
+	public int PlayerSpellsLearnt, PlayerArmor, PlayerResist, PlayerMinDMG, PlayerMaxDMG;
+	public int PlayerHP, CurrentPlayerHP, PlayerMP, CurrentPlayerMP;
+	public int PlayerSTR, PlayerDEX, PlayerINT, PlayerVIT;
+	public int PlayerBonusSTR, PlayerBonusDEX, PlayerBonusINT, PlayerBonusVIT;
+	public int PlayerAffectedSTR, PlayerAffectedDEX, PlayerAffectedINT, PlayerAffectedVIT;
+	public int PlayerAvailablePoints, PlayerGold, PlayerXP, PotionHP, PotionMP, PlayerGems;
+	public int PlayerMaxLevelExplored, PlayerMode, CurrentLevel, monsterKills, totalGold, maxGold, Story;
+	public float timePlayed;
+	public int playerGender, support, activeMap, activeItem, activeItemFamily, LookingSpell, wholeItems;
+	public int autoloot_common, autoloot_rares, autoloot_scrolls, autoloot_potions;
+	public int genericQuality, barPosition, attackingMonsters, Valeur;
+	public float Min, Max;
+	public float aniSpeed = 1f;
+	public bool arena, highDef;
+	public bool autoBarrils = true;
+	public bool BoostArmor, BoostDamages, BoostDamageShield, BoostManashield, BoostSpeed;
+	public int armorBoostAmount, speedBoostAmount, damagesBoostAmount, damageShieldAmount, manaShieldAmount;
+	public bool isStun, isPoisonned, isBurning;
+	public int poisonAmount, burnAmount;
+
+	GameObject confirmYes, confirmNo, confirmClose;
+	float regenTimer, regenHP, regenMP;
+
+	static readonly string[] windowNames = {"main", "options", "story", "arena", "teleport", "upgrade", "confirmbox", "inventory", "merchant", "stash", "skills", "statistics"};
+	static readonly string[] windowPanels = {"UIMain", "UIOptions", "UIStory", "UIArena", "UITeleport", "UIUpgrade", "UIConfirmBox", "UIInventory", "UIMerchant", "UIStash", "UISkills", "UIStats"};
+
+	void Start(){
+		Hero = GameObject.Find("Hero").GetComponent<characterControl>();
+		UIConfirmBox = GameObject.Find("UIConfirmBox");
+		UIInventory = GameObject.Find("UIInventory");
+		UIMerchant = GameObject.Find("UIMerchant");
+		UISkills = GameObject.Find("UISkills");
+		UIStash = GameObject.Find("UIStash");
+		UIStats = GameObject.Find("UIStats");
+		confirmYes = GameObject.Find("ConfirmButtonYes");
+		confirmNo = GameObject.Find("ConfirmButtonNo");
+		confirmClose = GameObject.Find("ConfirmButtonClose");
+		playerGender = PlayerPrefs.GetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_GENDER");
+		support = PlayerPrefs.GetInt("support");
+		activeMap = PlayerPrefs.GetInt("mmActive");
+		InitSettings();
+		StartCoroutine(CleanDraggable());
+	}
+
+	// Once a second of game time: regeneration as the stat tooltip states it, then poison and burn.
+	void Update(){
+		if(Hero.currentState <= -10)
+			return;
+		regenTimer += Time.deltaTime;
+		// Half a frame of slack, so that the summed frame times still tick on each whole second.
+		if(regenTimer < 1f - Time.deltaTime / 2f)
+			return;
+		regenTimer -= 1f;
+		float regen = Mathf.Floor(PlayerVIT/30f);
+		if(regen < 0.5f) regen = 0.5f;
+		regenHP += regen;
+		regen = Mathf.Floor(PlayerINT/30f);
+		if(regen < 0.5f) regen = 0.5f;
+		regenMP += regen;
+		CurrentPlayerHP += (int)regenHP;
+		CurrentPlayerMP += (int)regenMP;
+		regenHP -= (int)regenHP;
+		regenMP -= (int)regenMP;
+		if(CurrentPlayerHP > PlayerHP) CurrentPlayerHP = PlayerHP;
+		if(CurrentPlayerMP > PlayerMP) CurrentPlayerMP = PlayerMP;
+		if(poisonAmount > 0) Hero.magicDamages(poisonAmount);
+		if(burnAmount > 0) Hero.magicDamages(burnAmount);
+		RefreshHPMP();
+	}
+
+	// Windows stay active; they are opened by moving them on screen and closed by parking them at x -3000.
+	public void hideWindow(string window){
+		staticPanel(false);
+		for(int i=0; i<windowNames.Length; i++)
+			if(window == "all" || window == windowNames[i])
+				GameObject.Find(windowPanels[i]).transform.localPosition = new Vector3(-3000.0f,0f,0f);
+	}
+
+	public void showWindow(string window){
+		staticPanel(false);
+		int i = System.Array.IndexOf(windowNames, window);
+		Vector3 shown = Vector3.zero;
+		if(window == "inventory")
+			shown = new Vector3(569.0f,6.3f,0);
+		else if(i > 7)
+			shown = new Vector3(-170.0f,6.3f,0);
+		GameObject.Find(windowPanels[i]).transform.localPosition = shown;
+		if(window == "merchant" || window == "stash")
+			showWindow("inventory");
+	}
+
+	public void staticPanel(bool isStatic){
+		foreach(UIPanel panel in FindObjectsOfType(typeof(UIPanel)))
+			panel.widgetsAreStatic = isStatic;
+	}
+
+	public void showConfirmBox(int actionYes, int actionNo, GameObject caller, string title, string label){
+		confirmClose.SetActive(false);
+		setConfirmButton(confirmYes, actionYes, caller);
+		setConfirmButton(confirmNo, actionNo, caller);
+		GameObject.Find("ConfirmButtonYesLabel").GetComponent<UILabel>().text = Localization.instance.Get("GAME_YES");
+		GameObject.Find("ConfirmButtonNoLabel").GetComponent<UILabel>().text = Localization.instance.Get("GAME_NO");
+		showBox(title, label);
+	}
+
+	public void showCloseBox(int action, GameObject caller, string title, string label){
+		confirmYes.SetActive(false);
+		confirmNo.SetActive(false);
+		setConfirmButton(confirmClose, action, caller);
+		confirmClose.GetComponent<UIButton>().isEnabled = true;
+		showBox(title, label);
+	}
+
+	void setConfirmButton(GameObject button, int value, GameObject caller){
+		button.SetActive(true);
+		button.GetComponent<buttonConfirm>().target = caller;
+		button.GetComponent<buttonConfirm>().value = value;
+	}
+
+	void showBox(string title, string label){
+		GameObject.Find("ConfirmBoxTitle").GetComponent<UILabel>().text = title;
+		GameObject.Find("ConfirmBoxLabel").GetComponent<UILabel>().text = label;
+		showWindow("confirmbox");
+	}
+
+	public void refreshPanels(){
+		string[] labels = {"STATS_LEVEL", "" + PlayerLevel, "STATS_XP", PlayerXP + "/" + getNextLevel(PlayerLevel),
+			"STATS_STR", "" + PlayerSTR, "STATS_DEX", "" + PlayerDEX, "STATS_INT", "" + PlayerINT, "STATS_VIT", "" + PlayerVIT,
+			"STATS_POINTS", "" + PlayerAvailablePoints, "STATS_ARMOR", "" + PlayerArmor, "STATS_RESIST", "" + PlayerResist,
+			"STATS_DMG", PlayerMinDMG + "-" + PlayerMaxDMG, "STATS_HP", "" + PlayerHP, "STATS_MP", "" + PlayerMP,
+			"STATS_GOLD", "" + PlayerGold, "STATS_GEMS", "" + PlayerGems, "POTION_HP", "" + PotionHP, "POTION_MP", "" + PotionMP};
+		for(int i=0; i<labels.Length; i+=2){
+			myGo = GameObject.Find(labels[i]);
+			if(myGo)
+				myGo.GetComponent<UILabel>().text = labels[i+1];
+		}
+		RefreshHPMP();
+	}
+
+	public void RefreshHPMP(){
+		GameObject.Find("HP_Current").GetComponent<UISprite>().fillAmount = (float)CurrentPlayerHP / PlayerHP;
+		GameObject.Find("MP_Current").GetComponent<UISprite>().fillAmount = (float)CurrentPlayerMP / PlayerMP;
+	}
+
+	public void refreshInventoryState(bool reposition){
+		GameObject.Find("StuffDragPanel").GetComponent<UIGrid>().repositionNow = reposition;
+	}
+
+	public void refreshMerchantState(){
+		foreach(string grid in new string[]{"_MERCHANT_WEAPONS", "_MERCHANT_POTIONS", "_MERCHANT_RANDOM", "_MERCHANT_MAGIC"})
+			GameObject.Find(grid).GetComponent<UIGrid>().repositionNow = true;
+	}
+
+	// Emplacement 0 is the bag, 1 the equipment, 2 the stash, one record of 20 fields a slot
+	// (04 name, 18 icon, 20 index of the visual in Representations); empty slots are wiped.
+	public void saveActualStuff(){
+		int charNumber = PlayerPrefs.GetInt("LOADCHAR");
+		GameObject[][] places = {Inventory, Stuff, Stash};
+		for(int e=0; e<3; e++){
+			for(int i=0; i<places[e].Length; i++){
+				if(!places[e][i]){
+					Hero.saveEmptyItem(charNumber, e, i);
+					continue;
+				}
+				itemStuff s = places[e][i].GetComponent<itemStuff>();
+				string k = "SAVE" + charNumber + "_CONCRETE_" + e + "_";
+				int[] v = {0, s.family, s.LEVEL, s.type, 0, s.quality, s.stuffEquipable, s.DMGMin, s.DMGMax, s.STR,
+					s.DEX, s.INT, s.VIT, s.RESIST, s.HP, s.MP, s.ARMOR, s.PRICE, 0, s.sellPrice};
+				for(int n=1; n<20; n++)
+					if(n != 4 && n != 18)
+						PlayerPrefs.SetInt(k + n.ToString("00") + "_" + i, v[n]);
+				PlayerPrefs.SetString(k + "04_" + i, s.stuffName);
+				PlayerPrefs.SetString(k + "18_" + i, places[e][i].transform.Find("Background").GetComponent<UISprite>().spriteName);
+				PlayerPrefs.SetString(k + "20_" + i, "" + (s.Visual ? System.Array.IndexOf(Representations, s.Visual) : -1));
+			}
+		}
+	}
+
+	// Each saved item is rebuilt on a fresh generated object whose fields are all overwritten.
+	// A stash item has no position field: it is put into Stash before Init.
+	public void loadActualStuff(){
+		int charNumber = PlayerPrefs.GetInt("LOADCHAR");
+		GameObject[][] places = {Inventory, Stuff, Stash};
+		for(int e=0; e<3; e++){
+			for(int i=0; i<places[e].Length; i++){
+				string k = "SAVE" + charNumber + "_CONCRETE_" + e + "_";
+				if(PlayerPrefs.GetString(k + "04_" + i) == "")
+					continue;
+				int[] v = new int[20];
+				for(int n=1; n<20; n++)
+					v[n] = PlayerPrefs.GetInt(k + n.ToString("00") + "_" + i);
+				GameObject obj = generateItem(1,1,100,100,2,20,1,0,0);
+				itemStuff s = obj.GetComponent<itemStuff>();
+				s.family = v[1]; s.LEVEL = v[2]; s.type = v[3]; s.quality = v[5]; s.stuffEquipable = v[6];
+				s.DMGMin = v[7]; s.DMGMax = v[8]; s.STR = v[9]; s.DEX = v[10]; s.INT = v[11]; s.VIT = v[12];
+				s.RESIST = v[13]; s.HP = v[14]; s.MP = v[15]; s.ARMOR = v[16]; s.PRICE = v[17]; s.sellPrice = v[19];
+				s.stuffName = PlayerPrefs.GetString(k + "04_" + i);
+				obj.transform.Find("Background").GetComponent<UISprite>().spriteName = PlayerPrefs.GetString(k + "18_" + i);
+				int visual = int.Parse(PlayerPrefs.GetString(k + "20_" + i));
+				if(visual > -1)
+					s.Visual = Representations[visual];
+				obj.name = "Item_" + s.family.ToString("000") + obj.name.Substring(8);
+				if(e == 0)
+					s.invPosition = i;
+				else if(e == 1)
+					s.stuffPosition = i;
+				else
+					Stash[i] = obj;
+				s.Init();
+			}
+		}
+	}
+
+	public string Md5Sum(string strToEncrypt){
+		byte[] hash = System.Security.Cryptography.MD5.Create().ComputeHash(System.Text.Encoding.UTF8.GetBytes(strToEncrypt));
+		return System.BitConverter.ToString(hash).Replace("-", "").ToLower();
+	}
+
+	public string GenerateAnItem(int quality){
+		itemStuff item = generateItem(PlayerLevel, PlayerLevel, 100, 100, 1, 0, PlayerLevel, 0, quality).GetComponent<itemStuff>();
+		item.invPosition = GetInventoryRoom();
+		item.Init();
+		return item.stuffName;
+	}
+
+	// The healing ritual zeroes the debuff timers: poison and burn stop hurting at once, their
+	// flags and icons go on the next frame.
+	public void CheckMalus(){
+		if(Hero.DebufTimer_1 <= 0)
+			poisonAmount = 0;
+		if(Hero.DebufTimer_2 <= 0)
+			burnAmount = 0;
+	}
+
+	// The save (name, checksum, slots 0 to 98) goes to the save server; its answer comes a frame later.
+	public System.Collections.IEnumerator webSave(){
+		int charNumber = PlayerPrefs.GetInt("LOADCHAR");
+		string save = PlayerPrefs.GetString("SAVE" + charNumber + "_CHARNAME") + ";" + PlayerPrefs.GetString("VER" + charNumber);
+		for(int i=0; i<99; i++)
+			save += ";" + (i == 26 ? "" + PlayerPrefs.GetFloat("SAVE" + charNumber + "_26") : "" + PlayerPrefs.GetInt("SAVE" + charNumber + "_" + i));
+		WebSave.Send(charNumber, save);
+		yield return null;
+		confirmClose.GetComponent<UIButton>().isEnabled = true;
+	}
 }

@@ -81,6 +81,7 @@ public class characterControl : MonoBehaviour
 	/// interaction, 11 leaving the level.
 	/// </summary>
 	public int currentState = -1;
+	public enum STATE { SP_GIVEUP = 11 }
     private int ThisLastAction = 0;
     public Transform LastTarget;
     private float lastDistance;

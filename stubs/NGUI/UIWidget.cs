@@ -16,7 +16,8 @@ public class UILabel : UIWidget
 public class UISprite : UIWidget
 {
 	public string spriteName { get; set; }
-	public float fillAmount { get; set; } = 1f;
+	float mFill = 1f;
+	public float fillAmount { get { return mFill; } set { mFill = value < 0 ? 0 : value > 1 ? 1 : value; } }
 }
 
 public class UITexture : UIWidget

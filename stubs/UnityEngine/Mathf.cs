@@ -14,6 +14,7 @@ namespace UnityEngine
 		public static float Pow(float f, float p) { return MathF.Pow(f, p); }
 		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Cos(float f) { return MathF.Cos(f); }
+		public static float Atan2(float y, float x) { return MathF.Atan2(y, x); }
 	}
 
 	public static class Random

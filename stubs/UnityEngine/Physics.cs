@@ -98,11 +98,20 @@ namespace UnityEngine
 					now.Add((a, b));
 					if ((a.isTrigger || b.isTrigger) && !touching.Contains((a, b)) && !touching.Contains((b, a))) entered.Add((a, b));
 				}
+			var left = new List<(Collider, Collider)>();
+			foreach ((Collider a, Collider b) in touching)
+				if (a && b && (a.isTrigger || b.isTrigger) && !now.Contains((a, b))) left.Add((a, b));
 			touching = now;
-			foreach ((Collider a, Collider b) in entered)
+			Trigger(entered, "OnTriggerEnter");
+			Trigger(left, "OnTriggerExit");
+		}
+
+		static void Trigger(List<(Collider, Collider)> pairs, string message)
+		{
+			foreach ((Collider a, Collider b) in pairs)
 			{
-				Host.Notify(a.gameObject, "OnTriggerEnter", b);
-				Host.Notify(b.gameObject, "OnTriggerEnter", a);
+				Host.Notify(a.gameObject, message, b);
+				Host.Notify(b.gameObject, message, a);
 			}
 		}
 	}
