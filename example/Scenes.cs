@@ -14,7 +14,7 @@ public static partial class Scenes
 			case "charselection": CharSelection(); break;
 			case "loading": Loading(); break;
 			case "CHAPTER_1": case "CHAPTER_2": case "CHAPTER_3": case "CHAPTER_4": Bestiary(name[8] - '0'); break;
-			default: Host.Print("scene " + name + " is not built yet"); break;
+			default: if (!Game(name)) Host.Print("scene " + name + " is not built yet"); break;
 		}
 	}
 

@@ -21,6 +21,13 @@ public class unibil : MonoBehaviour {
 		if (item == "premiumpackage") {
 			PlayerPrefs.SetInt("SOUNDMODE", 1);
 			PlayerPrefs.Save();
+			return;
 		}
+		// The gold item packs need 1, 2 and 4 free bag slots in buttonMerchant: one item each.
+		calculatrice myCalc = GameObject.Find("Calculatrice").GetComponent<calculatrice>();
+		if (item == "gold_item1") myCalc.GoldItemPack(1);
+		else if (item == "gold_item2") myCalc.GoldItemPack(2);
+		else if (item == "gold_item3") myCalc.GoldItemPack(4);
+		else if (item == "lostozrelic") myCalc.GoldItemPackOZ(1);
 	}
 }

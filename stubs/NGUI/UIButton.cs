@@ -25,23 +25,29 @@ public class UIButton : UIButtonColor
 }
 
 /// <summary>A checkbox, or with a radioButtonRoot one option of a group: checking it unchecks the
-/// other checkboxes under that root, and a checked option cannot be unchecked by itself.</summary>
+/// other checkboxes under that root, and a checked option cannot be unchecked by itself. Each change
+/// of state sends functionName, with the new state, to eventReceiver.</summary>
 public class UICheckbox : MonoBehaviour
 {
 	public Transform radioButtonRoot;
+	public GameObject eventReceiver;
+	public string functionName = "OnActivate";
 	bool mChecked;
 
 	public bool isChecked
 	{
 		get { return mChecked; }
-		set
-		{
-			if (radioButtonRoot != null && !value) return;
-			if (radioButtonRoot != null)
-				foreach (UICheckbox other in radioButtonRoot.GetComponentsInChildren<UICheckbox>())
-					if (other != this && other.radioButtonRoot == radioButtonRoot) other.mChecked = false;
-			mChecked = value;
-		}
+		set { if (radioButtonRoot == null || value) Set(value); }
+	}
+
+	void Set(bool state)
+	{
+		if (mChecked == state) return;
+		if (radioButtonRoot != null && state)
+			foreach (UICheckbox other in radioButtonRoot.GetComponentsInChildren<UICheckbox>())
+				if (other != this && other.radioButtonRoot == radioButtonRoot) other.Set(false);
+		mChecked = state;
+		if (eventReceiver != null && !string.IsNullOrEmpty(functionName)) Host.Notify(eventReceiver, functionName, state);
 	}
 
 	void OnClick() { if (enabled) isChecked = !isChecked; }

@@ -29,7 +29,20 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
+		bool seen;
 		public bool enabled { get; set; } = true;
+
+		/// <summary>OnBecameVisible and OnBecameInvisible as the object comes into or leaves the
+		/// main camera's view.</summary>
+		protected internal override void EngineUpdate()
+		{
+			Camera eye = Camera.main;
+			Vector3 p = eye ? eye.WorldToScreenPoint(transform.position) : Vector3.zero;
+			bool now = enabled && eye && p.z > 0f && p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
+			if (now == seen) return;
+			seen = now;
+			Host.Notify(gameObject, now ? "OnBecameVisible" : "OnBecameInvisible");
+		}
 	}
 
 	public class Texture : Object { }
