@@ -12,7 +12,7 @@ public static class Show
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			string state = State(c);
-			if (state != null) Host.Print("  " + c.GetType().Name + ": " + state + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
+			if (state != null) Host.Print("  " + c.GetType().Name + (state == "" ? "" : ": " + state) + (c is Behaviour b && !b.enabled ? " (disabled)" : ""));
 		}
 	}
 

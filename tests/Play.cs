@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,17 @@ static class Play
 		}
 		Shell.Start(scene);
 	}
+
+	/// <summary>A new warrior, Conan, in slot 1, whose story and daily reward are already seen.</summary>
+	public static void Hero(string scene, params (string key, object value)[] prefs)
+	{
+		float now = (System.DateTime.Now.Ticks - 621355968000000000) / 10000000;
+		Start(scene, new[] { ("LOADCHAR", (object)1), ("SAVE1_GENDER", 2), ("SAVE1_CHARNAME", "Conan"), ("STORY1_0", 1), ("DATA000", now) }.Concat(prefs).ToArray());
+		Run("wait 1");
+	}
+
+	public static calculatrice Calc { get { return Get<calculatrice>("Calculatrice"); } }
+	public static string Label(string name) { return Get<UILabel>(name).text; }
 
 	public static string Run(string command) { return Shell.Run(command); }
 	public static Vector3 At(string name) { return GameObject.Find(name).transform.localPosition; }

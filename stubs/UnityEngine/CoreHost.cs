@@ -95,13 +95,15 @@ namespace UnityEngine
 		/// <summary>Whether a time is reached; a fixed frame's sum of sixtieths may fall a hair short.</summary>
 		static bool Due(float at) { return Time.time >= at - 0.0001f; }
 
+		static HashSet<Object> dying = new HashSet<Object>();
 		static List<MonoBehaviour> Live()
 		{
+			dying = new HashSet<Object>(destroyQueue.Where(d => Due(d.at)).Select(d => d.obj));
 			return objects.Where(go => go && go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
 		}
 		static bool Live(MonoBehaviour b)
 		{
-			return b && b.enabled && b.awoken && b.gameObject.activeInHierarchy && !destroyQueue.Any(d => (d.obj == b.gameObject || d.obj == b) && d.at <= Time.time);
+			return b && b.enabled && b.awoken && b.gameObject.activeInHierarchy && !dying.Contains(b.gameObject) && !dying.Contains(b);
 		}
 
 		internal static void Wake(Component c)
@@ -170,16 +172,17 @@ namespace UnityEngine
 			return received;
 		}
 
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static MethodInfo Find(Type type, string method, int args)
 		{
 			const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-			for (; type != null; type = type.BaseType)
+			if (methods.TryGetValue((type, method, args), out MethodInfo found)) return found;
+			for (Type t = type; t != null && found == null; t = t.BaseType)
 			{
-				var m = type.GetMethods(all | BindingFlags.DeclaredOnly).Where(x => x.Name == method).ToList();
-				MethodInfo best = m.FirstOrDefault(x => x.GetParameters().Length == args) ?? m.FirstOrDefault(x => x.GetParameters().Length == 0);
-				if (best != null) return best;
+				var m = t.GetMethods(all | BindingFlags.DeclaredOnly).Where(x => x.Name == method).ToList();
+				found = m.FirstOrDefault(x => x.GetParameters().Length == args) ?? m.FirstOrDefault(x => x.GetParameters().Length == 0);
 			}
-			return null;
+			return methods[(type, method, args)] = found;
 		}
 
 		internal static object Call(MonoBehaviour b, string method, params object[] args) { return Call(true, b, method, args); }

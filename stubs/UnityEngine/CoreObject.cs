@@ -92,7 +92,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in Host.objects)
 			{
-				if (go.activeInHierarchy && go && Host.PathMatches(go.transform, name)) return go;
+				if ((name.Contains('/') ? Host.PathMatches(go.transform, name) : go.name == name) && go.activeInHierarchy && go) return go;
 			}
 			return null;
 		}

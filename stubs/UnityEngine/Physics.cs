@@ -2,6 +2,7 @@
 // trigger entries, the character controller and the rigid body.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -87,6 +88,7 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider> live = Live();
+			Vector3[] at = live.Select(c => c.transform.position).ToArray();
 			var now = new HashSet<(Collider, Collider)>();
 			var entered = new List<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
@@ -94,13 +96,13 @@ namespace UnityEngine
 				{
 					Collider a = live[i], b = live[j];
 					float reach = a.radius + b.radius;
-					if (a.gameObject == b.gameObject || (a.transform.position - b.transform.position).sqrMagnitude >= reach * reach) continue;
+					if (!a.isTrigger && !b.isTrigger || a.gameObject == b.gameObject || (at[i] - at[j]).sqrMagnitude >= reach * reach) continue;
 					now.Add((a, b));
-					if ((a.isTrigger || b.isTrigger) && !touching.Contains((a, b)) && !touching.Contains((b, a))) entered.Add((a, b));
+					if (!touching.Contains((a, b)) && !touching.Contains((b, a))) entered.Add((a, b));
 				}
 			var left = new List<(Collider, Collider)>();
 			foreach ((Collider a, Collider b) in touching)
-				if (a && b && (a.isTrigger || b.isTrigger) && !now.Contains((a, b))) left.Add((a, b));
+				if (a && b && !now.Contains((a, b))) left.Add((a, b));
 			touching = now;
 			Trigger(entered, "OnTriggerEnter");
 			Trigger(left, "OnTriggerExit");
