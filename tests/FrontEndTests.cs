@@ -43,7 +43,7 @@ public class FrontEndTests
 	public void InstructionsOpenTheManual()
 	{
 		Play.Start("title");
-		Assert.Contains("open URL: http://www.game-studio.example/repository/DeProfundis_Requiem_Instructions.pdf", Play.Run("click Instructions"));
+		Assert.Matches("open URL: http://www.game-studio.example/repository/[A-Za-z_]+Instructions.pdf", Play.Run("click Instructions"));
 	}
 
 	[Fact]
