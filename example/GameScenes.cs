@@ -274,14 +274,45 @@ public static partial class Scenes
 			Add<UIDraggablePanel>(list);
 		}
 		Add<UIScrollBar>(Obj("MerchantScrollBar", merchant));
+		for (int m = 1; m < 3; m++)
+		{
+			int mode = m;
+			Add<SendOnClick>(Button(m == 1 ? "BUTTON_BUY" : "BUTTON_SELL", merchant, typeof(buttonMerchant)), c => { c.function = "startBuy"; c.value = mode; });
+		}
 		Many<UILabel>(merchant, "MERCHANT_NAME MERCHANT_JOB SPELLS_MERCHANT_AVAILABILITY");
 		foreach (GameObject w in new[] { inventory, stash, merchant })
 			Add<UISprite>(Obj(w == inventory ? "INVENTORY_ACTIVE" : w == stash ? "STASH_ACTIVE" : "MERCHANT_ACTIVE", w)).enabled = false;
 		Obj("Trash", inventory);
+		Button("BUTTON_DROP", inventory, typeof(buttonDestroy));
 		Many<UILabel>(statistics, "STATS_TITLE 0_TITLE STATS_LEVEL STATS_XP STATS_STR STATS_DEX STATS_INT STATS_VIT STATS_POINTS STATS_ARMOR STATS_RESIST STATS_DMG STATS_HP STATS_MP STATS_GOLD STATS_GEMS");
-		Many<UILabel>(skills, string.Join(" ", Enumerable.Range(0, 48).Select(i => "level_spell_" + i)) + " SPELL_NAME");
+		for (int v = 1; v < 17; v++)
+		{
+			int value = v;
+			Add<buttonTooltip>(Button("TOOLTIP_" + v, statistics), b => { b.value = value; b.transform.localPosition = new Vector3(value * 50, 0, 0); });
+		}
+		for (int k = 1; k < 5; k++)
+		{
+			int skill = k;
+			string stat = new[] { "STR", "DEX", "INT", "VIT" }[k - 1];
+			Add<buttonChangeSkill>(Button(stat + "_PLUS", statistics), b => { b.skill = skill; b.sens = 1; });
+			Add<buttonChangeSkill>(Button(stat + "_MINUS", statistics), b => { b.skill = skill; b.sens = -1; });
+		}
+		Add<UILabel>(Obj("SPELL_NAME", skills));
 		Many<UISprite>(skills, "SPELL_ACTIVE SPECIALITY_ACTIVE");
-		foreach (string n in "Panel_MELEE Panel_VOIDMAGIC Panel_RITUALIST Panel_ELEMENTALIST".Split(' ')) Obj(n, skills);
+		// A book page a tree, each spell's level under its draggable icon: 1 melee, 2 void magic, 3 ritualist, 4 elementalist.
+		string[] trees = { "MELEE:melee", "VOIDMAGIC:voidmagic", "RITUALIST:Ritualist", "ELEMENTALIST:Elementalist" };
+		for (int t = 0; t < 4; t++)
+		{
+			string[] n = trees[t].Split(':');
+			GameObject page = Obj("Panel_" + n[0], skills);
+			Add<changeSPEPanel>(Button("Button_" + n[1], skills), c => c.Panel = page);
+			for (int i = 1; i < 8; i++)
+			{
+				GameObject icon = Obj("SpellIcon" + (t + 1) + i, page);
+				Add<UIDragObject>(icon);
+				Add<UILabel>(Obj("level_spell_" + ((t + 1) * 10 + i), icon));
+			}
+		}
 		for (int i = 1; i < 5; i++)
 		{
 			Add<UILabel>(Obj("LV" + i + "Label", arena));
@@ -302,7 +333,10 @@ public static partial class Scenes
 		}
 		Add<teleportButton>(Button("TeleportClose", teleport), b => b.action = 0);
 		Add<UISprite>(Obj("FALSE_UPGRADE", upgrade));
-		foreach (string n in "ButtonEnchant GEM_MINUS GEM_PLUS".Split(' ')) Button(n, upgrade);
+		Button("ButtonEnchant", upgrade, typeof(acceptEnchant));
+		Button("ButtonCancelEnchant", upgrade, typeof(cancelEnchant));
+		Add<buttonChangeGems>(Button("GEM_MINUS", upgrade), g => g.sens = -1);
+		Add<buttonChangeGems>(Button("GEM_PLUS", upgrade), g => g.sens = 1);
 		Many<UILabel>(upgrade, "UPGRADE_RESULT GEM_PRICE");
 
 		GameObject reward = Obj("Retribution", ui, -3000);
@@ -436,4 +470,14 @@ public static partial class Scenes
 			a.difficulty = tier; a.levelName = "Arena " + tier;
 		});
 	}
+}
+
+/// <summary>The editor's wiring of a button to a game method that takes a number (the merchant's
+/// startBuy): a click sends it to the button's own scripts with that number.</summary>
+public class SendOnClick : MonoBehaviour
+{
+	public string function;
+	public int value;
+
+	void OnClick() { SendMessage(function, value); }
 }

@@ -690,7 +690,7 @@ public partial class calculatrice : MonoBehaviour {
 		else if(i > 7)
 			shown = new Vector3(-170.0f,6.3f,0);
 		GameObject.Find(windowPanels[i]).transform.localPosition = shown;
-		if(window == "merchant" || window == "stash")
+		if(window == "merchant" || window == "stash" || window == "upgrade")
 			showWindow("inventory");
 	}
 
@@ -739,6 +739,10 @@ public partial class calculatrice : MonoBehaviour {
 			if(myGo)
 				myGo.GetComponent<UILabel>().text = labels[i+1];
 		}
+		// A point is spent while one is left, and taken back only from those spent on the stat.
+		int[] affected = {0, PlayerAffectedSTR, PlayerAffectedDEX, PlayerAffectedINT, PlayerAffectedVIT};
+		foreach(buttonChangeSkill b in FindObjectsOfType(typeof(buttonChangeSkill)))
+			b.GetComponent<UIButton>().isEnabled = b.sens > 0 ? PlayerAvailablePoints >= b.sens : affected[b.skill] >= -b.sens;
 		RefreshHPMP();
 	}
 

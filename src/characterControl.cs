@@ -2227,6 +2227,7 @@ public class characterControl : MonoBehaviour
     /// </summary>
     void switchState(int actionNumber)
     {
+        LastAction = 0;
         myCalc.staticPanel(false);
         cameraZoom = 1;
         currentState = actionNumber;

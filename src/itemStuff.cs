@@ -88,12 +88,21 @@ public class itemStuff : MonoBehaviour {
 	/// <summary>
 	/// Selects the item for the drop and merchant buttons: activeItemFamily 1 bag, 2 stash, 4 to 7
 	/// the merchant stocks, activeItem its slot there. The bag is searched first, since a bought
-	/// potion stays listed in its stock.
+	/// potion stays listed in its stock. Stock the player cannot pay for is not selected. At the
+	/// enchanter the item is also put up for an upgrade, at no gem yet.
 	/// </summary>
 	void OnClick () {
+		if (myCalc.Hero.currentState == 9) {
+			GameObject.Find("FALSE_UPGRADE").GetComponent<UISprite>().enabled = true;
+			GameObject.Find("ButtonEnchant").GetComponent<acceptEnchant>().tryToEnchant(gameObject, 0);
+		}
 		GameObject[][] lists = { myCalc.Inventory, myCalc.Stash, myCalc.Merchant_weapons, myCalc.Merchant_Potions, myCalc.Merchant_Magic, myCalc.Merchant_Random };
 		for (int i = 0; i < lists.Length; i++) {
 			int slot = System.Array.IndexOf(lists[i], gameObject);
+			if (slot > 0 && i > 1 && PRICE > myCalc.PlayerGold && family < 500) {
+				myCalc.activeItem = 0;
+				return;
+			}
 			if (slot > 0) {
 				myCalc.activeItemFamily = i < 2 ? i + 1 : i + 2;
 				myCalc.activeItem = slot;

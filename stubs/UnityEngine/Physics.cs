@@ -108,12 +108,15 @@ namespace UnityEngine
 			Trigger(left, "OnTriggerExit");
 		}
 
+		/// <summary>An object's colliders (the hero's controller and capsule) are one body: it hears
+		/// of another object once.</summary>
 		static void Trigger(List<(Collider, Collider)> pairs, string message)
 		{
+			var sent = new HashSet<(GameObject, GameObject)>();
 			foreach ((Collider a, Collider b) in pairs)
 			{
-				Host.Notify(a.gameObject, message, b);
-				Host.Notify(b.gameObject, message, a);
+				if (sent.Add((a.gameObject, b.gameObject))) Host.Notify(a.gameObject, message, b);
+				if (sent.Add((b.gameObject, a.gameObject))) Host.Notify(b.gameObject, message, a);
 			}
 		}
 	}
