@@ -50,8 +50,9 @@ public static partial class Scenes
 	static GameObject[] Mobs() { return new[] { mob }; }
 	static GameObject[] Elites() { return new[] { elite }; }
 
-	/// <summary>A monster prefab: it wanders between four path points turned by its path maker.</summary>
-	static GameObject Monster(bool isElite)
+	/// <summary>A monster prefab, or the boss of that name: it wanders between four path points turned
+	/// by its path maker.</summary>
+	static GameObject Monster(bool isElite, string boss = null)
 	{
 		GameObject m = Obj("monster");
 		Add<Animation>(m);
@@ -66,7 +67,8 @@ public static partial class Scenes
 		{
 			s.speed = 3;
 			s.isElite = isElite;
-			s.monsterName = isElite ? "Skeleton Lord" : "Skeleton";
+			s.monsterName = boss ?? (isElite ? "Skeleton Lord" : "Skeleton");
+			s.isBoss = boss != null;
 			s.path1 = path[0]; s.path2 = path[1]; s.path3 = path[2]; s.path4 = path[3];
 			s.rotation = turn;
 			s.thisMonster = s;
@@ -308,9 +310,13 @@ public static partial class Scenes
 			Add<changeSPEPanel>(Button("Button_" + n[1], skills), c => c.Panel = page);
 			for (int i = 1; i < 8; i++)
 			{
-				GameObject icon = Obj("SpellIcon" + (t + 1) + i, page);
+				int spell = (t + 1) * 10 + i;
+				GameObject icon = Obj("SpellIcon" + spell, page);
+				Add<BoxCollider>(icon);
 				Add<UIDragObject>(icon);
-				Add<UILabel>(Obj("level_spell_" + ((t + 1) * 10 + i), icon));
+				Add<UISprite>(Obj("Background", icon));
+				Add<releaseSpell>(icon, r => { r.spellNum = spell; r.Button = spells[spell]; });
+				Add<UILabel>(Obj("level_spell_" + spell, icon));
 			}
 		}
 		for (int i = 1; i < 5; i++)
@@ -380,8 +386,8 @@ public static partial class Scenes
 		Trigger("AREA_LEVELDOWN", 0, 30);
 		GameObject stones = Trigger("AREA_BACK", 10, 4);
 		Add<area_back>(stones, b => { b.HUDprefab = hud; b.target = stones.transform; });
-		Add<autoDetroyLevel>(Trigger("AREA_LEVEL5", -12, 4), a => a.levelToDestroy = 5);
-		Add<autoDetroyLevel>(Trigger("AREA_LEVEL9", -12, -4), a => a.levelToDestroy = 9);
+		Add<autoDetroyLevel>(Trigger("AREA_LEVEL5", -12, 4, 3), a => a.levelToDestroy = 5);
+		Add<autoDetroyLevel>(Trigger("AREA_LEVEL9", -12, -4, 3), a => a.levelToDestroy = 9);
 		string[] shops = { "SHOP_STASH:GAME_STASH:STASH_CAMERA:Stash", "SHOP_ARMORER:GAME_MALECHIOR:ARMORER_CAMERA:ARMOR:exclamationSmith",
 			"SHOP_POTION:GAME_RAMONIA:POTIONS_CAMERA:POTIONS:exclamationPotion", "SHOP_RANDOM:GAME_QUIRT:RANDOM_CAMERA:RANDOM:exclamationRandom",
 			"SHOP_SORCERER:GAME_SEREMONIA:SORCERER_CAMERA:NPC_wizard:exclamationSorc", "SHOP_ARENA:GAME_ARENA:ARENA_CAMERA", "SHOP_ENCHANT:GAME_ENCHANT:ENCHANT_CAMERA" };
@@ -414,7 +420,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>A dungeon level: the ways up and down with their entries, the monsters' spawning
-	/// zones, barrels and chests; level 13 also has the way home that its last boss opens.</summary>
+	/// zones, barrels and chests, the chapter's boss (levels 4, 8, 12 and 13); level 13 also has the
+	/// way home that its last boss opens.</summary>
 	static void Dungeon(int chapter)
 	{
 		Obj("SPAWN_FROMUP");
@@ -423,6 +430,8 @@ public static partial class Scenes
 		Trigger("AREA_LEVELDOWN", 20, 24);
 		Obj("AREA4TO1", null, -20, 0, 0);
 		if (chapter == 4) Trigger("AREA_LEVEL0", 1000, 1000);
+		GameObject boss = Monster(true, new[] { "King Lefaric", "The Gatekeeper", "Achamoth", "Dagon" }[chapter - 1]);
+		Add<spawn_lefaric>(Obj("BossSpawner", null, -6, 0, -6), b => { b.Boss = boss; b.levelToSpawn = chapter < 4 ? chapter * 4 : 13; });
 		GameObject spawners = Obj("Spawner");
 		foreach (float x in new[] { 0f, 20f })
 		{

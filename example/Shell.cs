@@ -41,7 +41,8 @@ public static class Shell
 				if (onto == null || !Send(arg, "OnPress", true)) return;
 				Host.Notify(Find(arg), "OnDrag", new Vector2(0, 0));
 				UICamera.lastHit = new RaycastHit { point = onto.transform.position, collider = onto.collider, transform = onto.transform };
-				Send(arg, "OnPress", false);
+				Host.Notify(Find(arg), "OnPress", false);
+				Host.Step();
 				break;
 			case "tap":
 				GameObject target = Find(arg);

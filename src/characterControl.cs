@@ -3430,7 +3430,7 @@ public class characterControl : MonoBehaviour
     {
         if (currentState == -2)
         {
-            yield return true;
+            yield break;
         }
         // Time must run for the 0.2 s wait below to finish.
         Time.timeScale = 1;

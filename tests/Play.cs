@@ -14,6 +14,7 @@ static class Play
 		Host.quitRequested = false;
 		Host.LoadPrefs(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
 		Random.seed = 1;
+		Host.ResetClock();
 		Time.timeScale = 1;
 		Unibiller.answerPaid = false;
 		foreach (var (key, value) in prefs)

@@ -281,6 +281,8 @@ namespace UnityEngine
 
 		/// <summary>Resets the saved values and reads them from the given file.</summary>
 		public static void LoadPrefs(string path) { PlayerPrefs.Load(path); }
+		/// <summary>A fresh start of the game: the clock from zero, as at the program's start.</summary>
+		public static void ResetClock() { Time.Reset(); }
 	}
 
 	public static class Time
@@ -291,6 +293,7 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
+		internal static void Reset() { time = realtimeSinceStartup = 0; }
 		internal static void Advance()
 		{
 			time += deltaTime;
