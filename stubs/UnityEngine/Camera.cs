@@ -1,11 +1,11 @@
 // Stand-in for the Unity 4 engine (UnityEngine): cameras with one plain perspective projection
-// (60 degrees high) onto the 960x640 screen.
+// (60 degrees high) onto the 1024x768 screen.
 namespace UnityEngine
 {
 	public static class Screen
 	{
-		public static int width { get { return 960; } }
-		public static int height { get { return 640; } }
+		public static int width { get { return 1024; } }
+		public static int height { get { return 768; } }
 	}
 
 	public class Camera : Behaviour
