@@ -16,8 +16,6 @@ namespace UnityEngine
 		public static TextWriter Out = Console.Out;
 		/// <summary>Builds the named scene's objects; set by the host program.</summary>
 		public static Action<string> SceneBuilder;
-		/// <summary>Runs after each frame (the host's input plug-ins clear their per-frame state).</summary>
-		public static event Action FrameEnded;
 		public static bool quitRequested;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
@@ -88,7 +86,6 @@ namespace UnityEngine
 				DestroyNow(d.obj);
 			}
 			Time.Advance();
-			FrameEnded?.Invoke();
 			if (pendingLevel != null) LoadScene(pendingLevel);
 		}
 
@@ -291,13 +288,11 @@ namespace UnityEngine
 		public static float timeScale { get; set; } = 1;
 		public static float deltaTime { get { return frame * timeScale; } }
 		public static float time { get; private set; }
-		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
-		internal static void Reset() { time = realtimeSinceStartup = 0; }
+		internal static void Reset() { time = 0; }
 		internal static void Advance()
 		{
 			time += deltaTime;
-			realtimeSinceStartup += frame;
 			frameCount++;
 		}
 	}
