@@ -58,6 +58,7 @@ public void DeSpawnMe() {
 public void SpawnMe(bool isMoving=true) {
 	myBody.velocity=Vector3.zero;
 	timerMove=0;
+	exploded=false;
 	moving=isMoving;
 	running=true;
 	Invoke("DeSpawnMe",6f);

@@ -451,4 +451,19 @@ public class WorldTests
 		Assert.Equal(0, calc.PlayerXP);
 		Assert.Equal(1, calc.monsterKills);
 	}
+
+	[Fact]
+	public void APooledMissileExplodesEachTimeItIsCast()
+	{
+		Enter("CHAPTER_1_TYPE_0", 1, ("SAVE1_31", 22), ("SAVE1_73", 1), ("SAVE1_8", 50), ("SAVE1_9", 50), ("CONFIG_QUALITY", 1));
+		Play.Run("wait 3");
+		for (int i = 0; i < 2; i++)
+		{
+			Play.Run("click BUTTON_TARGET");
+			Play.Run("click BUTTON_TARGET");
+			Play.Run("click SPELLCAST1");
+			Play.Run("wait 1.5");
+		}
+		Assert.Equal(2, Object.FindObjectsOfType(typeof(missileStatic)).Count(m => m.name == "ExplosionFire"));
+	}
 }
