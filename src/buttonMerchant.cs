@@ -195,11 +195,11 @@ public class buttonMerchant : MonoBehaviour
 					v 			= myCalc.PlayerGold;
 					Item		= myGo.GetComponent<itemStuff>();
 
-					// The merchant slot that is cleared depends on the item family, not on the tab
-					// in activeItemFamily.
+					// What goes to the bag leaves its stock: gear, the potions 22 to 24 and the
+					// scrolls. The potions that only raise a count stay on sale.
 					if (Item.family < 13) myCalc.Merchant_weapons[myCalc.activeItem] = null;
-					else if (Item.family > 21 && Item.family < 200) myCalc.Merchant_Magic[myCalc.activeItem] = null;
-					else if (Item.family < 999) myCalc.Merchant_Random[myCalc.activeItem] = null;
+					else if (Item.family > 21 && Item.family < 25) myCalc.Merchant_Potions[myCalc.activeItem] = null;
+					else if (Item.family > 100) myCalc.Merchant_Magic[myCalc.activeItem] = null;
 					
 					myCalc.PlayerGold -= Item.PRICE;
 					s 			= myCalc.PlayerGold;

@@ -87,9 +87,8 @@ public class itemStuff : MonoBehaviour {
 
 	/// <summary>
 	/// Selects the item for the drop and merchant buttons: activeItemFamily 1 bag, 2 stash, 4 to 7
-	/// the merchant stocks, activeItem its slot there. The bag is searched first, since a bought
-	/// potion stays listed in its stock. Stock the player cannot pay for is not selected. At the
-	/// enchanter the item is also put up for an upgrade, at no gem yet.
+	/// the merchant stocks, activeItem its slot there. Stock the player cannot pay for is not
+	/// selected. At the enchanter the item is also put up for an upgrade, at no gem yet.
 	/// </summary>
 	void OnClick () {
 		if (myCalc.Hero.currentState == 9) {

@@ -102,12 +102,16 @@ public class ItemTests
 		Buy(Calc.Merchant_Potions[1]);
 		Assert.Equal(3, Calc.PotionHP);
 		Assert.Equal("3", Play.Label("POTION_HP"));
+		GameObject potion = Calc.Merchant_Potions[4];
+		Buy(potion);
+		Assert.Equal(potion, Calc.Inventory[3]);
+		Assert.Null(Calc.Merchant_Potions[4]);
 		Play.Run("key Escape");
 		Enter("SHOP_SORCERER");
-		GameObject scroll = Calc.Merchant_Magic[1];
+		GameObject scroll = Calc.Merchant_Magic[4];
 		Buy(scroll);
-		Assert.Equal(scroll, Calc.Inventory[3]);
-		Assert.Null(Calc.Merchant_Magic[1]);
+		Assert.Equal(scroll, Calc.Inventory[4]);
+		Assert.Null(Calc.Merchant_Magic[4]);
 		Assert.Equal(Play.Get<Transform>("StuffDragPanel"), scroll.transform.parent);
 	}
 
