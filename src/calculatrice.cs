@@ -753,11 +753,17 @@ public partial class calculatrice : MonoBehaviour {
 
 	public void refreshInventoryState(bool reposition){
 		GameObject.Find("StuffDragPanel").GetComponent<UIGrid>().repositionNow = reposition;
+		refreshPanels();
 	}
 
+	// Each stock item's tooltip is shown again: owned potions and the colour of prices follow the gold.
 	public void refreshMerchantState(){
 		foreach(string grid in new string[]{"_MERCHANT_WEAPONS", "_MERCHANT_POTIONS", "_MERCHANT_RANDOM", "_MERCHANT_MAGIC"})
 			GameObject.Find(grid).GetComponent<UIGrid>().repositionNow = true;
+		foreach(GameObject[] stock in new GameObject[][]{Merchant_weapons, Merchant_Potions, Merchant_Magic, Merchant_Random})
+			foreach(GameObject item in stock)
+				if(item)
+					item.GetComponent<itemStuff>().myStats.text = afficheInfos(item.GetComponent<itemStuff>(), 0);
 	}
 
 	// Emplacement 0 is the bag, 1 the equipment, 2 the stash, one record of 20 fields a slot

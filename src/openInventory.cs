@@ -9,8 +9,8 @@ public class openInventory : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Opens the window of this HUD button and pauses. The hero stays locked until a close button
-	/// sets him active again.
+	/// Opens the window of this HUD button, with current values, and pauses. The hero stays locked
+	/// until a close button sets him active again.
 	/// </summary>
 	public void activateMe()
 	{
@@ -21,6 +21,7 @@ public class openInventory : MonoBehaviour
 		else if (gameObject.name == "BUTTON_QUESTS") window = "story";
 		myCalc.hideWindow("all");
 		myCalc.showWindow(window);
+		myCalc.refreshPanels();
 		myCalc.Hero.currentState = playerState.m_Locked;
 		Time.timeScale = 0;
 	}

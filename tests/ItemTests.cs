@@ -102,6 +102,7 @@ public class ItemTests
 		Buy(Calc.Merchant_Potions[1]);
 		Assert.Equal(3, Calc.PotionHP);
 		Assert.Equal("3", Play.Label("POTION_HP"));
+		Assert.EndsWith("GAME_OWNED [FFD700]3)", Item(Calc.Merchant_Potions, 1).myStats.text);
 		GameObject potion = Calc.Merchant_Potions[4];
 		Buy(potion);
 		Assert.Equal(potion, Calc.Inventory[3]);
@@ -128,6 +129,7 @@ public class ItemTests
 		Assert.EndsWith("[4169E1]" + item.sellPrice, Play.Label("ConfirmBoxLabel"));
 		Play.Run("click ConfirmButtonYes");
 		Assert.Equal(item.sellPrice, Calc.PlayerGold);
+		Assert.Equal("" + item.sellPrice, Play.Label("STATS_GOLD"));
 		Assert.Null(Calc.Inventory[2]);
 	}
 

@@ -165,6 +165,8 @@ public class WorldTests
 		Play.Run("wait 1");
 		Assert.True(mob.HP < 0);
 		Assert.Equal(40, calc.PlayerXP);
+		Play.Run("click BUTTON_CHARACTER");
+		Assert.Equal("40/400", Play.Label("STATS_XP"));
 	}
 
 	[Fact]
