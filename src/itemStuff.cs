@@ -86,9 +86,36 @@ public class itemStuff : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// A bag scroll that passes the rules its tooltip states is learned and used up: its level is
+	/// the player's at most, its prerequisite in its school is learned, a learnable spell is left
+	/// (two a player level) and the spell is below 20. A scroll that fails one stays as it is.
+	/// </summary>
+	void learnSpell (int slot) {
+		int spell = family - 100;
+		int[] required = {0, 0, 1, 2, 2, 4, 5, 5};
+		CheckLevel();
+		if (LEVEL > myCalc.PlayerLevel) return;
+		if (required[spell % 10] > 0 && myCalc.PlayerSpells[spell - spell % 10 + required[spell % 10]] < 1) return;
+		if (myCalc.PlayerLevel * 2 - myCalc.PlayerSpellsLearnt < 1) return;
+		if (myCalc.PlayerSpells[spell] > 19) return;
+		myCalc.PlayerSpells[spell]++;
+		myCalc.PlayerSpellsLearnt++;
+		GameObject.Find("level_spell_" + spell).GetComponent<UILabel>().text = "" + myCalc.PlayerSpells[spell];
+		myCalc.Inventory[slot] = null;
+		myCalc.activeItem = 0;
+		myCalc.activeItemFamily = 0;
+		GameObject.Find("INVENTORY_ACTIVE").GetComponent<UISprite>().enabled = false;
+		transform.parent = GameObject.Find("Trash").transform;
+		Destroy(gameObject);
+		myCalc.refreshMerchantState();
+		myCalc.refreshInventoryState(true);
+	}
+
+	/// <summary>
 	/// Selects the item for the drop and merchant buttons: activeItemFamily 1 bag, 2 stash, 4 to 7
-	/// the merchant stocks, activeItem its slot there. Stock the player cannot pay for is not
-	/// selected. At the enchanter the item is also put up for an upgrade, at no gem yet.
+	/// the merchant stocks, activeItem its slot there. A selected bag scroll clicked again is
+	/// learned. Stock the player cannot pay for is not selected. At the enchanter the item is also
+	/// put up for an upgrade, at no gem yet.
 	/// </summary>
 	void OnClick () {
 		if (myCalc.Hero.currentState == 9) {
@@ -100,6 +127,10 @@ public class itemStuff : MonoBehaviour {
 			int slot = System.Array.IndexOf(lists[i], gameObject);
 			if (slot > 0 && i > 1 && PRICE > myCalc.PlayerGold && family < 500) {
 				myCalc.activeItem = 0;
+				return;
+			}
+			if (slot > 0 && i == 0 && family > 110 && family < 150 && myCalc.activeItemFamily == 1 && myCalc.activeItem == slot) {
+				learnSpell(slot);
 				return;
 			}
 			if (slot > 0) {

@@ -354,4 +354,50 @@ public class ItemTests
 		Assert.Equal(2, potions.Length);
 		Assert.All(potions, p => Assert.Contains(p, new[] { "lootPotionHP", "lootPotionMana" }));
 	}
+
+	[Fact]
+	public void ABoughtScrollClickedAgainIsLearned()
+	{
+		Hero();
+		Calc.PlayerGold = 10000;
+		Enter("SHOP_SORCERER");
+		GameObject scroll = Calc.Merchant_Magic[1];
+		Assert.Equal(111, scroll.GetComponent<itemStuff>().family);
+		Buy(scroll);
+		Play.Run("click " + scroll.name);
+		Play.Run("click " + scroll.name);
+		Assert.Equal("2", Play.Label("level_spell_11"));
+		Assert.Null(Calc.Inventory[2]);
+		Assert.False(Play.Get<UISprite>("INVENTORY_ACTIVE").enabled);
+		Play.Run("key Escape");
+		Play.Run("click BUTTON_OPTIONS");
+		Play.Run("click BUTTON_SAVE");
+		Assert.Equal(2, PlayerPrefs.GetInt("SAVE1_62"));
+		Assert.Equal(2, PlayerPrefs.GetInt("SAVE1_1"));
+	}
+
+	[Fact]
+	public void AScrollIsLeftAboveThePlayersLevelWithoutItsPrerequisiteOrLearnableSpellsAndAtTwenty()
+	{
+		Hero();
+		Play.Run("click BUTTON_BACKPACK");
+		// Player level, spells learnt, level of spell 21, spell of the scroll.
+		int[][] cases = { new[] { 1, 1, 1, 22 }, new[] { 10, 1, 0, 22 }, new[] { 1, 2, 0, 21 }, new[] { 20, 1, 20, 21 } };
+		for (int i = 0; i < cases.Length; i++)
+		{
+			int[] c = cases[i];
+			Calc.PlayerLevel = c[0];
+			Calc.PlayerSpellsLearnt = c[1];
+			Calc.PlayerSpells[21] = c[2];
+			itemStuff scroll = Calc.generateItem(1, 1, 100, 100, 3, c[3], -1, 0, 0).GetComponent<itemStuff>();
+			scroll.invPosition = i + 2;
+			scroll.Init();
+			Play.Run("click " + scroll.name);
+			Play.Run("click " + scroll.name);
+			Assert.Equal(scroll.gameObject, Calc.Inventory[i + 2]);
+			Assert.Equal(c[2], Calc.PlayerSpells[21]);
+			Assert.Equal(0, Calc.PlayerSpells[22]);
+			Assert.Equal(c[1], Calc.PlayerSpellsLearnt);
+		}
+	}
 }
