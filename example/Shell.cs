@@ -70,11 +70,18 @@ public static class Shell
 	}
 
 	/// <summary>Delivers a UI event to an object as the UI camera does: a disabled button's collider
-	/// takes no events.</summary>
+	/// takes no events, nor does a widget parked off its camera's screen.</summary>
 	static bool Send(string name, string message, params object[] args)
 	{
 		GameObject go = Find(name);
 		if (go == null) return false;
+		Vector3 at = Vector3.zero;
+		for (Transform t = go.transform; t != null && !t.GetComponent<Camera>(); t = t.parent) at += t.localPosition;
+		if (Mathf.Abs(at.x) >= 1000 || Mathf.Abs(at.y) >= 1000)
+		{
+			Host.Print(name + " is off screen");
+			return false;
+		}
 		UIButton button = go.GetComponent<UIButton>();
 		if ((go.collider != null && !go.collider.enabled) || (button != null && !button.isEnabled))
 		{

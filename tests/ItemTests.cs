@@ -97,11 +97,13 @@ public class ItemTests
 		Buy(weapon);
 		Assert.Equal(weapon, Calc.Inventory[2]);
 		Assert.Equal(10000 - weapon.GetComponent<itemStuff>().PRICE, Calc.PlayerGold);
+		Play.Run("wait 0.5");
 		Play.Run("key Escape");
 		Enter("SHOP_POTION");
 		Buy(Calc.Merchant_Potions[1]);
 		Assert.Equal(3, Calc.PotionHP);
 		Assert.Equal("3", Play.Label("POTION_HP"));
+		Play.Run("wait 0.5");
 		Play.Run("key Escape");
 		Enter("SHOP_SORCERER");
 		GameObject scroll = Calc.Merchant_Magic[1];
@@ -150,6 +152,9 @@ public class ItemTests
 		Buy(weapon);
 		Assert.Equal(10000, Calc.PlayerGold);
 		Assert.DoesNotContain(weapon, Calc.Inventory);
+		Play.Run("wait 0.5");
+		Play.Run("key Escape");
+		Enter("SHOP_POTION");
 		Buy(Calc.Merchant_Potions[7]);
 		Assert.Equal(7, Calc.PotionMP);
 	}

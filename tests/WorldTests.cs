@@ -140,6 +140,7 @@ public class WorldTests
 	public void DraggingALearntSpellOntoAQuickSlotSelectsIt()
 	{
 		calculatrice calc = Enter("CHAPTER_1_TYPE_0", 1, ("SAVE1_72", 1));
+		Play.Run("click BUTTON_SPELLBOOK");
 		Play.Run("drag SpellIcon21 BOXBG1");
 		Assert.NotNull(GameObject.Find("SPELLCAST1"));
 		Assert.Equal(21, calc.Hero.SPELL1);
@@ -450,5 +451,14 @@ public class WorldTests
 		mob.takeDamages(200);
 		Assert.Equal(0, calc.PlayerXP);
 		Assert.Equal(1, calc.monsterKills);
+	}
+
+	[Fact]
+	public void ATeleporterButtonTakesNoClickBeforeTheTeleporterOpens()
+	{
+		Enter(Town, 0, ("SAVE1_23", 2), ("LEVELS_1_2", 3));
+		Assert.Equal("ButtonCh1L2 is off screen", Play.Run("click ButtonCh1L2").Trim());
+		Play.Run("wait 2");
+		Assert.Equal(Town, Application.loadedLevelName);
 	}
 }
