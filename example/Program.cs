@@ -12,5 +12,6 @@ public static class Program
 		{
 			Shell.Run(line);
 		}
+		UnityEngine.PlayerPrefs.Save();
 	}
 }

@@ -53,7 +53,7 @@ public static class Shell
 			case "stick": Moga_Input.Stick(Number(word[1]), Number(word[2])); Host.Step(); break;
 			case "wait": for (int i = (int)Math.Round(Number(arg) * 60); i > 0 && !Host.quitRequested; i--) Host.Step(); break;
 			case "load": Host.LoadScene(arg); Host.Step(); break;
-			case "quit": Host.quitRequested = true; break;
+			case "quit": Host.quitRequested = true; PlayerPrefs.Save(); break;
 			case "show": Show.Print(Find(arg)); break;
 			case "pref": Host.Print(arg + " = " + Show.Pref(arg)); break;
 			default: Host.Print("unknown command: " + word[0]); break;

@@ -182,11 +182,14 @@ public class GameTests
 	}
 
 	[Fact]
-	public void ForceQuitQuits()
+	public void ForceQuitQuitsAndTheOptionsAreKeptAtTheNextStart()
 	{
 		Play.Hero(Town);
 		Play.Run("click BUTTON_OPTIONS");
+		Play.Run("click 05_CAM_FAR");
 		Assert.Contains("quit", Play.Run("click BUTTON_FORCEQUIT"));
+		Play.Again(Town);
+		Assert.Contains("UICheckbox: checked", Play.Run("show 05_CAM_FAR"));
 	}
 
 	[Theory]

@@ -8,11 +8,13 @@ using Xunit;
 /// <summary>Starts a scene as the start does, with fresh saved values and a fixed random seed.</summary>
 static class Play
 {
+	static string prefsFile;
+
 	public static void Start(string scene, params (string key, object value)[] prefs)
 	{
 		Host.Out = TextWriter.Null;
 		Host.quitRequested = false;
-		Host.LoadPrefs(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+		Host.LoadPrefs(prefsFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
 		Random.seed = 1;
 		Host.ResetClock();
 		Time.timeScale = 1;
@@ -31,6 +33,15 @@ static class Play
 	{
 		float now = (System.DateTime.Now.Ticks - 621355968000000000) / 10000000;
 		Start(scene, new[] { ("LOADCHAR", (object)1), ("SAVE1_GENDER", 2), ("SAVE1_CHARNAME", "Conan"), ("STORY1_0", 1), ("DATA000", now) }.Concat(prefs).ToArray());
+		Run("wait 1");
+	}
+
+	/// <summary>The next start of the game after a quit: the saved values read again from their file.</summary>
+	public static void Again(string scene)
+	{
+		Host.quitRequested = false;
+		Host.LoadPrefs(prefsFile);
+		Shell.Start(scene);
 		Run("wait 1");
 	}
 

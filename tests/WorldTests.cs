@@ -416,8 +416,9 @@ public class WorldTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("open URL: http://www.amazon.com/", Play.Run("click ConfirmButtonYes"));
 		Assert.Equal(1, PlayerPrefs.GetInt("REVIEWED"));
-		Play.Run("load " + Town);
-		Play.Run("wait 2");
+		Play.Run("quit");
+		Play.Again(Town);
+		Play.Run("wait 1");
 		Assert.Equal(-3000, Play.At("UIConfirmBox").x);
 	}
 

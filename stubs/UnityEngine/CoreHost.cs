@@ -301,7 +301,7 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; }
 		public static void LoadLevel(string name) { Host.RequestLevel(name); }
-		public static void Quit() { Host.quitRequested = true; Host.Print("quit"); }
+		public static void Quit() { Host.quitRequested = true; PlayerPrefs.Save(); Host.Print("quit"); }
 		public static void OpenURL(string url) { Host.Print("open URL: " + url); }
 	}
 
@@ -347,6 +347,7 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static void Save()
 		{
+			if (values == null) return;
 			File.WriteAllLines(path, Values.Select(p => p.Key + "\t" + (p.Value is int ? "i" : p.Value is float ? "f" : "s") + "\t"
 				+ (p.Value is float f ? f.ToString("R", CultureInfo.InvariantCulture) : p.Value.ToString().Replace("\n", "\\n"))));
 		}
