@@ -1,4 +1,5 @@
-// Stand-in for the Unity 4 engine (UnityEngine): float maths, seedable random numbers, colours.
+// Stand-in for the Unity 4 engine (UnityEngine): float maths, random numbers seeded from the clock
+// at start (or as set), colours.
 using System;
 
 namespace UnityEngine
@@ -19,8 +20,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static int current;
-		static System.Random generator = new System.Random(0);
+		static int current = (int)DateTime.Now.Ticks;
+		static System.Random generator = new System.Random(current);
 
 		public static int seed
 		{
