@@ -50,6 +50,7 @@ public static class Shell
 				Host.Step();
 				break;
 			case "key": Moga_Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Host.Step(); break;
+			case "pad": Moga_ControllerManager.controllerConnected = true; break;
 			case "stick": Moga_Input.Stick(Number(word[1]), Number(word[2])); Host.Step(); break;
 			case "wait": for (int i = (int)Math.Round(Number(arg) * 60); i > 0 && !Host.quitRequested; i--) Host.Step(); break;
 			case "load": Host.LoadScene(arg); Host.Step(); break;

@@ -19,6 +19,7 @@ static class Play
 		Host.ResetClock();
 		Time.timeScale = 1;
 		Unibiller.answerPaid = false;
+		Moga_ControllerManager.controllerConnected = false;
 		foreach (var (key, value) in prefs)
 		{
 			if (value is int i) PlayerPrefs.SetInt(key, i);

@@ -455,6 +455,23 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void AConnectedPadMovesTheHeroAndItsButtonSwitchesTheTarget()
+	{
+		calculatrice calc = Enter("CHAPTER_1_TYPE_0");
+		Play.Run("pad");
+		Play.Run("wait 3");
+		Play.Run("stick 1 0");
+		Play.Run("wait 0.5");
+		Play.Run("stick 0 0");
+		Assert.True(Distance("Hero", Vector3.zero) > 1);
+		Play.Run("click BUTTON_TARGET");
+		GameObject first = calc.Hero.Attacked;
+		Play.Run("key Joystick1Button0");
+		Play.Run("wait 0.1");
+		Assert.NotSame(first, calc.Hero.Attacked);
+	}
+
+	[Fact]
 	public void ATeleporterButtonTakesNoClickBeforeTheTeleporterOpens()
 	{
 		Enter(Town, 0, ("SAVE1_23", 2), ("LEVELS_1_2", 3));
