@@ -45,8 +45,8 @@ public static class Shell
 				Host.Step();
 				break;
 			case "tap":
-				GameObject target = Find(arg);
-				if (target != null) Moga_Input.Tap(Camera.main.WorldToScreenPoint(target.transform.position));
+				if (word.Length > 2) Moga_Input.Tap(Camera.main.WorldToScreenPoint(new Vector3(Number(word[1]), 0, Number(word[2]))));
+				else if (Find(arg) is GameObject target) Moga_Input.Tap(Camera.main.WorldToScreenPoint(target.transform.position));
 				Host.Step();
 				break;
 			case "key": Moga_Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Host.Step(); break;

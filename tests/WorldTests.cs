@@ -35,9 +35,9 @@ public class WorldTests
 	public void TappingTheFloorWalksTheHeroThere()
 	{
 		Enter("CHAPTER_1_TYPE_0");
-		Play.Run("tap SPAWN_FROMDOWN");
-		Play.Run("wait 9");
-		Assert.True(Distance("Hero", "SPAWN_FROMDOWN") < 0.5f);
+		Play.Run("tap 3 2");
+		Play.Run("wait 3");
+		Assert.True(Distance("Hero", new Vector3(3, 0, 2)) < 0.5f);
 	}
 
 	[Fact]
