@@ -8,7 +8,9 @@ public static class Show
 	public static void Print(GameObject go)
 	{
 		if (go == null) return;
-		Host.Print(go.name + ": active " + go.activeInHierarchy + ", at " + go.transform.localPosition);
+		Transform t = go.transform;
+		Host.Print(go.name + ": active " + go.activeInHierarchy + ", at " + t.localPosition
+			+ (t.localEulerAngles != Vector3.zero ? ", turned " + t.localEulerAngles : "") + (t.localScale != Vector3.one ? ", scale " + t.localScale : ""));
 		foreach (Component c in go.GetComponents<Component>())
 		{
 			string state = State(c);
@@ -27,6 +29,8 @@ public static class Show
 			case UICheckbox x: return x.isChecked ? "checked" : "unchecked";
 			case Animation a: return "playing " + (a.playing ?? "nothing");
 			case Animator a: return string.Join(", ", a.floats.Select(p => p.Key + " " + p.Value.ToString(CultureInfo.InvariantCulture)));
+			case Renderer r: return r.enabled ? "shown" : "hidden";
+			case AudioSource a: return a.mute ? "muted" : "sound on";
 			case KGFMapSystem m: return "minimap " + (m.minimapEnabled ? "on" : "off");
 			case Transform _: return null;
 			default: return "";

@@ -245,4 +245,17 @@ public class GameTests
 		Assert.Equal(turned + 24, Play.Get<Transform>("exclamationSmith").localEulerAngles.y, 1);
 		Assert.NotEqual(size, Play.Get<Transform>("Fountain").localScale);
 	}
+
+	[Fact]
+	public void ShowTellsWhatTheSoundAndQualityOptionsAndTheDecorationsChange()
+	{
+		Play.Hero(Town);
+		Assert.Contains(", turned (0.0, ", Play.Run("show exclamationSmith"));
+		Assert.Contains("Renderer: hidden", Play.Run("show Plant1"));
+		Play.Run("click BUTTON_OPTIONS");
+		Play.Run("click 04_QUALITY_HIGH");
+		Play.Run("click 02_SOUND");
+		Assert.Contains("Renderer: shown", Play.Run("show Plant1"));
+		Assert.Contains("AudioSource: muted", Play.Run("show AUDIO_EFFECTS"));
+	}
 }
