@@ -123,7 +123,7 @@ public class FrontEndTests
 	public void BackAppliesTheSavedLanguageAndReturnsToTheTitle()
 	{
 		Play.Start("CHAPTER_2", ("Langue", "Francais"));
-		Assert.Equal("Francais", Localization.instance.currentLanguage);
+		Assert.Contains("language: Francais", Play.Run("load CHAPTER_2"));
 		Play.Run("press Back");
 		Assert.Equal("title", Application.loadedLevelName);
 	}

@@ -8,7 +8,8 @@ public class Localization : MonoBehaviour
 	/// (DontDestroyOnLoad) does.</summary>
 	public static Localization instance { get; } = new Localization();
 
-	public string currentLanguage { get; set; }
+	/// <summary>Printed when set, as a scene load is.</summary>
+	public string currentLanguage { set { Host.Print("language: " + value); } }
 
 	public string Get(string key) { return key; }
 }
