@@ -1,12 +1,10 @@
 // Stand-in for Sound Manager Pro (antilunchbox): the music of each level ("connections"), its
-// volume and mute. Nothing is played; the state is kept for the host and a change of music printed.
+// volume and mute. Nothing is played; a change of music is printed.
 using UnityEngine;
 
 public class SoundManager : MonoBehaviour
 {
 	public static string currentConnection { get; private set; }
-	public static float volumeMusic { get; private set; } = 1f;
-	public static bool musicMuted { get; private set; }
 
 	public static void PlayConnection(string levelName, bool syncPlaybackTime = false, int trackNumber = 0)
 	{
@@ -15,7 +13,7 @@ public class SoundManager : MonoBehaviour
 		Host.Print("music: " + levelName);
 	}
 
-	public static void SetVolumeMusic(float setVolume) { volumeMusic = setVolume; }
+	public static void SetVolumeMusic(float setVolume) { }
 
-	public static bool MuteMusic(bool toggle) { return musicMuted = toggle; }
+	public static bool MuteMusic(bool toggle) { return toggle; }
 }

@@ -9,12 +9,10 @@ public static class Unibiller
 	public static bool answerPaid;
 
 	public static event Action<string> onPurchaseComplete;
-	public static event Action<string> onPurchaseFailed;
 
 	public static void initiatePurchase(string productId)
 	{
 		Host.Print("purchase " + productId + ": " + (answerPaid ? "paid" : "not paid"));
 		if (answerPaid) onPurchaseComplete?.Invoke(productId);
-		else onPurchaseFailed?.Invoke(productId);
 	}
 }

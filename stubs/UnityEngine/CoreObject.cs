@@ -1,6 +1,6 @@
 // Stand-in for the Unity 4 engine (UnityEngine): Object, GameObject, Component and Behaviour.
 // The engine is the host that loads the game's scripts; it is not rebuilt. This keeps only what
-// the scripts call, with the behaviour they rely on (see README and DESIGN.md §2).
+// the scripts call, with the behaviour they rely on (see README).
 using System;
 using System.Collections.Generic;
 using System.Linq;

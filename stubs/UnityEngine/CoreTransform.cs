@@ -68,7 +68,6 @@ namespace UnityEngine
 			if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, Vector3.up);
 		}
 
-		public int childCount { get { return children.Count; } }
 		public Transform Find(string name)
 		{
 			Transform t = this;

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static int CeilToInt(float f) { return (int)MathF.Ceiling(f); }
 		public static float Floor(float f) { return MathF.Floor(f); }
 		public static float Round(float f) { return MathF.Round(f); }
-		public static int RoundToInt(float f) { return (int)MathF.Round(f); }
 		public static float Pow(float f, float p) { return MathF.Pow(f, p); }
 		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Cos(float f) { return MathF.Cos(f); }

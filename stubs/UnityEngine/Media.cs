@@ -7,19 +7,16 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public bool mute { get; set; }
-		/// <summary>The last clip played, for the host to show.</summary>
-		public AudioClip lastClip { get; private set; }
 
-		public void PlayOneShot(AudioClip clip) { lastClip = clip; }
+		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool enableEmission { get; set; } = true;
-		public bool isPlaying { get; private set; }
 
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class ParticleEmitter : Component
