@@ -104,7 +104,9 @@ public class FrontEndTests
 	public void BestiaryShowsTheLoaderAndOpensTheFirstChapter()
 	{
 		Play.Start("title");
+		Transform loader = Play.Get<Transform>("Loader");
 		Play.Run("press Bestiary");
+		Assert.Equal(Vector3.zero, loader.localPosition);
 		Assert.Equal("CHAPTER_1", Application.loadedLevelName);
 	}
 

@@ -196,8 +196,8 @@ public class GameTests
 	[InlineData("01_MUSIC", "CONFIG_MUSIC", 1, "01_MUSIC", "fantasy_toggle_off")]
 	[InlineData("04_QUALITY_LOW", "CONFIG_QUALITY", -1, "04_QUALITY_LOW", "fantasy_toggle_on")]
 	[InlineData("04_QUALITY_HIGH", "CONFIG_QUALITY", 1, "04_QUALITY_HIGH", "fantasy_toggle_on")]
-	[InlineData("05_CAM_FAR", "CONFIG_CAMERA", 1, "05_CAM_FAR", "checked")]
-	[InlineData("03_CONTROL_JOYSTICK", "CONFIG_CONTROL", 1, "03_CONTROL_JOYSTICK", "checked")]
+	[InlineData("05_CAM_FAR", "CONFIG_CAMERA", 1, "05_CAM_FAR", ": checked")]
+	[InlineData("03_CONTROL_JOYSTICK", "CONFIG_CONTROL", 1, "03_CONTROL_JOYSTICK", ": checked")]
 	[InlineData("05_BARRES_UP", "BARRE_POSITION", 1, "HP_Base", "at (400.0")]
 	[InlineData("08_TARGETBARRELS", "CONFIG_AUTOBARILS", 1, "08_TARGETBARRELS", "fantasy_toggle_off")]
 	public void AnOptionIsSavedAndAppliedAgainAtTheNextStart(string button, string key, int value, string shown, string state)

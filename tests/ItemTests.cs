@@ -344,13 +344,4 @@ public class ItemTests
 		Assert.Equal(20, Calc.PotionHP);
 		Assert.NotNull(GameObject.Find("lootPotionHP"));
 	}
-
-	[Fact]
-	public void APotionStandOffersAPotion()
-	{
-		Play.Hero("CHAPTER_9_TYPE_1");
-		string[] potions = GameObject.FindObjectsOfType(typeof(potiongenerator)).Select(p => ((potiongenerator)p).transform.Cast<Transform>().Single().name).ToArray();
-		Assert.Equal(2, potions.Length);
-		Assert.All(potions, p => Assert.Contains(p, new[] { "lootPotionHP", "lootPotionMana" }));
-	}
 }

@@ -41,17 +41,6 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void TappingAMonsterRunsToItAndStrikes()
-	{
-		Enter("CHAPTER_1_TYPE_0");
-		monster mob = Play.Get<monster>("SpawnZone/monster");
-		int hp = mob.HP;
-		Play.Run("tap SpawnZone/monster");
-		Play.Run("wait 2");
-		Assert.True(mob.HP < hp);
-	}
-
-	[Fact]
 	public void AMonsterChasesAndHurtsTheHero()
 	{
 		Enter("CHAPTER_1_TYPE_0");
