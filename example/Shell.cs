@@ -45,15 +45,16 @@ public static class Shell
 				Host.Step();
 				break;
 			case "tap":
-				GameObject target = Find(arg);
-				if (target != null) Moga_Input.Tap(Camera.main.WorldToScreenPoint(target.transform.position));
+				if (word.Length > 2) Moga_Input.Tap(Camera.main.WorldToScreenPoint(new Vector3(Number(word[1]), 0, Number(word[2]))));
+				else if (Find(arg) is GameObject target) Moga_Input.Tap(Camera.main.WorldToScreenPoint(target.transform.position));
 				Host.Step();
 				break;
 			case "key": Moga_Input.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Host.Step(); break;
+			case "pad": Moga_ControllerManager.controllerConnected = true; break;
 			case "stick": Moga_Input.Stick(Number(word[1]), Number(word[2])); Host.Step(); break;
 			case "wait": for (int i = (int)Math.Round(Number(arg) * 60); i > 0 && !Host.quitRequested; i--) Host.Step(); break;
 			case "load": Host.LoadScene(arg); Host.Step(); break;
-			case "quit": Host.quitRequested = true; break;
+			case "quit": Host.quitRequested = true; PlayerPrefs.Save(); break;
 			case "show": Show.Print(Find(arg)); break;
 			case "pref": Host.Print(arg + " = " + Show.Pref(arg)); break;
 			default: Host.Print("unknown command: " + word[0]); break;
@@ -70,11 +71,18 @@ public static class Shell
 	}
 
 	/// <summary>Delivers a UI event to an object as the UI camera does: a disabled button's collider
-	/// takes no events.</summary>
+	/// takes no events, nor does a widget parked off its camera's screen.</summary>
 	static bool Send(string name, string message, params object[] args)
 	{
 		GameObject go = Find(name);
 		if (go == null) return false;
+		Vector3 at = Vector3.zero;
+		for (Transform t = go.transform; t != null && !t.GetComponent<Camera>(); t = t.parent) at += t.localPosition;
+		if (Mathf.Abs(at.x) >= 1000 || Mathf.Abs(at.y) >= 1000)
+		{
+			Host.Print(name + " is off screen");
+			return false;
+		}
 		UIButton button = go.GetComponent<UIButton>();
 		if ((go.collider != null && !go.collider.enabled) || (button != null && !button.isEnabled))
 		{

@@ -104,7 +104,9 @@ public class FrontEndTests
 	public void BestiaryShowsTheLoaderAndOpensTheFirstChapter()
 	{
 		Play.Start("title");
+		Transform loader = Play.Get<Transform>("Loader");
 		Play.Run("press Bestiary");
+		Assert.Equal(Vector3.zero, loader.localPosition);
 		Assert.Equal("CHAPTER_1", Application.loadedLevelName);
 	}
 
@@ -123,7 +125,7 @@ public class FrontEndTests
 	public void BackAppliesTheSavedLanguageAndReturnsToTheTitle()
 	{
 		Play.Start("CHAPTER_2", ("Langue", "Francais"));
-		Assert.Equal("Francais", Localization.instance.currentLanguage);
+		Assert.Contains("language: Francais", Play.Run("load CHAPTER_2"));
 		Play.Run("press Back");
 		Assert.Equal("title", Application.loadedLevelName);
 	}

@@ -182,19 +182,22 @@ public class GameTests
 	}
 
 	[Fact]
-	public void ForceQuitQuits()
+	public void ForceQuitQuitsAndTheOptionsAreKeptAtTheNextStart()
 	{
 		Play.Hero(Town);
 		Play.Run("click BUTTON_OPTIONS");
+		Play.Run("click 05_CAM_FAR");
 		Assert.Contains("quit", Play.Run("click BUTTON_FORCEQUIT"));
+		Play.Again(Town);
+		Assert.Contains("UICheckbox: checked", Play.Run("show 05_CAM_FAR"));
 	}
 
 	[Theory]
 	[InlineData("01_MUSIC", "CONFIG_MUSIC", 1, "01_MUSIC", "fantasy_toggle_off")]
 	[InlineData("04_QUALITY_LOW", "CONFIG_QUALITY", -1, "04_QUALITY_LOW", "fantasy_toggle_on")]
 	[InlineData("04_QUALITY_HIGH", "CONFIG_QUALITY", 1, "04_QUALITY_HIGH", "fantasy_toggle_on")]
-	[InlineData("05_CAM_FAR", "CONFIG_CAMERA", 1, "05_CAM_FAR", "checked")]
-	[InlineData("03_CONTROL_JOYSTICK", "CONFIG_CONTROL", 1, "03_CONTROL_JOYSTICK", "checked")]
+	[InlineData("05_CAM_FAR", "CONFIG_CAMERA", 1, "05_CAM_FAR", ": checked")]
+	[InlineData("03_CONTROL_JOYSTICK", "CONFIG_CONTROL", 1, "03_CONTROL_JOYSTICK", ": checked")]
 	[InlineData("05_BARRES_UP", "BARRE_POSITION", 1, "HP_Base", "at (400.0")]
 	[InlineData("08_TARGETBARRELS", "CONFIG_AUTOBARILS", 1, "08_TARGETBARRELS", "fantasy_toggle_off")]
 	public void AnOptionIsSavedAndAppliedAgainAtTheNextStart(string button, string key, int value, string shown, string state)
@@ -241,5 +244,18 @@ public class GameTests
 		Play.Run("wait 1");
 		Assert.Equal(turned + 24, Play.Get<Transform>("exclamationSmith").localEulerAngles.y, 1);
 		Assert.NotEqual(size, Play.Get<Transform>("Fountain").localScale);
+	}
+
+	[Fact]
+	public void ShowTellsWhatTheSoundAndQualityOptionsAndTheDecorationsChange()
+	{
+		Play.Hero(Town);
+		Assert.Contains(", turned (0.0, ", Play.Run("show exclamationSmith"));
+		Assert.Contains("Renderer: hidden", Play.Run("show Plant1"));
+		Play.Run("click BUTTON_OPTIONS");
+		Play.Run("click 04_QUALITY_HIGH");
+		Play.Run("click 02_SOUND");
+		Assert.Contains("Renderer: shown", Play.Run("show Plant1"));
+		Assert.Contains("AudioSource: muted", Play.Run("show AUDIO_EFFECTS"));
 	}
 }

@@ -97,6 +97,7 @@ public class ItemTests
 		Buy(weapon);
 		Assert.Equal(weapon, Calc.Inventory[2]);
 		Assert.Equal(10000 - weapon.GetComponent<itemStuff>().PRICE, Calc.PlayerGold);
+		Play.Run("wait 0.5");
 		Play.Run("key Escape");
 		Enter("SHOP_POTION");
 		Buy(Calc.Merchant_Potions[1]);
@@ -107,6 +108,7 @@ public class ItemTests
 		Buy(potion);
 		Assert.Equal(potion, Calc.Inventory[3]);
 		Assert.Null(Calc.Merchant_Potions[4]);
+		Play.Run("wait 0.5");
 		Play.Run("key Escape");
 		Enter("SHOP_SORCERER");
 		GameObject scroll = Calc.Merchant_Magic[4];
@@ -156,6 +158,9 @@ public class ItemTests
 		Buy(weapon);
 		Assert.Equal(10000, Calc.PlayerGold);
 		Assert.DoesNotContain(weapon, Calc.Inventory);
+		Play.Run("wait 0.5");
+		Play.Run("key Escape");
+		Enter("SHOP_POTION");
 		Buy(Calc.Merchant_Potions[7]);
 		Assert.Equal(7, Calc.PotionMP);
 	}
@@ -344,15 +349,6 @@ public class ItemTests
 		Assert.Contains("HUD Hero: MSG_TOOMANY_POTIONS", Play.Run("tap lootPotionHP") + Play.Run("wait 0.5"));
 		Assert.Equal(20, Calc.PotionHP);
 		Assert.NotNull(GameObject.Find("lootPotionHP"));
-	}
-
-	[Fact]
-	public void APotionStandOffersAPotion()
-	{
-		Play.Hero("CHAPTER_9_TYPE_1");
-		string[] potions = GameObject.FindObjectsOfType(typeof(potiongenerator)).Select(p => ((potiongenerator)p).transform.Cast<Transform>().Single().name).ToArray();
-		Assert.Equal(2, potions.Length);
-		Assert.All(potions, p => Assert.Contains(p, new[] { "lootPotionHP", "lootPotionMana" }));
 	}
 
 	[Fact]

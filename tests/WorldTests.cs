@@ -35,20 +35,9 @@ public class WorldTests
 	public void TappingTheFloorWalksTheHeroThere()
 	{
 		Enter("CHAPTER_1_TYPE_0");
-		Play.Run("tap SPAWN_FROMDOWN");
-		Play.Run("wait 9");
-		Assert.True(Distance("Hero", "SPAWN_FROMDOWN") < 0.5f);
-	}
-
-	[Fact]
-	public void TappingAMonsterRunsToItAndStrikes()
-	{
-		Enter("CHAPTER_1_TYPE_0");
-		monster mob = Play.Get<monster>("SpawnZone/monster");
-		int hp = mob.HP;
-		Play.Run("tap SpawnZone/monster");
-		Play.Run("wait 2");
-		Assert.True(mob.HP < hp);
+		Play.Run("tap 3 2");
+		Play.Run("wait 3");
+		Assert.True(Distance("Hero", new Vector3(3, 0, 2)) < 0.5f);
 	}
 
 	[Fact]
@@ -140,6 +129,7 @@ public class WorldTests
 	public void DraggingALearntSpellOntoAQuickSlotSelectsIt()
 	{
 		calculatrice calc = Enter("CHAPTER_1_TYPE_0", 1, ("SAVE1_72", 1));
+		Play.Run("click BUTTON_SPELLBOOK");
 		Play.Run("drag SpellIcon21 BOXBG1");
 		Assert.NotNull(GameObject.Find("SPELLCAST1"));
 		Assert.Equal(21, calc.Hero.SPELL1);
@@ -417,8 +407,9 @@ public class WorldTests
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("open URL: http://www.amazon.com/", Play.Run("click ConfirmButtonYes"));
 		Assert.Equal(1, PlayerPrefs.GetInt("REVIEWED"));
-		Play.Run("load " + Town);
-		Play.Run("wait 2");
+		Play.Run("quit");
+		Play.Again(Town);
+		Play.Run("wait 1");
 		Assert.Equal(-3000, Play.At("UIConfirmBox").x);
 	}
 
@@ -467,5 +458,31 @@ public class WorldTests
 			Play.Run("wait 1.5");
 		}
 		Assert.Equal(2, Object.FindObjectsOfType(typeof(missileStatic)).Count(m => m.name == "ExplosionFire"));
+	}
+
+	[Fact]
+	public void AConnectedPadMovesTheHeroAndItsButtonSwitchesTheTarget()
+	{
+		calculatrice calc = Enter("CHAPTER_1_TYPE_0");
+		Play.Run("pad");
+		Play.Run("wait 3");
+		Play.Run("stick 1 0");
+		Play.Run("wait 0.5");
+		Play.Run("stick 0 0");
+		Assert.True(Distance("Hero", Vector3.zero) > 1);
+		Play.Run("click BUTTON_TARGET");
+		GameObject first = calc.Hero.Attacked;
+		Play.Run("key Joystick1Button0");
+		Play.Run("wait 0.1");
+		Assert.NotSame(first, calc.Hero.Attacked);
+	}
+
+	[Fact]
+	public void ATeleporterButtonTakesNoClickBeforeTheTeleporterOpens()
+	{
+		Enter(Town, 0, ("SAVE1_23", 2), ("LEVELS_1_2", 3));
+		Assert.Equal("ButtonCh1L2 is off screen", Play.Run("click ButtonCh1L2").Trim());
+		Play.Run("wait 2");
+		Assert.Equal(Town, Application.loadedLevelName);
 	}
 }

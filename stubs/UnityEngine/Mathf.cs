@@ -1,4 +1,5 @@
-// Stand-in for the Unity 4 engine (UnityEngine): float maths, seedable random numbers, colours.
+// Stand-in for the Unity 4 engine (UnityEngine): float maths, random numbers seeded from the clock
+// at start (or as set), colours.
 using System;
 
 namespace UnityEngine
@@ -10,7 +11,6 @@ namespace UnityEngine
 		public static int CeilToInt(float f) { return (int)MathF.Ceiling(f); }
 		public static float Floor(float f) { return MathF.Floor(f); }
 		public static float Round(float f) { return MathF.Round(f); }
-		public static int RoundToInt(float f) { return (int)MathF.Round(f); }
 		public static float Pow(float f, float p) { return MathF.Pow(f, p); }
 		public static float Sin(float f) { return MathF.Sin(f); }
 		public static float Cos(float f) { return MathF.Cos(f); }
@@ -19,8 +19,8 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static int current;
-		static System.Random generator = new System.Random(0);
+		static int current = (int)DateTime.Now.Ticks;
+		static System.Random generator = new System.Random(current);
 
 		public static int seed
 		{
