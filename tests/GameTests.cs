@@ -255,6 +255,7 @@ public class GameTests
 		Play.Run("click BUTTON_OPTIONS");
 		Play.Run("click 04_QUALITY_HIGH");
 		Play.Run("click 02_SOUND");
+		Assert.Contains("music: muted", Play.Run("click 01_MUSIC"));
 		Assert.Contains("Renderer: shown", Play.Run("show Plant1"));
 		Assert.Contains("AudioSource: muted", Play.Run("show AUDIO_EFFECTS"));
 	}

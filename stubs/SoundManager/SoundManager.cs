@@ -1,5 +1,5 @@
 // Stand-in for Sound Manager Pro (antilunchbox): the music of each level ("connections"), its
-// volume and mute. Nothing is played; a change of music is printed.
+// volume and mute. Nothing is played; a change of music and its mute are printed.
 using UnityEngine;
 
 public class SoundManager : MonoBehaviour
@@ -15,5 +15,5 @@ public class SoundManager : MonoBehaviour
 
 	public static void SetVolumeMusic(float setVolume) { }
 
-	public static bool MuteMusic(bool toggle) { return toggle; }
+	public static bool MuteMusic(bool toggle) { Host.Print("music: " + (toggle ? "muted" : "on")); return toggle; }
 }
