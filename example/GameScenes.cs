@@ -279,7 +279,8 @@ public static partial class Scenes
 		for (int m = 1; m < 3; m++)
 		{
 			int mode = m;
-			Add<SendOnClick>(Button(m == 1 ? "BUTTON_BUY" : "BUTTON_SELL", merchant, typeof(buttonMerchant)), c => { c.function = "startBuy"; c.value = mode; });
+			GameObject b = Button(m == 1 ? "BUTTON_BUY" : "BUTTON_SELL", merchant, typeof(buttonMerchant));
+			Add<buttonGenericValue>(b, c => { c.target = b; c.function = "startBuy"; c.value = mode; });
 		}
 		Many<UILabel>(merchant, "MERCHANT_NAME MERCHANT_JOB SPELLS_MERCHANT_AVAILABILITY");
 		foreach (GameObject w in new[] { inventory, stash, merchant })
@@ -319,10 +320,11 @@ public static partial class Scenes
 				Add<UILabel>(Obj("level_spell_" + spell, icon));
 			}
 		}
+		GameObject[] tiers = new GameObject[5];
 		for (int i = 1; i < 5; i++)
 		{
 			Add<UILabel>(Obj("LV" + i + "Label", arena));
-			Button("LV" + i + "Play", arena);
+			tiers[i] = Button("LV" + i + "Play", arena);
 		}
 		for (int c = 1; c < 4; c++)
 		{
@@ -374,6 +376,11 @@ public static partial class Scenes
 		control.HUDTarget = over;
 		control.distanceReference = hero.transform;
 		control.heroSounds = Enumerable.Range(0, 101).Select(i => new AudioClip { name = "heroSound" + i }).ToArray();
+		for (int i = 1; i < 5; i++)
+		{
+			int tier = i;
+			Add<buttonGenericValue>(tiers[i], b => { b.target = hero; b.function = "goArena"; b.value = tier; });
+		}
 	}
 
 	/// <summary>The home town: three entries, the shops with their merchants and cameras, the quest
@@ -479,14 +486,4 @@ public static partial class Scenes
 			a.difficulty = tier; a.levelName = "Arena " + tier;
 		});
 	}
-}
-
-/// <summary>The editor's wiring of a button to a game method that takes a number (the merchant's
-/// startBuy): a click sends it to the button's own scripts with that number.</summary>
-public class SendOnClick : MonoBehaviour
-{
-	public string function;
-	public int value;
-
-	void OnClick() { SendMessage(function, value); }
 }
