@@ -257,6 +257,9 @@ public static partial class Scenes
 
 		Add<UILabel>(Obj("Story_Label", story));
 		Button("BUTTON_STORY_CLOSE", story, typeof(closeStory));
+		Button("BUTTON_INVENTORY_CLOSE", inventory, typeof(closeStory));
+		Button("BUTTON_SKILLS_CLOSE", skills, typeof(closeStory));
+		Button("BUTTON_STATS_CLOSE", statistics, typeof(closeStory));
 		Many<UISprite>(story, "QUEST1ON QUEST2ON QUEST3ON QUEST4ON");
 		Many<UILabel>(box, "ConfirmBoxTitle ConfirmBoxLabel");
 		foreach (string n in new[] { "ConfirmButtonYes", "ConfirmButtonNo", "ConfirmButtonClose" })

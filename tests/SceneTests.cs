@@ -20,4 +20,22 @@ public class SceneTests
 		Assert.Equal("CHAPTER_9_TYPE_1", Application.loadedLevelName);
 		Assert.Equal(90, Play.Calc.PlayerGold);
 	}
+
+	[Fact]
+	public void TheCharacterSheetBagAndSpellBookCloseAndFreeTheHero()
+	{
+		Play.Hero(Town);
+		foreach (string w in new[] { "CHARACTER:UIStats:STATS", "BACKPACK:UIInventory:INVENTORY", "SPELLBOOK:UISkills:SKILLS" })
+		{
+			string[] n = w.Split(':');
+			Play.Run("click BUTTON_" + n[0]);
+			Assert.NotEqual(-3000, Play.At(n[1]).x);
+			Assert.Equal(0, Time.timeScale);
+			Play.Run("click BUTTON_" + n[2] + "_CLOSE");
+			Assert.Equal(-3000, Play.At(n[1]).x);
+			Assert.Equal(Vector3.zero, Play.At("UIMain"));
+			Assert.Equal(1, Time.timeScale);
+			Assert.Equal(0, Play.Calc.Hero.currentState);
+		}
+	}
 }
