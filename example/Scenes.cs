@@ -82,7 +82,8 @@ public static partial class Scenes
 		Add<title>(camera);
 		Add<unibil>(camera);
 		GameObject ui = Obj("UI", camera);
-		Panel("UIOptions", ui, 0, 1000);
+		GameObject options = Panel("UIOptions", ui, 0, 1000);
+		Add<buttonGenericClick>(Button("OptionsClose", options), g => { g.target = camera; g.function = "hideAll"; });
 		Panel("UIUpdate", ui, 0, 1000);
 		Panel("UICredits", ui, 0, 1000);
 		Loader(ui);

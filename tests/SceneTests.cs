@@ -38,4 +38,18 @@ public class SceneTests
 			Assert.Equal(0, Play.Calc.Hero.currentState);
 		}
 	}
+
+	[Fact]
+	public void TheTitlesOptionsCloseAndThenPlayGoesOn()
+	{
+		Play.Start("title");
+		Play.Run("click Options");
+		Play.Run("wait 1");
+		Play.Run("click OptionsClose");
+		Play.Run("wait 1");
+		Assert.Equal(1000, Play.At("UIOptions").y);
+		Play.Run("click Play");
+		Play.Run("wait 0.2");
+		Assert.Equal("charselection", Application.loadedLevelName);
+	}
 }
