@@ -126,20 +126,20 @@ public static partial class Scenes
 	}
 
 	/// <summary>A bestiary chapter: its tabs, the back button and the chapter's models, shown only
-	/// once their boss was beaten (fight_N).</summary>
+	/// once the chapter's boss (levels 4, 8, 12, 13) was beaten (fight_N).</summary>
 	static void Bestiary(int chapter)
 	{
 		GameObject ui = Obj("UI", UIRoot());
 		for (int i = 1; i <= 4; i++)
 		{
 			int n = i;
-			Add<button_chapter>(Button("Chapter" + n, ui), b => { b.chapter = n; b.available = n < 4; });
+			Add<button_chapter>(Button("Chapter" + n, ui), b => { b.chapter = n; b.available = true; });
 		}
 		Button("Back", ui, typeof(button_back));
 		GameObject models = Obj("Models", null, 0, 0, 5);
 		for (int i = 1; i <= 3; i++)
 		{
-			int required = (chapter - 1) * 3 + i;
+			int required = chapter < 4 ? chapter * 4 : 13;
 			GameObject model = Obj("Model" + i, models, i * 2 - 4, 0);
 			if (i == 3)
 			{

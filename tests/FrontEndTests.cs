@@ -109,12 +109,11 @@ public class FrontEndTests
 	}
 
 	[Fact]
-	public void AnUnavailableChapterTabIsDisabledAndAnAvailableOneLoads()
+	public void EachChapterTabLoadsItsChapter()
 	{
 		Play.Start("CHAPTER_1");
-		Assert.False(Play.Get<UIButton>("Chapter4").isEnabled);
-		Assert.Contains("Chapter4 is disabled", Play.Run("press Chapter4"));
-		Assert.Equal("CHAPTER_1", Application.loadedLevelName);
+		Play.Run("press Chapter4");
+		Assert.Equal("CHAPTER_4", Application.loadedLevelName);
 		Play.Run("press Chapter3");
 		Assert.Equal("CHAPTER_3", Application.loadedLevelName);
 	}
@@ -160,8 +159,8 @@ public class FrontEndTests
 	[Fact]
 	public void ABestiaryModelShowsOnlyOnceItsBossWasBeatenAndActsInTurns()
 	{
-		Play.Start("CHAPTER_1", ("fight_3", 1));
-		Assert.Null(GameObject.Find("Model2"));
+		Play.Start("CHAPTER_1", ("fight_4", 1));
+		Assert.NotNull(GameObject.Find("Model2"));
 		Play.Run("wait 1.1");
 		Assert.Equal("idle", Play.Get<Animation>("Model1").playing);
 		bool attacked = false, animated = false;
@@ -172,5 +171,8 @@ public class FrontEndTests
 			animated |= Play.Get<Animator>("Model3").floats["attack"] > 0 || Play.Get<Animator>("Model3").floats["hit"] > 0;
 		}
 		Assert.True(attacked && animated);
+		Play.Run("press Chapter2");
+		Play.Run("wait 0.1");
+		Assert.Null(GameObject.Find("Model2"));
 	}
 }
