@@ -9,7 +9,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	static calculatrice calc;
-	static GameObject hud, mob, elite, missile;
+	static GameObject hud, mob, elite, mage, pyro, missile, poison, stun, burn;
 	static UILabel message;
 
 	/// <summary>Builds the game scene of that name; false when the name is not one.</summary>
@@ -38,43 +38,70 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>Two corners of a spawning rectangle, 3 units each way around the zone.</summary>
+	/// <summary>Two corners of a spawning rectangle, 3 units each way around the zone, and its patrol
+	/// points; mob, elite, mage and pyro are then the prefabs of the monsters that patrol them.</summary>
 	static GameObject Zone(string name, GameObject parent, float x, float z)
 	{
 		GameObject zone = Obj(name, parent, x, 0, z);
 		Obj("spawn_boundary_1", zone, -3, 0, -3);
 		Obj("spawn_boundary_2", zone, 3, 0, 3);
+		Transform paths = Paths(zone);
+		mob = Monster(false, paths);
+		elite = Monster(true, paths);
+		mage = Monster(false, paths, null, "magicLow", poison, stun);
+		pyro = Monster(false, paths, null, "elementalLow", burn);
 		return zone;
+	}
+
+	/// <summary>Four patrol points of the level, 4 units each way around a place, turned by their path maker.</summary>
+	static Transform Paths(GameObject place)
+	{
+		GameObject paths = Obj("Paths", place);
+		Add<rotatePathMaker>(paths);
+		for (int i = 0; i < 4; i++) Obj("path" + (i + 1), paths, i < 2 ? 4 : -4, 0, i % 2 == 0 ? 4 : -4);
+		return paths.transform;
 	}
 
 	static GameObject[] Mobs() { return new[] { mob }; }
 	static GameObject[] Elites() { return new[] { elite }; }
 
-	/// <summary>A monster prefab, or the boss of that name: it wanders between four path points turned
-	/// by its path maker.</summary>
-	static GameObject Monster(bool isElite, string boss = null)
+	/// <summary>A missile prefab of a pool: its spell, and the side missile it bursts into.</summary>
+	static GameObject Missile(string pool, string name, int spell, GameObject side = null)
+	{
+		GameObject fx = Obj(name);
+		Rigidbody body = Add<Rigidbody>(fx);
+		Add<BoxCollider>(fx, c => { c.isTrigger = true; c.radius = 0.3f; });
+		Add<missileForward>(fx, m => { m.poolName = pool; m.spell = spell; m.myBody = body; m.sideEffect = side; m.allParticles = new ParticleSystem[0]; m.addonsToActivate = new GameObject[0]; });
+		Host.Prefab(fx);
+		PoolManager.Pools[pool].Register(fx);
+		return fx;
+	}
+
+	/// <summary>A monster prefab, or the boss of that name: it wanders between the level's four path
+	/// points. A ranged one fires its pool's missiles.</summary>
+	static GameObject Monster(bool isElite, Transform paths, string boss = null, string pool = null, params GameObject[] missiles)
 	{
 		GameObject m = Obj("monster");
 		Add<Animation>(m);
 		Add<NavMeshAgent>(m);
 		Add<CapsuleCollider>(m);
-		GameObject paths = Obj("Paths", m);
-		rotatePathMaker turn = Add<rotatePathMaker>(paths);
-		Transform[] path = Enumerable.Range(0, 4).Select(i => Obj("path" + (i + 1), paths, i < 2 ? 4 : -4, 0, i % 2 == 0 ? 4 : -4).transform).ToArray();
+		Transform[] path = Enumerable.Range(1, 4).Select(i => paths.Find("path" + i)).ToArray();
 		Transform over = Obj("HUDTarget", m, 0, 2).transform;
 		if (isElite) Obj("groundGlow", m);
 		Add<monster>(m, s =>
 		{
 			s.speed = 3;
 			s.isElite = isElite;
-			s.monsterName = boss ?? (isElite ? "Skeleton Lord" : "Skeleton");
+			s.monsterName = boss ?? (isElite ? "Skeleton Lord" : pool == null ? "Skeleton" : "Skeleton Mage");
 			s.isBoss = boss != null;
 			s.path1 = path[0]; s.path2 = path[1]; s.path3 = path[2]; s.path4 = path[3];
-			s.rotation = turn;
+			s.rotation = paths.GetComponent<rotatePathMaker>();
 			s.thisMonster = s;
 			s.HUDprefab = hud;
 			s.target = over;
-			s.distanceSpell = new GameObject[0];
+			s.distanceSpell = missiles;
+			s.distanceAttack = missiles.Length > 0;
+			s.poolName = pool;
 			s.spawner = new GameObject[0];
 		});
 		Host.Prefab(m);
@@ -99,23 +126,29 @@ public static partial class Scenes
 			new[] { "commonEffect", "pentagramRitual", "HitBlood1", "ExplosionFire", "CIBLE" } };
 		foreach (string[] pool in pools)
 		{
+			GameObject side = null;
 			for (int i = 1; i < pool.Length; i++)
 			{
-				GameObject fx = Obj(pool[i]);
 				int spell = (pool[0] == "magicLow" ? 20 : 40) + i;
-				if (pool[0].EndsWith("Low"))
+				GameObject fx;
+				// The chaos orb and the fireball burst into their pool's first missile.
+				if (pool[0].EndsWith("Low")) fx = Missile(pool[0], pool[i], spell, spell == 25 || spell == 43 ? side : null);
+				else
 				{
-					Rigidbody body = Add<Rigidbody>(fx);
-					Add<BoxCollider>(fx, c => { c.isTrigger = true; c.radius = 0.3f; });
-					Add<missileForward>(fx, m => { m.poolName = pool[0]; m.spell = spell; m.myBody = body; m.allParticles = new ParticleSystem[0]; m.addonsToActivate = new GameObject[0]; });
+					fx = Obj(pool[i]);
+					if (pool[i] != "CIBLE")
+						Add<missileStatic>(fx, m => { m.isEffect = pool[0] == "commonEffect"; m.allParticles = new ParticleSystem[0]; m.addonsToActivate = new GameObject[0]; });
+					Host.Prefab(fx);
+					PoolManager.Pools[pool[0]].Register(fx);
 				}
-				else if (pool[i] != "CIBLE")
-					Add<missileStatic>(fx, m => { m.isEffect = pool[0] == "commonEffect"; m.allParticles = new ParticleSystem[0]; m.addonsToActivate = new GameObject[0]; });
-				Host.Prefab(fx);
-				PoolManager.Pools[pool[0]].Register(fx);
+				if (i == 1) side = fx;
 				if (pool[i] == "3_fireball") missile = fx;
 			}
 		}
+		// The ranged monsters' own missiles, apart from the hero's: poison, stun and burn.
+		poison = Missile("magicLow", "monster_insect_swarm", 24);
+		stun = Missile("magicLow", "monster_arcane_missile", 23);
+		burn = Missile("elementalLow", "monster_firespark", 41);
 
 		foreach (string loot in "lootBag:1:-1 lootGold:4:-1 lootPotionHP:2:20 lootPotionMana:2:21 lootScroll:3:-1 lootgem:5:-1".Split(' '))
 		{
@@ -127,8 +160,6 @@ public static partial class Scenes
 			Host.Prefab(drop);
 			Host.Register("Loots/" + l[0], drop);
 		}
-		mob = Monster(false);
-		elite = Monster(true);
 
 		GameObject item = Obj("Item");
 		Add<BoxCollider>(item);
@@ -440,18 +471,19 @@ public static partial class Scenes
 		Trigger("AREA_LEVELDOWN", 20, 24);
 		Obj("AREA4TO1", null, -20, 0, 0);
 		if (chapter == 4) Trigger("AREA_LEVEL0", 1000, 1000);
-		GameObject boss = Monster(true, new[] { "King Lefaric", "The Gatekeeper", "Achamoth", "Dagon" }[chapter - 1]);
+		GameObject boss = Monster(true, Paths(Obj("BossPaths", null, -6, 0, -6)), new[] { "King Lefaric", "The Gatekeeper", "Achamoth", "Dagon" }[chapter - 1]);
 		Add<spawn_lefaric>(Obj("BossSpawner", null, -6, 0, -6), b => { b.Boss = boss; b.levelToSpawn = chapter < 4 ? chapter * 4 : 13; });
 		GameObject spawners = Obj("Spawner");
 		foreach (float x in new[] { 0f, 20f })
 		{
 			Add<spawner>(Zone("SpawnZone", spawners, x, x * 0.5f + 5), s =>
 			{
-				s.family1 = Mobs(); s.family2 = Mobs(); s.family3 = Mobs(); s.family4 = Mobs(); s.family5 = Mobs();
+				s.family1 = new[] { mob, mage }; s.family2 = Mobs(); s.family3 = new[] { mage, pyro }; s.family4 = new[] { mob, pyro }; s.family5 = new[] { pyro };
 				s.elite1 = Elites(); s.elite2 = Elites(); s.elite3 = Elites(); s.elite4 = Elites();
 			});
 		}
 		GameObject barrels = Obj("AllBarrels");
+		GameObject inBarrel = Monster(false, Paths(Obj("BarrelPaths", null, -6.5f, 0, 3)));
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject barrel = Obj("monster", barrels, -5 - 3 * i, 0, 3);
@@ -460,7 +492,7 @@ public static partial class Scenes
 			Add<Renderer>(broken, r => r.enabled = false);
 			Add<monster>(barrel, s =>
 			{
-				s.monsterName = "Barrel"; s.spawner = new[] { whole, broken, mob, mob };
+				s.monsterName = "Barrel"; s.spawner = new[] { whole, broken, inBarrel, inBarrel };
 				s.distanceSpell = new[] { missile }; s.poolName = "elementalLow"; s.HUDprefab = hud; s.target = barrel.transform;
 			});
 		}

@@ -52,4 +52,60 @@ public class SceneTests
 		Play.Run("wait 0.2");
 		Assert.Equal("charselection", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void AMonsterPatrolsThePointsOfItsZone()
+	{
+		Play.Hero(Town);
+		PlayerPrefs.SetInt("SAVE1_25", 1);
+		Play.Run("load CHAPTER_1_TYPE_0");
+		Play.Run("wait 3");
+		monster near = Object.FindObjectsOfType(typeof(monster)).Cast<monster>().First(m => m.monsterName != "Barrel" && m.mode == 0 && m.transform.position.x < 10);
+		NavMeshAgent walk = near.GetComponent<NavMeshAgent>();
+		Vector3 centre = near.transform.parent.position;
+		bool arrived = false;
+		for (int i = 0; i < 60 && near.mode == 0; i++)
+		{
+			Play.Run("wait 0.1");
+			if (walk.destination == Vector3.zero) continue;
+			Assert.Equal(4 * System.Math.Sqrt(2), Vector3.Distance(walk.destination, centre), 1);
+			arrived |= near.transform.position == walk.destination;
+		}
+		Assert.True(arrived);
+	}
+
+	[Fact]
+	public void ARangedMonstersMissilePoisonsBurnsOrStunsTheHero()
+	{
+		Play.Hero(Town);
+		PlayerPrefs.SetInt("SAVE1_25", 1);
+		Play.Run("load CHAPTER_1_TYPE_0");
+		UISprite[] icons = { Play.Get<UISprite>("DEBUF_1"), Play.Get<UISprite>("DEBUF_2"), Play.Get<UISprite>("DEBUF_3") };
+		// The hero strikes down the monsters that come at him with their blades, until one that shoots does.
+		for (int i = 0; i < 80 && !icons.Any(d => d.enabled); i++)
+		{
+			foreach (monster m in Object.FindObjectsOfType(typeof(monster)).Cast<monster>().Where(m => m.mode > 0 && !m.distanceAttack)) m.takeDamages(m.HP);
+			Play.Run("wait 0.25");
+		}
+		calculatrice calc = Play.Calc;
+		Assert.True(calc.isPoisonned || calc.isBurning || calc.isStun);
+		Assert.Equal(new[] { calc.isPoisonned, calc.isBurning, calc.isStun }, icons.Select(d => d.enabled));
+	}
+
+	[Theory]
+	[InlineData(25, "5_chaos_orb", "1_light_missile")]
+	[InlineData(43, "3_fireball", "1_firespark")]
+	public void TheChaosOrbAndTheFireballBurstIntoSideMissiles(int spell, string orb, string side)
+	{
+		Play.Hero(Town);
+		foreach (var (key, value) in new[] { ("SAVE1_25", 1), ("SAVE1_8", 100), ("SAVE1_31", spell), ("SAVE1_" + (51 + spell), 1) }) PlayerPrefs.SetInt(key, value);
+		Play.Run("load CHAPTER_1_TYPE_0");
+		Play.Run("wait 3");
+		Play.Run("click BUTTON_TARGET");
+		Play.Run("click SPELLCAST1");
+		Assert.NotNull(GameObject.Find(orb));
+		Play.Run("wait 1");
+		Assert.Null(GameObject.Find(orb));
+		Assert.InRange(Object.FindObjectsOfType(typeof(missileForward)).Count(m => m.name == side), 9, 18);
+	}
 }

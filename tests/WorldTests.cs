@@ -235,22 +235,33 @@ public class WorldTests
 		Assert.All(Alive(), m => Assert.InRange(m.transform.localPosition.x, -3, 3));
 	}
 
+	/// <summary>The monsters that come at the hero fall until the boss finds him and speaks.</summary>
+	static void MeetTheBoss()
+	{
+		for (int i = 0; i < 40 && Play.Label("Story_Label") == ""; i++)
+		{
+			foreach (monster m in Alive().Where(m => !m.isBoss && m.mode > 0)) m.takeDamages(m.HP);
+			Play.Run("wait 0.25");
+		}
+	}
+
 	[Fact]
 	public void TheKingAppearsOnLevelFourAndHisDeathIsSaved()
 	{
 		Enter("CHAPTER_1_TYPE_0", 4);
 		monster king = Play.Get<monster>("BossSpawner/monster");
 		Assert.Equal("King Lefaric", king.monsterName);
-		Play.Run("wait 3");
+		MeetTheBoss();
 		Assert.Equal("STORY_13", Play.Label("Story_Label"));
 		Play.Run("click BUTTON_STORY_CLOSE");
+		int loot = Object.FindObjectsOfType(typeof(lootDrop)).Length;
 		king.HP = 1;
 		Play.Run("tap BossSpawner/monster");
 		Play.Run("wait 2");
 		Assert.Equal(1, PlayerPrefs.GetInt("SAVE1_37"));
 		Assert.Equal(1, PlayerPrefs.GetInt("fight_4"));
 		Assert.False(Play.Get<UISprite>("QUEST1ON").enabled);
-		Assert.Equal(5, Object.FindObjectsOfType(typeof(lootDrop)).Length);
+		Assert.Equal(loot + 5, Object.FindObjectsOfType(typeof(lootDrop)).Length);
 		Play.Run("load CHAPTER_1_TYPE_0");
 		Play.Run("wait 1");
 		Assert.Null(GameObject.Find("BossSpawner"));
@@ -260,7 +271,7 @@ public class WorldTests
 	public void KillingDagonOpensTheWayHomeAndRaisesTheMode()
 	{
 		calculatrice calc = Enter("CHAPTER_4_TYPE_1", 13, ("SAVE1_37", 1), ("SAVE1_23", 13));
-		Play.Run("wait 3");
+		MeetTheBoss();
 		Assert.Equal("STORY_16", Play.Label("Story_Label"));
 		Play.Run("click BUTTON_STORY_CLOSE");
 		Play.Get<monster>("BossSpawner/monster").HP = 1;
