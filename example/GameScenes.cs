@@ -470,7 +470,8 @@ public static partial class Scenes
 		Obj("SPAWN_FROMDOWN", null, 20, 0, 20);
 		Trigger("AREA_LEVELDOWN", 20, 24);
 		Obj("AREA4TO1", null, -20, 0, 0);
-		if (chapter == 4) Trigger("AREA_LEVEL0", 1000, 1000);
+		// The way home, which Dagon's death moves 2 below the floor: wide enough to meet the hero walking over it.
+		if (chapter == 4) Trigger("AREA_LEVEL0", 1000, 1000, 2.5f);
 		GameObject boss = Monster(true, Paths(Obj("BossPaths", null, -6, 0, -6)), new[] { "King Lefaric", "The Gatekeeper", "Achamoth", "Dagon" }[chapter - 1]);
 		Add<spawn_lefaric>(Obj("BossSpawner", null, -6, 0, -6), b => { b.Boss = boss; b.levelToSpawn = chapter < 4 ? chapter * 4 : 13; });
 		GameObject spawners = Obj("Spawner");

@@ -284,6 +284,14 @@ public class WorldTests
 		Assert.Null(GameObject.Find("AREA_LEVELUP"));
 		Assert.Equal(new Vector3(5.5f, -2, 8.8f), Play.At("AREA_LEVEL0"));
 		Assert.Equal("STORY_17", Play.Label("Story_Label"));
+		Play.Run("click BUTTON_STORY_CLOSE");
+		for (int i = 0; i < 3 && Application.loadedLevelName != Town; i++)
+		{
+			Play.Run("tap AREA_LEVEL0");
+			Play.Run("wait 4");
+		}
+		Assert.Equal(Town, Application.loadedLevelName);
+		Assert.Equal(0, PlayerPrefs.GetInt("SAVE1_25"));
 	}
 
 	[Fact]
