@@ -310,6 +310,20 @@ public static partial class Scenes
 			Add<UIDraggablePanel>(list);
 		}
 		Add<UIScrollBar>(Obj("MerchantScrollBar", merchant));
+		// The random merchant's stock: the in-app packs, families 500 to 513, each named by its product.
+		string[] packs = "premiumpackage 1000gold 10000gold 100000gold respect gold_item1 gold_item2 gold_item3 gender0 gender1 gender2 gender3 lostozrelic gempack".Split(' ');
+		GameObject randomStock = merchant.transform.Find("_MERCHANT_RANDOM").gameObject;
+		for (int i = 0; i < packs.Length; i++)
+		{
+			int n = i;
+			GameObject pack = Obj("Pack" + (500 + n), randomStock, 80 * (n % 6), -80 * (n / 6));
+			Add<BoxCollider>(pack);
+			Add<UIDragPanelContents>(pack, d => d.draggablePanel = randomStock.GetComponent<UIDraggablePanel>());
+			Add<UISprite>(Obj("Background", pack));
+			UILabel label = Add<UILabel>(Obj("Stats", pack), l => l.text = packs[n]);
+			Add<itemStuff>(pack, t => { t.family = 500 + n; t.merchantPosition = n + 1; t.stuffName = packs[n]; t.myStats = label; });
+			calc.Merchant_Random[n + 1] = pack;
+		}
 		for (int m = 1; m < 3; m++)
 		{
 			int mode = m;

@@ -108,4 +108,16 @@ public class SceneTests
 		Assert.Null(GameObject.Find(orb));
 		Assert.InRange(Object.FindObjectsOfType(typeof(missileForward)).Count(m => m.name == side), 9, 18);
 	}
+
+	[Fact]
+	public void AnInAppPackOfTheRandomMerchantAsksTheBillingPlugIn()
+	{
+		Play.Hero(Town, ("STORY1_3", 1));
+		Play.Run("tap SHOP_RANDOM");
+		Play.Run("wait 6");
+		Assert.NotEqual(-3000, Play.At("UIMerchant").x);
+		Play.Run("click Pack500");
+		Assert.Contains("purchase premiumpackage: not paid", Play.Run("click BUTTON_BUY"));
+		Assert.Equal(0, PlayerPrefs.GetInt("SOUNDMODE"));
+	}
 }
