@@ -38,6 +38,13 @@ public static partial class Scenes
 		return go;
 	}
 
+	/// <summary>A point of the floor at that angle (degrees from x toward z) and distance from the origin.</summary>
+	static Vector3 Fan(float degrees, float distance)
+	{
+		float a = degrees * (float)System.Math.PI / 180;
+		return new Vector3(Mathf.Cos(a) * distance, 0, Mathf.Sin(a) * distance);
+	}
+
 	/// <summary>Two corners of a spawning rectangle, 3 units each way around the zone, and its patrol
 	/// points; mob, elite, mage and pyro are then the prefabs of the monsters that patrol them.</summary>
 	static GameObject Zone(string name, GameObject parent, float x, float z)
@@ -439,24 +446,30 @@ public static partial class Scenes
 		Obj("SPAWNFROM_1", null, 0, 0, 26);
 		Obj("SPAWNFROM_Potion", null, -6, 0, -6);
 		Trigger("AREA_LEVELDOWN", 0, 30);
-		GameObject stones = Trigger("AREA_BACK", 10, 4);
+		Vector3 back = Fan(240, 6);
+		GameObject stones = Trigger("AREA_BACK", back.x, back.z);
 		Add<area_back>(stones, b => { b.HUDprefab = hud; b.target = stones.transform; });
 		Add<autoDetroyLevel>(Trigger("AREA_LEVEL5", -12, 4, 3), a => a.levelToDestroy = 5);
 		Add<autoDetroyLevel>(Trigger("AREA_LEVEL9", -12, -4, 3), a => a.levelToDestroy = 9);
 		string[] shops = { "SHOP_STASH:GAME_STASH:STASH_CAMERA:Stash", "SHOP_ARMORER:GAME_MALECHIOR:ARMORER_CAMERA:ARMOR:exclamationSmith",
 			"SHOP_POTION:GAME_RAMONIA:POTIONS_CAMERA:POTIONS:exclamationPotion", "SHOP_RANDOM:GAME_QUIRT:RANDOM_CAMERA:RANDOM:exclamationRandom",
 			"SHOP_SORCERER:GAME_SEREMONIA:SORCERER_CAMERA:NPC_wizard:exclamationSorc", "SHOP_ARENA:GAME_ARENA:ARENA_CAMERA", "SHOP_ENCHANT:GAME_ENCHANT:ENCHANT_CAMERA" };
+		// The shops stand in a fan 18 from the spawn, 9 degrees apart, each merchant just left of his
+		// shop: a straight walk from the spawn to any of them meets no other, and the way down ahead
+		// and the shortcuts to the left stay clear.
+		float[] angles = { 121, 103, 59, 41, 23, 14, 5 };
 		for (int i = 0; i < shops.Length; i++)
 		{
 			string[] s = shops[i].Split(':');
-			float x = 7 * i - 17.5f, z = 12;
+			Vector3 at = Fan(angles[i], 18), front = Fan(angles[i], 13), beside = Fan(angles[i] + 9, 18);
+			float x = at.x, z = at.z;
 			GameObject shop = Trigger(s[0], x, z);
 			Add<merchant_name>(shop, m => { m.HUDprefab = hud; m.target = shop.transform; m.merchantName = s[1]; m.GOidentifier = "NAME_" + s[0]; });
-			GameObject view = Obj(s[2], null, x, 3, z - 5);
+			GameObject view = Obj(s[2], null, front.x, 3, front.z);
 			view.transform.LookAt(shop.transform);
 			Add<Camera>(view, c => c.enabled = false);
 			if (s.Length < 4) continue;
-			GameObject npc = Trigger(s[3], x, z + 2, 1.5f);
+			GameObject npc = Trigger(s[3], beside.x, beside.z, 1.5f);
 			Add<Animation>(npc);
 			Add<npcReaction>(npc);
 			if (s.Length < 5) continue;

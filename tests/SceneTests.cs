@@ -120,4 +120,19 @@ public class SceneTests
 		Assert.Contains("purchase premiumpackage: not paid", Play.Run("click BUTTON_BUY"));
 		Assert.Equal(0, PlayerPrefs.GetInt("SOUNDMODE"));
 	}
+
+	[Fact]
+	public void EachShopMerchantAndTheStonesAreReachedFromTheSpawnWithoutEnteringAnother()
+	{
+		foreach (string goal in "SHOP_STASH:1 SHOP_ARMORER:2 SHOP_POTION:3 SHOP_RANDOM:4 SHOP_SORCERER:5 SHOP_ARENA:8 SHOP_ENCHANT:9 Stash:0 ARMOR:0 POTIONS:0 RANDOM:0 NPC_wizard:0 AREA_BACK:-2".Split(' '))
+		{
+			string[] g = goal.Split(':');
+			Play.Hero(Town, ("STORY1_1", 1), ("STORY1_2", 1), ("STORY1_3", 1), ("STORY1_4", 1));
+			Play.Run("tap " + g[0]);
+			Play.Run("wait 5");
+			Assert.Equal(int.Parse(g[1]), Play.Calc.Hero.currentState);
+			Assert.True(Vector3.Distance(GameObject.Find("Hero").transform.position, GameObject.Find(g[0]).transform.position) < 0.5f || g[1] == "-2");
+		}
+		Assert.Equal(Vector3.zero, Play.At("UITeleport"));
+	}
 }
