@@ -9,7 +9,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	static calculatrice calc;
-	static GameObject hud, mob, elite, missile;
+	static GameObject hud, mob, elite, mage, pyro, missile, poison, stun, burn;
 	static UILabel message;
 
 	/// <summary>Builds the game scene of that name; false when the name is not one.</summary>
@@ -38,43 +38,77 @@ public static partial class Scenes
 		return go;
 	}
 
-	/// <summary>Two corners of a spawning rectangle, 3 units each way around the zone.</summary>
+	/// <summary>A point of the floor at that angle (degrees from x toward z) and distance from the origin.</summary>
+	static Vector3 Fan(float degrees, float distance)
+	{
+		float a = degrees * (float)System.Math.PI / 180;
+		return new Vector3(Mathf.Cos(a) * distance, 0, Mathf.Sin(a) * distance);
+	}
+
+	/// <summary>Two corners of a spawning rectangle, 3 units each way around the zone, and its patrol
+	/// points; mob, elite, mage and pyro are then the prefabs of the monsters that patrol them.</summary>
 	static GameObject Zone(string name, GameObject parent, float x, float z)
 	{
 		GameObject zone = Obj(name, parent, x, 0, z);
 		Obj("spawn_boundary_1", zone, -3, 0, -3);
 		Obj("spawn_boundary_2", zone, 3, 0, 3);
+		Transform paths = Paths(zone);
+		mob = Monster(false, paths);
+		elite = Monster(true, paths);
+		mage = Monster(false, paths, null, "magicLow", poison, stun);
+		pyro = Monster(false, paths, null, "elementalLow", burn);
 		return zone;
+	}
+
+	/// <summary>Four patrol points of the level, 4 units each way around a place, turned by their path maker.</summary>
+	static Transform Paths(GameObject place)
+	{
+		GameObject paths = Obj("Paths", place);
+		Add<rotatePathMaker>(paths);
+		for (int i = 0; i < 4; i++) Obj("path" + (i + 1), paths, i < 2 ? 4 : -4, 0, i % 2 == 0 ? 4 : -4);
+		return paths.transform;
 	}
 
 	static GameObject[] Mobs() { return new[] { mob }; }
 	static GameObject[] Elites() { return new[] { elite }; }
 
-	/// <summary>A monster prefab, or the boss of that name: it wanders between four path points turned
-	/// by its path maker.</summary>
-	static GameObject Monster(bool isElite, string boss = null)
+	/// <summary>A missile prefab of a pool: its spell, and the side missile it bursts into.</summary>
+	static GameObject Missile(string pool, string name, int spell, GameObject side = null)
+	{
+		GameObject fx = Obj(name);
+		Rigidbody body = Add<Rigidbody>(fx);
+		Add<BoxCollider>(fx, c => { c.isTrigger = true; c.radius = 0.3f; });
+		Add<missileForward>(fx, m => { m.poolName = pool; m.spell = spell; m.myBody = body; m.sideEffect = side; m.allParticles = new ParticleSystem[0]; m.addonsToActivate = new GameObject[0]; });
+		Host.Prefab(fx);
+		PoolManager.Pools[pool].Register(fx);
+		return fx;
+	}
+
+	/// <summary>A monster prefab, or the boss of that name: it wanders between the level's four path
+	/// points. A ranged one fires its pool's missiles.</summary>
+	static GameObject Monster(bool isElite, Transform paths, string boss = null, string pool = null, params GameObject[] missiles)
 	{
 		GameObject m = Obj("monster");
 		Add<Animation>(m);
 		Add<NavMeshAgent>(m);
 		Add<CapsuleCollider>(m);
-		GameObject paths = Obj("Paths", m);
-		rotatePathMaker turn = Add<rotatePathMaker>(paths);
-		Transform[] path = Enumerable.Range(0, 4).Select(i => Obj("path" + (i + 1), paths, i < 2 ? 4 : -4, 0, i % 2 == 0 ? 4 : -4).transform).ToArray();
+		Transform[] path = Enumerable.Range(1, 4).Select(i => paths.Find("path" + i)).ToArray();
 		Transform over = Obj("HUDTarget", m, 0, 2).transform;
 		if (isElite) Obj("groundGlow", m);
 		Add<monster>(m, s =>
 		{
 			s.speed = 3;
 			s.isElite = isElite;
-			s.monsterName = boss ?? (isElite ? "Skeleton Lord" : "Skeleton");
+			s.monsterName = boss ?? (isElite ? "Skeleton Lord" : pool == null ? "Skeleton" : "Skeleton Mage");
 			s.isBoss = boss != null;
 			s.path1 = path[0]; s.path2 = path[1]; s.path3 = path[2]; s.path4 = path[3];
-			s.rotation = turn;
+			s.rotation = paths.GetComponent<rotatePathMaker>();
 			s.thisMonster = s;
 			s.HUDprefab = hud;
 			s.target = over;
-			s.distanceSpell = new GameObject[0];
+			s.distanceSpell = missiles;
+			s.distanceAttack = missiles.Length > 0;
+			s.poolName = pool;
 			s.spawner = new GameObject[0];
 		});
 		Host.Prefab(m);
@@ -99,23 +133,29 @@ public static partial class Scenes
 			new[] { "commonEffect", "pentagramRitual", "HitBlood1", "ExplosionFire", "CIBLE" } };
 		foreach (string[] pool in pools)
 		{
+			GameObject side = null;
 			for (int i = 1; i < pool.Length; i++)
 			{
-				GameObject fx = Obj(pool[i]);
 				int spell = (pool[0] == "magicLow" ? 20 : 40) + i;
-				if (pool[0].EndsWith("Low"))
+				GameObject fx;
+				// The chaos orb and the fireball burst into their pool's first missile.
+				if (pool[0].EndsWith("Low")) fx = Missile(pool[0], pool[i], spell, spell == 25 || spell == 43 ? side : null);
+				else
 				{
-					Rigidbody body = Add<Rigidbody>(fx);
-					Add<BoxCollider>(fx, c => { c.isTrigger = true; c.radius = 0.3f; });
-					Add<missileForward>(fx, m => { m.poolName = pool[0]; m.spell = spell; m.myBody = body; m.allParticles = new ParticleSystem[0]; m.addonsToActivate = new GameObject[0]; });
+					fx = Obj(pool[i]);
+					if (pool[i] != "CIBLE")
+						Add<missileStatic>(fx, m => { m.isEffect = pool[0] == "commonEffect"; m.allParticles = new ParticleSystem[0]; m.addonsToActivate = new GameObject[0]; });
+					Host.Prefab(fx);
+					PoolManager.Pools[pool[0]].Register(fx);
 				}
-				else if (pool[i] != "CIBLE")
-					Add<missileStatic>(fx, m => { m.isEffect = pool[0] == "commonEffect"; m.allParticles = new ParticleSystem[0]; m.addonsToActivate = new GameObject[0]; });
-				Host.Prefab(fx);
-				PoolManager.Pools[pool[0]].Register(fx);
+				if (i == 1) side = fx;
 				if (pool[i] == "3_fireball") missile = fx;
 			}
 		}
+		// The ranged monsters' own missiles, apart from the hero's: poison, stun and burn.
+		poison = Missile("magicLow", "monster_insect_swarm", 24);
+		stun = Missile("magicLow", "monster_arcane_missile", 23);
+		burn = Missile("elementalLow", "monster_firespark", 41);
 
 		foreach (string loot in "lootBag:1:-1 lootGold:4:-1 lootPotionHP:2:20 lootPotionMana:2:21 lootScroll:3:-1 lootgem:5:-1".Split(' '))
 		{
@@ -127,8 +167,6 @@ public static partial class Scenes
 			Host.Prefab(drop);
 			Host.Register("Loots/" + l[0], drop);
 		}
-		mob = Monster(false);
-		elite = Monster(true);
 
 		GameObject item = Obj("Item");
 		Add<BoxCollider>(item);
@@ -257,6 +295,9 @@ public static partial class Scenes
 
 		Add<UILabel>(Obj("Story_Label", story));
 		Button("BUTTON_STORY_CLOSE", story, typeof(closeStory));
+		Button("BUTTON_INVENTORY_CLOSE", inventory, typeof(closeStory));
+		Button("BUTTON_SKILLS_CLOSE", skills, typeof(closeStory));
+		Button("BUTTON_STATS_CLOSE", statistics, typeof(closeStory));
 		Many<UISprite>(story, "QUEST1ON QUEST2ON QUEST3ON QUEST4ON");
 		Many<UILabel>(box, "ConfirmBoxTitle ConfirmBoxLabel");
 		foreach (string n in new[] { "ConfirmButtonYes", "ConfirmButtonNo", "ConfirmButtonClose" })
@@ -276,10 +317,25 @@ public static partial class Scenes
 			Add<UIDraggablePanel>(list);
 		}
 		Add<UIScrollBar>(Obj("MerchantScrollBar", merchant));
+		// The random merchant's stock: the in-app packs, families 500 to 513, each named by its product.
+		string[] packs = "premiumpackage 1000gold 10000gold 100000gold respect gold_item1 gold_item2 gold_item3 gender0 gender1 gender2 gender3 lostozrelic gempack".Split(' ');
+		GameObject randomStock = merchant.transform.Find("_MERCHANT_RANDOM").gameObject;
+		for (int i = 0; i < packs.Length; i++)
+		{
+			int n = i;
+			GameObject pack = Obj("Pack" + (500 + n), randomStock, 80 * (n % 6), -80 * (n / 6));
+			Add<BoxCollider>(pack);
+			Add<UIDragPanelContents>(pack, d => d.draggablePanel = randomStock.GetComponent<UIDraggablePanel>());
+			Add<UISprite>(Obj("Background", pack));
+			UILabel label = Add<UILabel>(Obj("Stats", pack), l => l.text = packs[n]);
+			Add<itemStuff>(pack, t => { t.family = 500 + n; t.merchantPosition = n + 1; t.stuffName = packs[n]; t.myStats = label; });
+			calc.Merchant_Random[n + 1] = pack;
+		}
 		for (int m = 1; m < 3; m++)
 		{
 			int mode = m;
-			Add<SendOnClick>(Button(m == 1 ? "BUTTON_BUY" : "BUTTON_SELL", merchant, typeof(buttonMerchant)), c => { c.function = "startBuy"; c.value = mode; });
+			GameObject b = Button(m == 1 ? "BUTTON_BUY" : "BUTTON_SELL", merchant, typeof(buttonMerchant));
+			Add<buttonGenericValue>(b, c => { c.target = b; c.function = "startBuy"; c.value = mode; });
 		}
 		Many<UILabel>(merchant, "MERCHANT_NAME MERCHANT_JOB SPELLS_MERCHANT_AVAILABILITY");
 		foreach (GameObject w in new[] { inventory, stash, merchant })
@@ -319,10 +375,11 @@ public static partial class Scenes
 				Add<UILabel>(Obj("level_spell_" + spell, icon));
 			}
 		}
+		GameObject[] tiers = new GameObject[5];
 		for (int i = 1; i < 5; i++)
 		{
 			Add<UILabel>(Obj("LV" + i + "Label", arena));
-			Button("LV" + i + "Play", arena);
+			tiers[i] = Button("LV" + i + "Play", arena);
 		}
 		for (int c = 1; c < 4; c++)
 		{
@@ -374,6 +431,11 @@ public static partial class Scenes
 		control.HUDTarget = over;
 		control.distanceReference = hero.transform;
 		control.heroSounds = Enumerable.Range(0, 101).Select(i => new AudioClip { name = "heroSound" + i }).ToArray();
+		for (int i = 1; i < 5; i++)
+		{
+			int tier = i;
+			Add<buttonGenericValue>(tiers[i], b => { b.target = hero; b.function = "goArena"; b.value = tier; });
+		}
 	}
 
 	/// <summary>The home town: three entries, the shops with their merchants and cameras, the quest
@@ -384,24 +446,30 @@ public static partial class Scenes
 		Obj("SPAWNFROM_1", null, 0, 0, 26);
 		Obj("SPAWNFROM_Potion", null, -6, 0, -6);
 		Trigger("AREA_LEVELDOWN", 0, 30);
-		GameObject stones = Trigger("AREA_BACK", 10, 4);
+		Vector3 back = Fan(240, 6);
+		GameObject stones = Trigger("AREA_BACK", back.x, back.z);
 		Add<area_back>(stones, b => { b.HUDprefab = hud; b.target = stones.transform; });
 		Add<autoDetroyLevel>(Trigger("AREA_LEVEL5", -12, 4, 3), a => a.levelToDestroy = 5);
 		Add<autoDetroyLevel>(Trigger("AREA_LEVEL9", -12, -4, 3), a => a.levelToDestroy = 9);
 		string[] shops = { "SHOP_STASH:GAME_STASH:STASH_CAMERA:Stash", "SHOP_ARMORER:GAME_MALECHIOR:ARMORER_CAMERA:ARMOR:exclamationSmith",
 			"SHOP_POTION:GAME_RAMONIA:POTIONS_CAMERA:POTIONS:exclamationPotion", "SHOP_RANDOM:GAME_QUIRT:RANDOM_CAMERA:RANDOM:exclamationRandom",
 			"SHOP_SORCERER:GAME_SEREMONIA:SORCERER_CAMERA:NPC_wizard:exclamationSorc", "SHOP_ARENA:GAME_ARENA:ARENA_CAMERA", "SHOP_ENCHANT:GAME_ENCHANT:ENCHANT_CAMERA" };
+		// The shops stand in a fan 18 from the spawn, 9 degrees apart, each merchant just left of his
+		// shop: a straight walk from the spawn to any of them meets no other, and the way down ahead
+		// and the shortcuts to the left stay clear.
+		float[] angles = { 121, 103, 59, 41, 23, 14, 5 };
 		for (int i = 0; i < shops.Length; i++)
 		{
 			string[] s = shops[i].Split(':');
-			float x = 7 * i - 17.5f, z = 12;
+			Vector3 at = Fan(angles[i], 18), front = Fan(angles[i], 13), beside = Fan(angles[i] + 9, 18);
+			float x = at.x, z = at.z;
 			GameObject shop = Trigger(s[0], x, z);
 			Add<merchant_name>(shop, m => { m.HUDprefab = hud; m.target = shop.transform; m.merchantName = s[1]; m.GOidentifier = "NAME_" + s[0]; });
-			GameObject view = Obj(s[2], null, x, 3, z - 5);
+			GameObject view = Obj(s[2], null, front.x, 3, front.z);
 			view.transform.LookAt(shop.transform);
 			Add<Camera>(view, c => c.enabled = false);
 			if (s.Length < 4) continue;
-			GameObject npc = Trigger(s[3], x, z + 2, 1.5f);
+			GameObject npc = Trigger(s[3], beside.x, beside.z, 1.5f);
 			Add<Animation>(npc);
 			Add<npcReaction>(npc);
 			if (s.Length < 5) continue;
@@ -429,19 +497,21 @@ public static partial class Scenes
 		Obj("SPAWN_FROMDOWN", null, 20, 0, 20);
 		Trigger("AREA_LEVELDOWN", 20, 24);
 		Obj("AREA4TO1", null, -20, 0, 0);
-		if (chapter == 4) Trigger("AREA_LEVEL0", 1000, 1000);
-		GameObject boss = Monster(true, new[] { "King Lefaric", "The Gatekeeper", "Achamoth", "Dagon" }[chapter - 1]);
+		// The way home, which Dagon's death moves 2 below the floor: wide enough to meet the hero walking over it.
+		if (chapter == 4) Trigger("AREA_LEVEL0", 1000, 1000, 2.5f);
+		GameObject boss = Monster(true, Paths(Obj("BossPaths", null, -6, 0, -6)), new[] { "King Lefaric", "The Gatekeeper", "Achamoth", "Dagon" }[chapter - 1]);
 		Add<spawn_lefaric>(Obj("BossSpawner", null, -6, 0, -6), b => { b.Boss = boss; b.levelToSpawn = chapter < 4 ? chapter * 4 : 13; });
 		GameObject spawners = Obj("Spawner");
 		foreach (float x in new[] { 0f, 20f })
 		{
 			Add<spawner>(Zone("SpawnZone", spawners, x, x * 0.5f + 5), s =>
 			{
-				s.family1 = Mobs(); s.family2 = Mobs(); s.family3 = Mobs(); s.family4 = Mobs(); s.family5 = Mobs();
+				s.family1 = new[] { mob, mage }; s.family2 = Mobs(); s.family3 = new[] { mage, pyro }; s.family4 = new[] { mob, pyro }; s.family5 = new[] { pyro };
 				s.elite1 = Elites(); s.elite2 = Elites(); s.elite3 = Elites(); s.elite4 = Elites();
 			});
 		}
 		GameObject barrels = Obj("AllBarrels");
+		GameObject inBarrel = Monster(false, Paths(Obj("BarrelPaths", null, -6.5f, 0, 3)));
 		for (int i = 0; i < 2; i++)
 		{
 			GameObject barrel = Obj("monster", barrels, -5 - 3 * i, 0, 3);
@@ -450,7 +520,7 @@ public static partial class Scenes
 			Add<Renderer>(broken, r => r.enabled = false);
 			Add<monster>(barrel, s =>
 			{
-				s.monsterName = "Barrel"; s.spawner = new[] { whole, broken, mob, mob };
+				s.monsterName = "Barrel"; s.spawner = new[] { whole, broken, inBarrel, inBarrel };
 				s.distanceSpell = new[] { missile }; s.poolName = "elementalLow"; s.HUDprefab = hud; s.target = barrel.transform;
 			});
 		}
@@ -479,14 +549,4 @@ public static partial class Scenes
 			a.difficulty = tier; a.levelName = "Arena " + tier;
 		});
 	}
-}
-
-/// <summary>The editor's wiring of a button to a game method that takes a number (the merchant's
-/// startBuy): a click sends it to the button's own scripts with that number.</summary>
-public class SendOnClick : MonoBehaviour
-{
-	public string function;
-	public int value;
-
-	void OnClick() { SendMessage(function, value); }
 }
