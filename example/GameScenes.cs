@@ -9,7 +9,7 @@ using UnityEngine;
 public static partial class Scenes
 {
 	static calculatrice calc;
-	static GameObject hud, mob, elite, mage, pyro, missile, poison, stun, burn;
+	static GameObject hud, mob, elite, mage, pyro, poison, stun, burn, fireball;
 	static UILabel message;
 
 	/// <summary>Builds the game scene of that name; false when the name is not one.</summary>
@@ -149,13 +149,13 @@ public static partial class Scenes
 					PoolManager.Pools[pool[0]].Register(fx);
 				}
 				if (i == 1) side = fx;
-				if (pool[i] == "3_fireball") missile = fx;
 			}
 		}
-		// The ranged monsters' own missiles, apart from the hero's: poison, stun and burn.
+		// The ranged monsters' and barrels' own missiles, apart from the hero's: poison, stun, burn and fireball.
 		poison = Missile("magicLow", "monster_insect_swarm", 24);
 		stun = Missile("magicLow", "monster_arcane_missile", 23);
 		burn = Missile("elementalLow", "monster_firespark", 41);
+		fireball = Missile("elementalLow", "monster_fireball", 43, burn);
 
 		foreach (string loot in "lootBag:1:-1 lootGold:4:-1 lootPotionHP:2:20 lootPotionMana:2:21 lootScroll:3:-1 lootgem:5:-1".Split(' '))
 		{
@@ -216,7 +216,13 @@ public static partial class Scenes
 		Many<UISprite>(main, "HP_Base HP_Current MP_Base MP_Current ACTIVE_SPELL_SELECTOR");
 		foreach (UISprite s in Many<UISprite>(main, "BOOST_32 BOOST_33 BOOST_34 BOOST_35 BOOST_36 DEBUF_1 DEBUF_2 DEBUF_3")) s.enabled = false;
 		Many<UISprite>(main, "ArrowSkills ArrowTarget", -3000);
-		message = Many<UILabel>(main, "ArenaMessage POTION_HP POTION_MP")[0];
+		message = Many<UILabel>(main, "ArenaMessage")[0];
+		for (int i = 1; i < 3; i++)
+		{
+			GameObject potion = Button(i == 1 ? "BUTTON_POTION_HP" : "BUTTON_POTION_MP", main, typeof(buttonPotion));
+			potion.GetComponent<buttonPotion>().number = i;
+			Add<UILabel>(Obj(i == 1 ? "POTION_HP" : "POTION_MP", potion));
+		}
 		GameObject xp = Obj("XPBar", main);
 		Add<UISprite>(xp);
 		Add<ShowXP>(xp);
@@ -499,14 +505,16 @@ public static partial class Scenes
 		Obj("AREA4TO1", null, -20, 0, 0);
 		// The way home, which Dagon's death moves 2 below the floor: wide enough to meet the hero walking over it.
 		if (chapter == 4) Trigger("AREA_LEVEL0", 1000, 1000, 2.5f);
-		GameObject boss = Monster(true, Paths(Obj("BossPaths", null, -6, 0, -6)), new[] { "King Lefaric", "The Gatekeeper", "Achamoth", "Dagon" }[chapter - 1]);
-		Add<spawn_lefaric>(Obj("BossSpawner", null, -6, 0, -6), b => { b.Boss = boss; b.levelToSpawn = chapter < 4 ? chapter * 4 : 13; });
+		// The boss stands within 10 of the spawn, with no way up or down between them or on its patrol.
+		GameObject boss = Monster(true, Paths(Obj("BossPaths", null, 8, 0, 2)), new[] { "King Lefaric", "The Gatekeeper", "Achamoth", "Dagon" }[chapter - 1]);
+		Add<spawn_lefaric>(Obj("BossSpawner", null, 8, 0, 2), b => { b.Boss = boss; b.levelToSpawn = chapter < 4 ? chapter * 4 : 13; });
 		GameObject spawners = Obj("Spawner");
 		foreach (float x in new[] { 0f, 20f })
 		{
 			Add<spawner>(Zone("SpawnZone", spawners, x, x * 0.5f + 5), s =>
 			{
-				s.family1 = new[] { mob, mage }; s.family2 = Mobs(); s.family3 = new[] { mage, pyro }; s.family4 = new[] { mob, pyro }; s.family5 = new[] { pyro };
+				// The ranged monsters are only in the families spawned from player level 3 on.
+				s.family1 = Mobs(); s.family2 = new[] { mob, mage }; s.family3 = new[] { mage, pyro }; s.family4 = Mobs(); s.family5 = new[] { pyro };
 				s.elite1 = Elites(); s.elite2 = Elites(); s.elite3 = Elites(); s.elite4 = Elites();
 			});
 		}
@@ -521,7 +529,7 @@ public static partial class Scenes
 			Add<monster>(barrel, s =>
 			{
 				s.monsterName = "Barrel"; s.spawner = new[] { whole, broken, inBarrel, inBarrel };
-				s.distanceSpell = new[] { missile }; s.poolName = "elementalLow"; s.HUDprefab = hud; s.target = barrel.transform;
+				s.distanceSpell = new[] { fireball }; s.poolName = "elementalLow"; s.HUDprefab = hud; s.target = barrel.transform;
 			});
 		}
 		Add<chestLoot>(Trigger("INTERACT_CHEST", -8, 12), k => k.myCalc = calc);

@@ -75,10 +75,26 @@ public class SceneTests
 	}
 
 	[Fact]
+	public void ANewHeroMeetsNoMonsterThatShoots()
+	{
+		Play.Hero(Town);
+		PlayerPrefs.SetInt("SAVE1_25", 1);
+		Play.Run("load CHAPTER_1_TYPE_0");
+		Play.Run("wait 10");
+		monster[] mobs = Object.FindObjectsOfType(typeof(monster)).Cast<monster>().Where(m => m.monsterName != "Barrel").ToArray();
+		Assert.NotEmpty(mobs);
+		Assert.DoesNotContain(mobs, m => m.distanceAttack);
+		Assert.True(Play.Calc.CurrentPlayerHP > 0);
+	}
+
+	[Fact]
 	public void ARangedMonstersMissilePoisonsBurnsOrStunsTheHero()
 	{
 		Play.Hero(Town);
 		PlayerPrefs.SetInt("SAVE1_25", 1);
+		PlayerPrefs.SetInt("SAVE1_0", 3);
+		// With this seed the zone by the spawn rolls a family with ranged monsters, which spawn from player level 3.
+		Random.seed = 2;
 		Play.Run("load CHAPTER_1_TYPE_0");
 		UISprite[] icons = { Play.Get<UISprite>("DEBUF_1"), Play.Get<UISprite>("DEBUF_2"), Play.Get<UISprite>("DEBUF_3") };
 		// The hero strikes down the monsters that come at him with their blades, until one that shoots does.
@@ -107,6 +123,50 @@ public class SceneTests
 		Play.Run("wait 1");
 		Assert.Null(GameObject.Find(orb));
 		Assert.InRange(Object.FindObjectsOfType(typeof(missileForward)).Count(m => m.name == side), 9, 18);
+	}
+
+	[Fact]
+	public void ABarrelsTrapThrowsItsOwnFireballAndTheHerosStillFlies()
+	{
+		Play.Hero(Town);
+		foreach (var (key, value) in new[] { ("SAVE1_25", 1), ("SAVE1_8", 100), ("SAVE1_31", 43), ("SAVE1_94", 1) }) PlayerPrefs.SetInt(key, value);
+		Play.Run("load CHAPTER_1_TYPE_0");
+		Play.Run("wait 1");
+		// With this seed the struck barrel rolls its trap.
+		Random.seed = 20;
+		Play.Run("tap AllBarrels/monster");
+		Play.Run("wait 2.5");
+		Assert.Contains(PathologicalGames.PoolManager.Pools["elementalLow"].transform.Cast<Transform>(), t => t.name == "monster_fireball");
+		Play.Run("click BUTTON_TARGET");
+		monster mob = Play.Calc.Hero.CibleToHurt;
+		int hp = mob.HP;
+		Play.Run("click SPELLCAST1");
+		Play.Run("wait 1");
+		Assert.True(mob.HP < hp);
+	}
+
+	[Fact]
+	public void AHurtHeroDrinksAPotionByClickOrPadUntilNoneIsLeft()
+	{
+		Play.Hero(Town);
+		PlayerPrefs.SetInt("SAVE1_25", 1);
+		Play.Run("load CHAPTER_1_TYPE_0");
+		Play.Run("pad");
+		Play.Run("wait 3");
+		calculatrice calc = Play.Calc;
+		foreach (string drink in new[] { "click BUTTON_POTION_HP", "key Joystick1Button11", "click BUTTON_POTION_HP" })
+		{
+			int left = calc.PotionHP;
+			calc.CurrentPlayerHP = 1;
+			Play.Run(drink);
+			Play.Run("wait 0.02");
+			Assert.Equal(left > 0 ? left - 1 : 0, calc.PotionHP);
+			Assert.Equal("" + calc.PotionHP, Play.Label("POTION_HP"));
+			Assert.Equal(left > 0 ? calc.PlayerHP : 1, calc.CurrentPlayerHP);
+		}
+		Play.Run("click BUTTON_POTION_MP");
+		Assert.Equal(1, calc.PotionMP);
+		Assert.Equal(calc.PlayerMP, calc.CurrentPlayerMP);
 	}
 
 	[Fact]

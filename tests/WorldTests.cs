@@ -52,6 +52,8 @@ public class WorldTests
 	public void AKilledMonsterGivesXPAndItsGoldIsPickedUp()
 	{
 		calculatrice calc = Enter("CHAPTER_1_TYPE_0");
+		// With this seed two strikes fell two monsters, and their loot is gold.
+		Random.seed = 4;
 		for (int i = 0; i < 2; i++)
 		{
 			Play.Run("tap SpawnZone/monster");
@@ -250,6 +252,7 @@ public class WorldTests
 		king.HP = 1;
 		Play.Run("tap BossSpawner/monster");
 		Play.Run("wait 2");
+		Assert.Equal(4, Play.Calc.CurrentLevel);
 		Assert.Equal(1, PlayerPrefs.GetInt("SAVE1_37"));
 		Assert.Equal(1, PlayerPrefs.GetInt("fight_4"));
 		Assert.False(Play.Get<UISprite>("QUEST1ON").enabled);
