@@ -751,8 +751,12 @@ public partial class calculatrice : MonoBehaviour {
 		GameObject.Find("MP_Current").GetComponent<UISprite>().fillAmount = (float)CurrentPlayerMP / PlayerMP;
 	}
 
+	// Each bag item's tooltip is shown again, as the stocks' are: scroll rules follow the spells learnt.
 	public void refreshInventoryState(bool reposition){
 		GameObject.Find("StuffDragPanel").GetComponent<UIGrid>().repositionNow = reposition;
+		foreach(GameObject item in Inventory)
+			if(item)
+				item.GetComponent<itemStuff>().myStats.text = afficheInfos(item.GetComponent<itemStuff>(), 0);
 		refreshPanels();
 	}
 

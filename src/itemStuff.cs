@@ -114,8 +114,8 @@ public class itemStuff : MonoBehaviour {
 	/// <summary>
 	/// Selects the item for the drop and merchant buttons: activeItemFamily 1 bag, 2 stash, 4 to 7
 	/// the merchant stocks, activeItem its slot there. A selected bag scroll clicked again is
-	/// learned. Stock the player cannot pay for is not selected. At the enchanter the item is also
-	/// put up for an upgrade, at no gem yet.
+	/// learned. Stock the player cannot pay for is not selected, and clears the selection. At the
+	/// enchanter the item is also put up for an upgrade, at no gem yet.
 	/// </summary>
 	void OnClick () {
 		if (myCalc.Hero.currentState == 9) {
@@ -127,6 +127,7 @@ public class itemStuff : MonoBehaviour {
 			int slot = System.Array.IndexOf(lists[i], gameObject);
 			if (slot > 0 && i > 1 && PRICE > myCalc.PlayerGold && family < 500) {
 				myCalc.activeItem = 0;
+				GameObject.Find("MERCHANT_ACTIVE").GetComponent<UISprite>().enabled = false;
 				return;
 			}
 			if (slot > 0 && i == 0 && family > 110 && family < 150 && myCalc.activeItemFamily == 1 && myCalc.activeItem == slot) {

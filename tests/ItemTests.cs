@@ -108,6 +108,7 @@ public class ItemTests
 		Buy(potion);
 		Assert.Equal(potion, Calc.Inventory[3]);
 		Assert.Null(Calc.Merchant_Potions[4]);
+		Assert.DoesNotContain("GAME_BUYPRICE", Item(Calc.Inventory, 3).myStats.text);
 		Play.Run("wait 0.5");
 		Play.Run("key Escape");
 		Enter("SHOP_SORCERER");
@@ -141,9 +142,15 @@ public class ItemTests
 		Hero();
 		Enter("SHOP_ARMORER");
 		GameObject weapon = Calc.Merchant_weapons[1];
+		Calc.PlayerGold = Calc.Merchant_weapons.Where(w => w).Min(w => w.GetComponent<itemStuff>().PRICE);
+		Play.Run("click " + Calc.Merchant_weapons.First(w => w && w.GetComponent<itemStuff>().PRICE == Calc.PlayerGold).name);
+		Assert.True(Play.Get<UISprite>("MERCHANT_ACTIVE").enabled);
+		weapon = Calc.Merchant_weapons.First(w => w && w.GetComponent<itemStuff>().PRICE > Calc.PlayerGold);
+		int gold = Calc.PlayerGold;
 		Buy(weapon);
+		Assert.False(Play.Get<UISprite>("MERCHANT_ACTIVE").enabled);
 		Assert.Equal(-3000, Play.At("UIConfirmBox").x);
-		Assert.Equal(0, Calc.PlayerGold);
+		Assert.Equal(gold, Calc.PlayerGold);
 		Assert.Equal(weapon, Calc.Merchant_weapons[1]);
 	}
 
@@ -360,9 +367,14 @@ public class ItemTests
 		GameObject scroll = Calc.Merchant_Magic[1];
 		Assert.Equal(111, scroll.GetComponent<itemStuff>().family);
 		Buy(scroll);
+		itemStuff other = Calc.generateItem(1, 1, 100, 100, 3, 11, -1, 0, 0).GetComponent<itemStuff>();
+		other.invPosition = 3;
+		other.Init();
+		Assert.Contains("GAME_CURRENT_LEVEL [FFD700]1", other.myStats.text);
 		Play.Run("click " + scroll.name);
 		Play.Run("click " + scroll.name);
 		Assert.Equal("2", Play.Label("level_spell_11"));
+		Assert.Contains("GAME_CURRENT_LEVEL [FFD700]2", other.myStats.text);
 		Assert.Null(Calc.Inventory[2]);
 		Assert.False(Play.Get<UISprite>("INVENTORY_ACTIVE").enabled);
 		Play.Run("key Escape");
