@@ -754,9 +754,7 @@ public partial class calculatrice : MonoBehaviour {
 	// Each bag item's tooltip is shown again, as the stocks' are: scroll rules follow the spells learnt.
 	public void refreshInventoryState(bool reposition){
 		GameObject.Find("StuffDragPanel").GetComponent<UIGrid>().repositionNow = reposition;
-		foreach(GameObject item in Inventory)
-			if(item)
-				item.GetComponent<itemStuff>().myStats.text = afficheInfos(item.GetComponent<itemStuff>(), 0);
+		showTooltips(Inventory);
 		refreshPanels();
 	}
 
@@ -765,9 +763,13 @@ public partial class calculatrice : MonoBehaviour {
 		foreach(string grid in new string[]{"_MERCHANT_WEAPONS", "_MERCHANT_POTIONS", "_MERCHANT_RANDOM", "_MERCHANT_MAGIC"})
 			GameObject.Find(grid).GetComponent<UIGrid>().repositionNow = true;
 		foreach(GameObject[] stock in new GameObject[][]{Merchant_weapons, Merchant_Potions, Merchant_Magic, Merchant_Random})
-			foreach(GameObject item in stock)
-				if(item)
-					item.GetComponent<itemStuff>().myStats.text = afficheInfos(item.GetComponent<itemStuff>(), 0);
+			showTooltips(stock);
+	}
+
+	void showTooltips(GameObject[] items){
+		foreach(GameObject item in items)
+			if(item)
+				item.GetComponent<itemStuff>().myStats.text = afficheInfos(item.GetComponent<itemStuff>(), 0);
 	}
 
 	// Emplacement 0 is the bag, 1 the equipment, 2 the stash, one record of 20 fields a slot
