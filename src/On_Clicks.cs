@@ -324,7 +324,7 @@ public class selectSpell : MonoBehaviour {
       // The int overload excludes the max, so this gives 1 to 4, and the sound gives 14 to 18.
       int i = Random.Range(1, 5);
       heroControl.toAnimate["swordStrike" + i].speed = 1.8f;
-      heroControl.toAnimate.Play("swordStrike1");
+      heroControl.toAnimate.Play("swordStrike" + i);
       heroControl.PlaySound(Random.Range(14, 19));
     }
     myCalc.staticPanel(false);

@@ -206,6 +206,7 @@ public class arenaSpawner : MonoBehaviour
 		else {arrayToSpawn = elite4;}
         
 		monsterLevel= levelToSpawn;
+		spawnedElite = false;
 		for(int i=0; i<toSpawn; i++)
 		{
 			// The chosen array must not be empty.
@@ -255,7 +256,7 @@ public class arenaSpawner : MonoBehaviour
 			// divides by 5, so 100 becomes 20.
 			if(myCalc.PlayerLevel < 4)
 			{
-			    monsterStats.HP = (int)(Mathf.Ceil((monsterStats.HP) / (6-myCalc.PlayerLevel)));
+			    monsterStats.HP = (int)(Mathf.Ceil((monsterStats.HP) / (6f-myCalc.PlayerLevel)));
 			}
 			
 			monsterStats.XP = myCalc.getMonsterXP(levToUse, qualityMonster);

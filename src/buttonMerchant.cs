@@ -116,8 +116,8 @@ public class buttonMerchant : MonoBehaviour
 				if (shownItem.family == 22)	s_msg = Localization.instance.Get("GAME_ITEM") + " \n[FFD700]" + Localization.instance.Get("ITEM_POTIONRESPEC")+"\n[FFFFFF]"+Localization.instance.Get("GAME_PRICE")+"\n[4169E1]" + shownItem.PRICE;				
 				if (shownItem.family == 23)	s_msg = Localization.instance.Get("GAME_ITEM") + " \n[FFD700]" + Localization.instance.Get("ITEM_POTION_STUFF")+"\n[FFFFFF]"+Localization.instance.Get("GAME_PRICE")+"\n[4169E1]" + shownItem.PRICE;				
 				if (shownItem.family == 24)	s_msg = Localization.instance.Get("GAME_ITEM") + " \n[FFD700]" + Localization.instance.Get("ITEM_POTION_HOMEWRAP")+"\n[FFFFFF]"+Localization.instance.Get("GAME_PRICE")+"\n[4169E1]" + shownItem.PRICE;		
-				if (shownItem.family == 25)	s_msg = Localization.instance.Get("GAME_ITEM") + " \n[FFD700]" + Localization.instance.Get("ITEM_POTION_MP5")+"\n[FFFFFF]"+Localization.instance.Get("GAME_PRICE")+"\n[4169E1]" + shownItem.PRICE;				
-				if (shownItem.family == 26)	s_msg = Localization.instance.Get("GAME_ITEM") + " \n[FFD700]" + Localization.instance.Get("ITEM_POTION_HP5")+"\n[FFFFFF]"+Localization.instance.Get("GAME_PRICE")+"\n[4169E1]" + shownItem.PRICE;					
+				if (shownItem.family == 25)	s_msg = Localization.instance.Get("GAME_ITEM") + " \n[FFD700]" + Localization.instance.Get("ITEM_POTION_HP5")+"\n[FFFFFF]"+Localization.instance.Get("GAME_PRICE")+"\n[4169E1]" + shownItem.PRICE;				
+				if (shownItem.family == 26)	s_msg = Localization.instance.Get("GAME_ITEM") + " \n[FFD700]" + Localization.instance.Get("ITEM_POTION_MP5")+"\n[FFFFFF]"+Localization.instance.Get("GAME_PRICE")+"\n[4169E1]" + shownItem.PRICE;					
 			}
 				
 			myCalc.showConfirmBox(1, 2, this.gameObject,  Localization.instance.Get("GAME_BUY_TITLE"), s_msg);

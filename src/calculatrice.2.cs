@@ -221,7 +221,7 @@ public partial class calculatrice : MonoBehaviour {
 			// or VIT. A higher RESIST, HP or MP roll raises bestStat but keeps the previous
 			// suffix.
 			for (int i = 0; i < quality * 2 + 1; i++) {
-				diceType = (int)Mathf.Round (Random.Range (0, 8));
+				diceType = (int)Mathf.Round (Random.Range (0, 7));
 				if (diceType < 4) {
 					stats [diceType] = (int)Mathf.Round (Random.Range (stat1, stat2) * (1 + type / 10));
 				} else if (diceType < 5) {

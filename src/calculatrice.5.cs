@@ -69,7 +69,7 @@ public partial class calculatrice : MonoBehaviour
 			if(PlayerSpells[13]>0)
 			{
 				spellInfos += "[4169E1]"+Localization.instance.Get("GAME_ACTUAL_LEVEL")+" "+(PlayerSpells[13]) + "\r\n"; //Niveau actuel
-				tmpInfo = (5+((PlayerSpells[12]-1)*3));
+				tmpInfo = (5+((PlayerSpells[13]-1)*3));
 				spellInfos += "[4169E1]"+Localization.instance.Get("STATS_MP")+" [FFFFFF]"+tmpInfo+"\r\n"; //Cout
 				// Armour bonus is 9% per level, so level 4 gives 36%. The returned damage at that
 				// level is 25 + 8 = 33%.
@@ -82,7 +82,7 @@ public partial class calculatrice : MonoBehaviour
 			{
 				spellInfos += "\r\n";
 				spellInfos += "[EFEFEF]" +Localization.instance.Get("GAME_NEXT_LEVEL")+"  \r\n";//Niveau suivant
-				tmpInfo = (5+((PlayerSpells[12])*3));
+				tmpInfo = (5+((PlayerSpells[13])*3));
 				spellInfos += "[4169E1]"+Localization.instance.Get("STATS_MP")+" [FFFFFF]"+tmpInfo+"\r\n"; //Cout
 				tmpInfo = (9*(PlayerSpells[13]+1));
 				spellInfos += "[4169E1]"+Localization.instance.Get("STATS_ARMOR")+" [FFFFFF]"+tmpInfo+"%\r\n"; //Armure en plus 

@@ -2108,7 +2108,7 @@ public class characterControl : MonoBehaviour
 		                    }
 		                    else if (attackSpell == 13)
 		                    {
-		                        randomMana = 5 + ((myCalc.PlayerSpells[12] - 1) * 3);
+		                        randomMana = 5 + ((myCalc.PlayerSpells[13] - 1) * 3);
 		                        if (myCalc.CurrentPlayerMP >= randomMana)
 		                        {
 		                            myCalc.CurrentPlayerMP -= randomMana;

@@ -59,6 +59,8 @@ public void SpawnMe(bool isMoving=true) {
 	myBody.velocity=Vector3.zero;
 	timerMove=0;
 	exploded=false;
+	replicated=0;
+	timerLaunch=0;
 	moving=isMoving;
 	running=true;
 	Invoke("DeSpawnMe",6f);

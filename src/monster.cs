@@ -933,7 +933,10 @@ public class monster : MonoBehaviour {
 
       if (HP > 0)
       {
-        // Any hit the monster survives puts it straight into mode 2.
+        // Any hit the monster survives puts it straight into mode 2. A patrolling one (mode 0)
+        // counts itself in the shared attacking counter, which its death takes back off.
+        if (mode == 0)
+          myCalc.attackingMonsters++;
         if (mode != 2)
           mode = 2;
 
@@ -1007,7 +1010,7 @@ public class monster : MonoBehaviour {
         if (monsterName == "Dagon")
           PlayerPrefs.GetInt("STORY" + PlayerPrefs.GetInt("LOADCHAR") + "_16", 1);
         Destroy(hudPrefab);
-        navigationAgent.enabled = false;
+        gameObject.GetComponent<NavMeshAgent>().enabled = false;
 
         // unlink target
         autoTargeting.removeTarget(gameObject);
@@ -1646,7 +1649,7 @@ public class monster : MonoBehaviour {
   {
     Hero.PlaySound(42);
 
-    int rnd = Random.Range(0, spawner.Length - 1);
+    int rnd = Random.Range(0, spawner.Length);
     // load spawn
     GameObject clone = (GameObject)UnityEngine.Object.Instantiate(spawner[rnd]);
     clone.transform.parent = transform.parent.transform;

@@ -168,7 +168,10 @@ public class ItemTests
 		Play.Run("wait 0.5");
 		Play.Run("key Escape");
 		Enter("SHOP_POTION");
-		Buy(Calc.Merchant_Potions[7]);
+		Play.Run("click " + Calc.Merchant_Potions[7].name);
+		Play.Run("click BUTTON_BUY");
+		Assert.Contains("ITEM_POTION_MP5", Play.Label("ConfirmBoxLabel"));
+		Play.Run("click ConfirmButtonYes");
 		Assert.Equal(7, Calc.PotionMP);
 	}
 

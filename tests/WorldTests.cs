@@ -162,6 +162,22 @@ public class WorldTests
 	}
 
 	[Fact]
+	public void AMeleeSkillCostsAndShowsTheManaOfItsOwnLevel()
+	{
+		// Skill 13 at level 3 while skill 12 is not learnt.
+		calculatrice calc = Enter("CHAPTER_1_TYPE_0", 1, ("SAVE1_0", 3), ("SAVE1_31", 13), ("SAVE1_64", 3));
+		Play.Run("wait 3");
+		Play.Run("click SPELLCAST1");
+		calc.CurrentPlayerMP = 11;
+		Play.Run("tap SpawnZone/monster");
+		Play.Run("wait 1");
+		Assert.Equal(0, calc.CurrentPlayerMP);
+		string info = calc.getSpellsInfo_melee(3, 3);
+		Assert.Contains("STATS_MP [FFFFFF]11\r\n", info);
+		Assert.Contains("STATS_MP [FFFFFF]14\r\n", info);
+	}
+
+	[Fact]
 	public void WithoutManaNoSpellIsCast()
 	{
 		calculatrice calc = Enter("CHAPTER_1_TYPE_0", 1, ("SAVE1_31", 21), ("SAVE1_72", 1));
@@ -369,6 +385,17 @@ public class WorldTests
 		Play.Run("wait 6.2");
 		Assert.Equal(4, Alive().Length);
 		Assert.All(Alive(), m => Assert.Equal(calc.PlayerLevel + 1, m.Level));
+		// A wave drawn from the elites keeps one elite a spawner, and each wave has its own.
+		foreach (arenaSpawner s in Object.FindObjectsOfType(typeof(arenaSpawner)))
+			s.family1 = s.family2 = s.family3 = s.family4 = s.family5 = s.elite1;
+		for (int wave = 2; wave < 4; wave++)
+		{
+			foreach (monster m in Alive()) m.takeDamages(100000);
+			for (int i = 0; i < 40 && Alive().Length == 0; i++) Play.Run("wait 0.5");
+			Play.Run("wait 0.5");
+			Assert.Equal(2 * (wave + 1), Alive().Length);
+			Assert.Equal(2, Alive().Count(m => m.isElite));
+		}
 	}
 
 	[Fact]
@@ -480,6 +507,21 @@ public class WorldTests
 			Play.Run("wait 1.5");
 		}
 		Assert.Equal(2, Object.FindObjectsOfType(typeof(missileStatic)).Count(m => m.name == "ExplosionFire"));
+	}
+
+	[Fact]
+	public void APooledNatureBallCopiesItselfEachTimeItIsCast()
+	{
+		Enter("CHAPTER_1_TYPE_0", 1, ("SAVE1_31", 47), ("SAVE1_98", 1), ("SAVE1_8", 200), ("SAVE1_9", 200));
+		Play.Run("wait 3");
+		for (int cast = 0; cast < 2; cast++)
+		{
+			Play.Run("click BUTTON_TARGET");
+			Play.Run("click SPELLCAST1");
+			Play.Run("wait 4.5");
+			Assert.Equal(5, Object.FindObjectsOfType(typeof(missileForward)).Count(m => m.name == "7_nature_ball"));
+			Play.Run("wait 6.5");
+		}
 	}
 
 	[Fact]

@@ -45,5 +45,6 @@ namespace UnityEngine
 			Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate });
 		}
 		public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
+		public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
 	}
 }
