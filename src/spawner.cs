@@ -246,7 +246,7 @@ public class spawner : MonoBehaviour {
 			// Below player level 4, HP is divided by 6-PlayerLevel; level 1 gives a fifth and
 			// level 3 a third.
 			if(myCalc.PlayerLevel<4){
-				monsterStats.HP=(int)Mathf.Ceil(monsterStats.HP/(6-myCalc.PlayerLevel));
+				monsterStats.HP=(int)Mathf.Ceil(monsterStats.HP/(6f-myCalc.PlayerLevel));
 			}
 			monsterStats.XP=myCalc.getMonsterXP(monsterLevelBis,qualityMonster);
 			// Damage is 80% of the table value, rounded up.
