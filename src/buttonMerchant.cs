@@ -41,6 +41,8 @@ public class buttonMerchant : MonoBehaviour
 		// A family or item of 0 means nothing is selected.
 		if (myCalc.activeItemFamily == 0) return;
 		if (myCalc.activeItem == 0) return;
+		// Buying takes a merchant item (4 to 7) and selling a bag item (1).
+		if (mode == 1 ? myCalc.activeItemFamily < 4 : myCalc.activeItemFamily != 1) return;
 		
 		if (myCalc.activeItemFamily == 4) myGo = myCalc.Merchant_weapons[myCalc.activeItem];
 		else if (myCalc.activeItemFamily == 5) myGo = myCalc.Merchant_Potions[myCalc.activeItem];

@@ -553,8 +553,9 @@ public class characterControl : MonoBehaviour
 
     public void externalHit(int AttackNum, GameObject cible)
     {
-        // Applies melee attack AttackNum to CibleToHurt, which must be set. The base roll is min +
+        // Applies melee attack AttackNum to cible, the monster the swing reached. The base roll is min +
         // random × (max - min + damagesBoostAmount); min 10, max 20 and no boost gives 10 to 20.
+        monster CibleToHurt = cible.GetComponent<monster>();
         float myRange = (myCalc.PlayerMaxDMG - myCalc.PlayerMinDMG) + myCalc.damagesBoostAmount;
         if (AttackNum == 11)
         {
@@ -2145,9 +2146,9 @@ public class characterControl : MonoBehaviour
 		                    }
 		                    else if (attackSpell == 17)
 		                    {
-		                        // 10 × 5(L-1): level 1 is free, level 2 costs 50 and level 3 costs
-		                        // 100.
-		                        randomMana = 10 * ((myCalc.PlayerSpells[17] - 1) * 5);
+		                        // 10 + 5(L-1): level 1 costs 10, level 2 costs 15 and level 3 costs
+		                        // 20.
+		                        randomMana = 10 + ((myCalc.PlayerSpells[17] - 1) * 5);
 		                        if (myCalc.CurrentPlayerMP >= randomMana)
 		                        {
 		                            myCalc.CurrentPlayerMP -= randomMana;

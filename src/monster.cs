@@ -685,8 +685,8 @@ public class monster : MonoBehaviour {
   void Update()
   {
     // distance starts at 0 and is first set by Patrol. The floating text object is therefore
-    // created only once the hero is within 200 squared.
-    if (hudPrefab == null && distance < 200 && distance > 0)
+    // created only once the hero is within 200 squared, and not again for a corpse.
+    if (hudPrefab == null && alive && distance < 200 && distance > 0)
     {
       hudPrefab = NGUITools.AddChild(HUDRoot.go, HUDprefab);
       mText = hudPrefab.GetComponentInChildren<HUDText>();

@@ -123,16 +123,23 @@ public class ItemTests
 	public void SellingABagItemPaysItsSellPrice()
 	{
 		Hero();
+		Calc.PlayerGold = 10000;
 		Enter("SHOP_ARMORER");
 		Calc.GenerateAnItem(1);
 		itemStuff item = Item(Calc.Inventory, 2);
+		// Buying with a bag item selected, or selling with a stock item selected, starts nothing.
+		Play.Run("click " + item.name);
+		Assert.DoesNotContain("purchase", Play.Run("click BUTTON_BUY"));
+		Play.Run("click " + Calc.Merchant_weapons[1].name);
+		Play.Run("click BUTTON_SELL");
+		Assert.Equal(-3000, Play.At("UIConfirmBox").x);
 		Play.Run("click " + item.name);
 		Play.Run("click BUTTON_SELL");
 		Assert.Equal("GAME_SELL_TITLE", Play.Label("ConfirmBoxTitle"));
 		Assert.EndsWith("[4169E1]" + item.sellPrice, Play.Label("ConfirmBoxLabel"));
 		Play.Run("click ConfirmButtonYes");
-		Assert.Equal(item.sellPrice, Calc.PlayerGold);
-		Assert.Equal("" + item.sellPrice, Play.Label("STATS_GOLD"));
+		Assert.Equal(10000 + item.sellPrice, Calc.PlayerGold);
+		Assert.Equal("" + (10000 + item.sellPrice), Play.Label("STATS_GOLD"));
 		Assert.Null(Calc.Inventory[2]);
 	}
 

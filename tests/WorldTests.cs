@@ -52,9 +52,9 @@ public class WorldTests
 	public void AKilledMonsterGivesXPAndItsGoldIsPickedUp()
 	{
 		calculatrice calc = Enter("CHAPTER_1_TYPE_0");
-		// With this seed two strikes fell two monsters, and their loot is gold.
-		Random.seed = 4;
-		for (int i = 0; i < 2; i++)
+		// With this seed the first two monsters felled leave gold.
+		Random.seed = 2;
+		for (int i = 0; i < 4 && calc.monsterKills < 2; i++)
 		{
 			Play.Run("tap SpawnZone/monster");
 			Play.Run("wait 2");
@@ -66,6 +66,9 @@ public class WorldTests
 		Play.Run("wait 1");
 		Assert.Equal(2, calc.PlayerGold);
 		Assert.Null(GameObject.Find("lootGold"));
+		// The felled monsters' floating texts leave with them.
+		Play.Run("wait 5");
+		Assert.All(Object.FindObjectsOfType(typeof(UIFollowTarget)).Cast<UIFollowTarget>(), f => Assert.True(f.target));
 	}
 
 	[Fact]
@@ -162,19 +165,34 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void AMeleeSkillCostsAndShowsTheManaOfItsOwnLevel()
+	public void AMeleeSwingHurtsEachMonsterInReachAndCostsTheManaOfItsSkillsLevel()
 	{
-		// Skill 13 at level 3 while skill 12 is not learnt.
-		calculatrice calc = Enter("CHAPTER_1_TYPE_0", 1, ("SAVE1_0", 3), ("SAVE1_31", 13), ("SAVE1_64", 3));
+		// Skill 13 at level 3 while skill 12 is not learnt, and skill 17 at level 2.
+		calculatrice calc = Enter("CHAPTER_1_TYPE_0", 1, ("SAVE1_0", 3), ("SAVE1_31", 13), ("SAVE1_64", 3), ("SAVE1_32", 17), ("SAVE1_68", 2));
 		Play.Run("wait 3");
 		Play.Run("click SPELLCAST1");
+		// The swing reaches two monsters side by side: each takes its own hit.
+		monster target = Play.Get<monster>("SpawnZone/monster"), other = Alive().First(m => m != target);
+		foreach (monster m in new[] { target, other })
+		{
+			m.transform.position = GameObject.Find("Hero").transform.position + new Vector3(1.5f, 0, 0);
+			m.HP = 1000;
+		}
 		calc.CurrentPlayerMP = 11;
 		Play.Run("tap SpawnZone/monster");
 		Play.Run("wait 1");
 		Assert.Equal(0, calc.CurrentPlayerMP);
+		Assert.True(target.HP < 1000 && other.HP < 1000);
 		string info = calc.getSpellsInfo_melee(3, 3);
 		Assert.Contains("STATS_MP [FFFFFF]11\r\n", info);
 		Assert.Contains("STATS_MP [FFFFFF]14\r\n", info);
+		Play.Run("wait 1");
+		Play.Run("click SPELLCAST2");
+		calc.CurrentPlayerMP = 15;
+		Play.Run("tap SpawnZone/monster");
+		Play.Run("wait 1");
+		Assert.Equal(0, calc.CurrentPlayerMP);
+		Assert.Contains("STATS_MP [FFFFFF]15\r\n", calc.getSpellsInfo_melee(7, 2));
 	}
 
 	[Fact]
