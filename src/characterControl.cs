@@ -553,8 +553,9 @@ public class characterControl : MonoBehaviour
 
     public void externalHit(int AttackNum, GameObject cible)
     {
-        // Applies melee attack AttackNum to cible, the monster the swing reached. The base roll is min +
-        // random × (max - min + damagesBoostAmount); min 10, max 20 and no boost gives 10 to 20.
+        // Applies melee attack AttackNum to cible, the monster the swing reached. The base roll is
+        // min + random × (max - min + damagesBoostAmount); min 10, max 20 and no boost gives 10 to
+        // 20.
         monster CibleToHurt = cible.GetComponent<monster>();
         float myRange = (myCalc.PlayerMaxDMG - myCalc.PlayerMinDMG) + myCalc.damagesBoostAmount;
         if (AttackNum == 11)
