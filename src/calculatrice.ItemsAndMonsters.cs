@@ -202,19 +202,19 @@ public partial class calculatrice : MonoBehaviour {
 				DMGMax=(int)Mathf.Floor(getWeaponMaxDamage (itemLevel,quality,family)*(1+type/10));
 			}
 			int[] stats= new int[8];
-			float stat1;
-			float stat2;
+			float statMin;
+			float statMax;
 			// Quality 0 at level 10 gives 11 to 12 for the main stats, 13.2 to 14.4 for RESIST, 22
 			// to 48 for the rest and 33 to 60 armour.
 			if (quality == 0) {
-				stat1  = itemLevel * 1.1f;
-				stat2  = itemLevel * 1.2f;
+				statMin  = itemLevel * 1.1f;
+				statMax  = itemLevel * 1.2f;
 			} else if (quality == 1) {
-				stat1  = itemLevel * 1.2f;
-				stat2  = itemLevel * 1.3f;
+				statMin  = itemLevel * 1.2f;
+				statMax  = itemLevel * 1.3f;
 			} else {
-				stat1  = itemLevel * 1.4f;
-				stat2  = itemLevel * 1.6f;
+				statMin  = itemLevel * 1.4f;
+				statMax  = itemLevel * 1.6f;
 			}
 			// Quality 0, 1 and 2 roll 1, 3 and 5 stats. A repeated diceType overwrites the earlier
 			// value. The name suffix follows the highest roll only when that roll is STR, DEX, INT
@@ -223,11 +223,11 @@ public partial class calculatrice : MonoBehaviour {
 			for (int i = 0; i < quality * 2 + 1; i++) {
 				diceType = (int)Mathf.Round (Random.Range (0, 7));
 				if (diceType < 4) {
-					stats [diceType] = (int)Mathf.Round (Random.Range (stat1, stat2) * (1 + type / 10));
+					stats [diceType] = (int)Mathf.Round (Random.Range (statMin, statMax) * (1 + type / 10));
 				} else if (diceType < 5) {
-					stats [diceType] = (int)Mathf.Round (Random.Range (stat1 * 1.2f, stat2 * 1.2f) * (1 + type / 10));
+					stats [diceType] = (int)Mathf.Round (Random.Range (statMin * 1.2f, statMax * 1.2f) * (1 + type / 10));
 				} else {
-					stats [diceType] = (int)Mathf.Round (Random.Range (stat1 * 2, stat2 * 4) * (1 + type / 10));
+					stats [diceType] = (int)Mathf.Round (Random.Range (statMin * 2, statMax * 4) * (1 + type / 10));
 				}
 				if (bestStat < stats [diceType]) {
 					bestStat = stats [diceType];
@@ -277,7 +277,7 @@ public partial class calculatrice : MonoBehaviour {
 			HP= stats [5];
 			MP= stats [6];
 			if (family < 6) {
-				ARMOR = (int)Mathf.Round (Random.Range (stat1 * 3, stat2 * 5));
+				ARMOR = (int)Mathf.Round (Random.Range (statMin * 3, statMax * 5));
 			}
 			// Buy and sell prices come from two separate random rolls, so the sell price is not a
 			// fixed share of this buy price.
@@ -563,19 +563,19 @@ public partial class calculatrice : MonoBehaviour {
 			quality = 2;
 			Ajout = Localization.instance.Get("ITEM_SCROLL")+" ";
 			postName = string.Empty;
-			int spellIndex = (int)Mathf.Round (Random.Range (1, 5));
+			int spellGroup = (int)Mathf.Round (Random.Range (1, 5));
 			if (forceLevel == -1) {
 				forceLevel = 7;	//max
 			}
-			if (spellIndex == 1) {
+			if (spellGroup == 1) {
 				// The int overload leaves out the upper bound, so with forceLevel 7 this picks 111
 				// to 117. forceLevel sets how high in the group the roll can reach.
 				family = (int)Mathf.Floor(Random.Range (111, 111+forceLevel));
-			} else if (spellIndex == 2) {
+			} else if (spellGroup == 2) {
 				family = (int)Mathf.Floor(Random.Range (121, 121+forceLevel));
-			} else if (spellIndex == 3) {
+			} else if (spellGroup == 3) {
 				family = (int)Mathf.Floor(Random.Range (131, 131+forceLevel));
-			} else if (spellIndex == 4) {
+			} else if (spellGroup == 4) {
 				family = (int)Mathf.Floor(Random.Range (141, 141+forceLevel));
 			}
 			if (forceFamily > 0) {
@@ -584,53 +584,53 @@ public partial class calculatrice : MonoBehaviour {
 				family = forceFamily + 100;
 			}
 
-			int spellID;
+			int spellRank;
 			if (family < 120) {
-				spellID=family-111;
+				spellRank=family-111;
 			} else if (family < 130) {
-				spellID=family-121;
+				spellRank=family-121;
 			} else if (family < 140) {
-				spellID=family-131;
+				spellRank=family-131;
 			} else {
-				spellID=family-141;
+				spellRank=family-141;
 			}
 			// Scroll level is three per rank inside the spell's group plus the player's points in
 			// that spell. PlayerSpells is read at family-100, so indexes 11 to 47 must exist. Rank
 			// 2 with 4 points gives level 10, a price of floor(80*11*1.2)=1056 and a sell price of
 			// 105.
-			itemLevel=spellID*3+PlayerSpells [family-100];
+			itemLevel=spellRank*3+PlayerSpells [family-100];
 			PRICE=(int)Mathf.Floor(80*(itemLevel+1)*1.2f);
 			sellPrice=(int)Mathf.Floor(PRICE/10);
 			preName=Localization.instance.Get("SPELL_"+(family-100));
 		}
 		staticPanel (false);
-		GameObject obj = GameObject.Instantiate (dummy) as GameObject;
-		obj.transform.parent = GameObject.Find ("UITemp").transform;
-		UIPanel currentPanel=obj.GetComponent<UIPanel>();
+		GameObject itemObject = GameObject.Instantiate (dummy) as GameObject;
+		itemObject.transform.parent = GameObject.Find ("UITemp").transform;
+		UIPanel currentPanel=itemObject.GetComponent<UIPanel>();
 		// With the clone's own UIPanel destroyed, its widgets are drawn by the nearest UIPanel
 		// above UITemp.
 		if (currentPanel) {
 			Destroy (currentPanel);
 		}
-		itemStuff go = obj.GetComponent<itemStuff> ();
-		go.LEVEL = itemLevel;
-		go.family = family;
-		go.type = type;
-		go.quality = quality;
-		go.stuffEquipable = stuffEquipable;
-		go.DMGMin = DMGMin;
-		go.DMGMax = DMGMax;
-		go.STR = STR;
-		go.DEX = DEX;
-		go.INT = INT;
-		go.VIT = VIT;
-		go.RESIST = RESIST;
-		go.HP = HP;
-		go.MP = MP;
-		go.ARMOR = ARMOR;
-		go.PRICE = PRICE;
-		go.sellPrice = sellPrice;
-		go.stuffName = Ajout + preName + postName;
+		itemStuff stuff = itemObject.GetComponent<itemStuff> ();
+		stuff.LEVEL = itemLevel;
+		stuff.family = family;
+		stuff.type = type;
+		stuff.quality = quality;
+		stuff.stuffEquipable = stuffEquipable;
+		stuff.DMGMin = DMGMin;
+		stuff.DMGMax = DMGMax;
+		stuff.STR = STR;
+		stuff.DEX = DEX;
+		stuff.INT = INT;
+		stuff.VIT = VIT;
+		stuff.RESIST = RESIST;
+		stuff.HP = HP;
+		stuff.MP = MP;
+		stuff.ARMOR = ARMOR;
+		stuff.PRICE = PRICE;
+		stuff.sellPrice = sellPrice;
+		stuff.stuffName = Ajout + preName + postName;
 		string spriteName="f"+family;
 		// Armour icons add the type, as in "f2_t3". Scrolls use one icon per spell group.
 		if (family < 6) {
@@ -660,9 +660,7 @@ public partial class calculatrice : MonoBehaviour {
 			}
 			// Each weapon family has six Representations slots in a row: families 6 to 12 use 0 to
 			// 41, and shields use 42 to 47. Family 9, type 3, quality 2 gives 18+1+3=22.
-			int done=((family - 6) * 6) + stuffVisual ;
-			
-			go.Visual = Representations [done];
+			stuff.Visual = Representations [((family - 6) * 6) + stuffVisual];
 		}
 		if (stuffEquipable == 4) {
 			int stuffVisual;
@@ -676,45 +674,42 @@ public partial class calculatrice : MonoBehaviour {
 			if (quality==2) {
 				stuffVisual += 3;
 			}
-			int done=42+stuffVisual ;
-
-			go.Visual = Representations [done];
+			stuff.Visual = Representations [42 + stuffVisual];
 		}
-		UISprite back = obj.transform.Find ("Background").GetComponent<UISprite>();
-		back.spriteName=spriteName;
-		obj.transform.Find ("Background").transform.localScale = new Vector3 (70, 70, 0);
-		obj.name = "Item_";
+		itemObject.transform.Find ("Background").GetComponent<UISprite>().spriteName=spriteName;
+		itemObject.transform.Find ("Background").transform.localScale = new Vector3 (70, 70, 0);
+		itemObject.name = "Item_";
 		// Family is padded to three digits so the part of the name before the counter keeps a
 		// fixed width.
-		if (go.family < 100) {
-			obj.name = obj.name + "0";
+		if (stuff.family < 100) {
+			itemObject.name = itemObject.name + "0";
 		}
-		if (go.family < 10) {
-			obj.name = obj.name + "0";
+		if (stuff.family < 10) {
+			itemObject.name = itemObject.name + "0";
 		}
-		obj.name = obj.name + go.family;
+		itemObject.name = itemObject.name + stuff.family;
 		// stuffPosition is not set in this method, so this flag comes from the value the dummy
 		// copy carries.
-		if (go.stuffPosition > 0) {
-			obj.name = obj.name + "0";
+		if (stuff.stuffPosition > 0) {
+			itemObject.name = itemObject.name + "0";
 		} else {
-			obj.name = obj.name + "1";
+			itemObject.name = itemObject.name + "1";
 		}
 		// The counter is padded to four digits while it stays under 10000. Family 7, stuffPosition
 		// 0 and counter 42 give "Item_00710042".
 		if (wholeItems < 1000) {
-			obj.name = obj.name + "0";
+			itemObject.name = itemObject.name + "0";
 		}
 		if (wholeItems < 100) {
-			obj.name = obj.name + "0";
+			itemObject.name = itemObject.name + "0";
 		}
 		if (wholeItems < 10) {
-			obj.name = obj.name + "0";
+			itemObject.name = itemObject.name + "0";
 		}
-		obj.name = obj.name + wholeItems;
+		itemObject.name = itemObject.name + wholeItems;
 		wholeItems++;
 
-		return obj;
+		return itemObject;
 	}
 
 	public int GetInventoryRoom(){

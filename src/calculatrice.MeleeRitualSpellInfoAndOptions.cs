@@ -476,11 +476,11 @@ public partial class calculatrice : MonoBehaviour
 		GameObject.Find("04_QUALITY_MED").GetComponent<UIButton> ().tweenTarget.GetComponent<UISprite>().spriteName = "fantasy_toggle_off";
 		GameObject.Find("04_QUALITY_LOW").GetComponent<UIButton> ().tweenTarget.GetComponent<UISprite>().spriteName = "fantasy_toggle_on";
 		//Fx off
-		MobileBloom toggle1 = GameObject.Find ("CAMERA_MAIN").GetComponent<MobileBloom> ();
+		MobileBloom bloom = GameObject.Find ("CAMERA_MAIN").GetComponent<MobileBloom> ();
 		// The main camera may have no MobileBloom component, in which case the bloom step is
 		// skipped.
-		if(toggle1)
-		{ toggle1.enabled = false; }
+		if(bloom)
+		{ bloom.enabled = false; }
 		
 		// FindObjectsOfType returns only active objects. Systems that are inactive now keep their
 		// old emission state when they are enabled later.
@@ -503,18 +503,18 @@ public partial class calculatrice : MonoBehaviour
 		}
 		//Hide some GameObjects
 		GameObject[] allObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];//Find all game objects
-		foreach (GameObject obj in allObjects) 
+		foreach (GameObject sceneObject in allObjects) 
 		{
 			// Objects destroyed since the search compare as false and are skipped.
-			if (obj)		
+			if (sceneObject)		
 			{
 				// Matching is a case-sensitive substring test on the object name. Only the
 				// renderer is hidden, so the object stays active and its scripts and colliders
 				// keep working.
-				if(obj.name.Contains("Dust") || obj.name.Contains("Blood") ||obj.name.Contains("Plant") ||obj.name.Contains("Hay"))
+				if(sceneObject.name.Contains("Dust") || sceneObject.name.Contains("Blood") ||sceneObject.name.Contains("Plant") ||sceneObject.name.Contains("Hay"))
 				{
 					// Objects matching a name but having no renderer are skipped.
-					if(obj.renderer) { obj.renderer.enabled = false; }
+					if(sceneObject.renderer) { sceneObject.renderer.enabled = false; }
 				}
 			}
 		}
@@ -530,9 +530,9 @@ public partial class calculatrice : MonoBehaviour
 		GameObject.Find("04_QUALITY_MED").GetComponent<UIButton> ().tweenTarget.GetComponent<UISprite>().spriteName = "fantasy_toggle_on";
 		GameObject.Find("04_QUALITY_LOW").GetComponent<UIButton> ().tweenTarget.GetComponent<UISprite>().spriteName = "fantasy_toggle_off";
 		//Fx off
-		MobileBloom toggle1 = GameObject.Find ("CAMERA_MAIN").GetComponent<MobileBloom> ();
-		if(toggle1)
-		{ toggle1.enabled = false; }
+		MobileBloom bloom = GameObject.Find ("CAMERA_MAIN").GetComponent<MobileBloom> ();
+		if(bloom)
+		{ bloom.enabled = false; }
 		
 		ParticleSystem[] allParticles = FindObjectsOfType(typeof(ParticleSystem)) as ParticleSystem[];//Find all particles systems
 		// Medium keeps one particle system in three. Positions 1 and 2 are switched off, position
@@ -568,24 +568,24 @@ public partial class calculatrice : MonoBehaviour
 		}
 		//Thin out some GameObjects
 		GameObject[] allObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];//Find all game objects
-		foreach (GameObject obj in allObjects) 
+		foreach (GameObject sceneObject in allObjects) 
 		{
-			if (obj)		
+			if (sceneObject)		
 			{
-				if(obj.name.Contains("Dust") || obj.name.Contains("Blood") ||obj.name.Contains("Plant") ||obj.name.Contains("Hay"))
+				if(sceneObject.name.Contains("Dust") || sceneObject.name.Contains("Blood") ||sceneObject.name.Contains("Plant") ||sceneObject.name.Contains("Hay"))
 				{
 					// The counter is not reset after the particle loop, so this loop continues the
 					// same 1-2-off, 3-on pattern from wherever that loop stopped. Which decorative
 					// objects stay visible therefore depends on how many particle systems were
 					// counted.
-					if(index < 3 && obj.renderer)
+					if(index < 3 && sceneObject.renderer)
 					{
-						if(obj.renderer) { obj.renderer.enabled = false; }
+						if(sceneObject.renderer) { sceneObject.renderer.enabled = false; }
 						index+=1;
 					}
 					else
 					{
-						if(obj.renderer) { obj.renderer.enabled = true; }
+						if(sceneObject.renderer) { sceneObject.renderer.enabled = true; }
 						index=1;
 					}
 					
@@ -612,9 +612,9 @@ public partial class calculatrice : MonoBehaviour
 			GameObject.Find("04_QUALITY_MED").GetComponent<UIButton> ().tweenTarget.GetComponent<UISprite>().spriteName = "fantasy_toggle_off";
 			GameObject.Find("04_QUALITY_LOW").GetComponent<UIButton> ().tweenTarget.GetComponent<UISprite>().spriteName = "fantasy_toggle_off";
 			//Fx off
-			MobileBloom toggle1 = GameObject.Find ("CAMERA_MAIN").GetComponent<MobileBloom> ();
-			if(toggle1)
-			{ toggle1.enabled = false; }
+			MobileBloom bloom = GameObject.Find ("CAMERA_MAIN").GetComponent<MobileBloom> ();
+			if(bloom)
+			{ bloom.enabled = false; }
 			
 			ParticleSystem[] allParticles = FindObjectsOfType(typeof(ParticleSystem)) as ParticleSystem[];//Find all particles systems
 			foreach (ParticleSystem particleSystem in allParticles) 
@@ -629,13 +629,13 @@ public partial class calculatrice : MonoBehaviour
 			}
 			//Show some GameObjects
 			GameObject[] allObjects = FindObjectsOfType(typeof(GameObject)) as GameObject[];//Find all game objects
-			foreach (GameObject obj in allObjects) 
+			foreach (GameObject sceneObject in allObjects) 
 			{
-				if (obj)		
+				if (sceneObject)		
 				{
-					if(obj.name.Contains("Dust") || obj.name.Contains("Blood") ||obj.name.Contains("Plant") ||obj.name.Contains("Hay"))
+					if(sceneObject.name.Contains("Dust") || sceneObject.name.Contains("Blood") ||sceneObject.name.Contains("Plant") ||sceneObject.name.Contains("Hay"))
 					{
-						if(obj.renderer) { obj.renderer.enabled = true; }
+						if(sceneObject.renderer) { sceneObject.renderer.enabled = true; }
 					}
 				}
 			}

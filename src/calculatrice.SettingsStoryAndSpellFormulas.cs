@@ -297,7 +297,7 @@ public partial class calculatrice : MonoBehaviour
 			staticPanel(false);
 			if(story == 0)
 			{
-				Hero.currentState = -3;
+				Hero.currentState = playerState.m_Locked;
 				hideWindow("all");
 				string _story = Localization.instance.Get("STORY_0");
 				_story = _story.Replace("%%%PLAYERNAME%%%", PlayerName);
@@ -390,18 +390,18 @@ public partial class calculatrice : MonoBehaviour
 			else if (story == 17)
 			{
 				// The label is chosen from PlayerMode before the saved mode below is raised.
-				string m = (PlayerMode == 1) ? "Intermediate" : "Hard";
+				string modeName = (PlayerMode == 1) ? "Intermediate" : "Hard";
 				string _story = Localization.instance.Get("STORY_17");
-				_story = _story.Replace("%%%NEWMODE%%%", m);
+				_story = _story.Replace("%%%NEWMODE%%%", modeName);
 				story_label.text = _story;
-				int myNEWsave = PlayerPrefs.GetInt("LOADCHAR");
-				int gameMode = PlayerPrefs.GetInt("SAVE" + myNEWsave + "_45");
+				int charNumber = PlayerPrefs.GetInt("LOADCHAR");
+				int gameMode = PlayerPrefs.GetInt("SAVE" + charNumber + "_45");
 				// The saved game mode rises by one per call and is capped at 2.
 				if (gameMode < 2)
 				{
 					gameMode = gameMode + 1;
 				}
-				PlayerPrefs.SetInt("SAVE" + myNEWsave + "_45", gameMode);
+				PlayerPrefs.SetInt("SAVE" + charNumber + "_45", gameMode);
 			}
 			hideWindow("all");
 			showWindow("story");
@@ -483,7 +483,7 @@ public partial class calculatrice : MonoBehaviour
 	/// </summary>
 	public int sort21_mp(int level) 
 	{
-		return (int)Mathf.Ceil((float)(float)manabase(level)*0.4f+((float)level-1f)*2f);
+		return (int)Mathf.Ceil(manabase(level)*0.4f+(level-1f)*2f);
 	}
 		
 	/// <summary>
@@ -496,17 +496,17 @@ public partial class calculatrice : MonoBehaviour
 		int high = (int)Mathf.Ceil((float)(hpbase(level)/1.75f)*1.5f);
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
 			// The +1 makes high reachable, because integer Random.Range excludes its maximum.
 			// Level 1 rolls 21..24.
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
@@ -518,7 +518,7 @@ public partial class calculatrice : MonoBehaviour
 	public int sort22_mp(int level)
 	{
 		level = level + 1;
-		return (int)Mathf.Ceil((float)((float)manabase(level) * 0.4f + ((float)level - 1f) * 1.2f)*1.4f);
+		return (int)Mathf.Ceil((float)(manabase(level) * 0.4f + (level - 1f) * 1.2f)*1.4f);
 	}
 	
 	public int sort22_damages(int level, int mode)
@@ -529,22 +529,22 @@ public partial class calculatrice : MonoBehaviour
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort23_mp(int level)
 	{
 		level = level + 2;
-		return (int)Mathf.Ceil((float)((float)manabase(level) * 0.4f + ((float)level - 1f) * 1.2f)*1.3f);
+		return (int)Mathf.Ceil((float)(manabase(level) * 0.4f + (level - 1f) * 1.2f)*1.3f);
 	}
 	
 	public int sort23_damages(int level, int mode)
@@ -555,22 +555,22 @@ public partial class calculatrice : MonoBehaviour
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort24_mp(int level)
 	{
 		level = level + 4;
-		return (int)Mathf.Ceil((float)(float)manabase(level)*0.4f+((float)level-1f)*2.4f);
+		return (int)Mathf.Ceil(manabase(level)*0.4f+(level-1f)*2.4f);
 	}
 		
 	public int sort24_damages(int level, int mode)
@@ -581,22 +581,22 @@ public partial class calculatrice : MonoBehaviour
 
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort25_mp(int level)
 	{
 		level = level + 5;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*1.2f)*1.8f);
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*1.2f)*1.8f);
 	}
 		
 	public int sort25_damages(int level, int mode)
@@ -607,15 +607,15 @@ public partial class calculatrice : MonoBehaviour
 
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
@@ -625,7 +625,7 @@ public partial class calculatrice : MonoBehaviour
 	public int sort26_mp(int level)
 	{
 		level = level + 6;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*15));
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*15));
 	}
 
 		
@@ -637,22 +637,22 @@ public partial class calculatrice : MonoBehaviour
 
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort27_mp(int level)
 	{
 		level = level + 7;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*15));
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*15));
 	}
 		
 	public int sort27_damages(int level, int mode)
@@ -663,21 +663,21 @@ public partial class calculatrice : MonoBehaviour
 
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort41_mp(int level)
 	{
-		return (int)Mathf.Ceil(((float)manabase(level)*0.4f) + ((float)level-1f)*1.2f);
+		return (int)Mathf.Ceil((manabase(level)*0.4f) + (level-1f)*1.2f);
 	}
 		
 	/// <summary>
@@ -686,27 +686,27 @@ public partial class calculatrice : MonoBehaviour
 	/// </summary>
 	public int sort41_damages(int level, int mode)
 	{       
-		int low = (int)Mathf.Ceil((float)hpbase(level)/6f);
-		int high = (int)Mathf.Ceil((float)hpbase(level)/5f);
+		int low = (int)Mathf.Ceil(hpbase(level)/6f);
+		int high = (int)Mathf.Ceil(hpbase(level)/5f);
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort42_mp(int level)
 	{
 		level = level + 1;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*1.2f)*1.2f);
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*1.2f)*1.2f);
 	}
 		
 	public int sort42_damages(int level, int mode)
@@ -717,22 +717,22 @@ public partial class calculatrice : MonoBehaviour
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort43_mp(int level)
 	{
 		level = level + 2;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*1.2f)*1.3f);
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*1.2f)*1.3f);
 	}
 		
 	public int sort43_damages(int level, int mode)
@@ -743,22 +743,22 @@ public partial class calculatrice : MonoBehaviour
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else 
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort44_mp(int level)
 	{
 		level = level + 4;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*1.2f)*1.7f);
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*1.2f)*1.7f);
 	}
 		
 	public int sort44_damages(int level, int mode)
@@ -769,22 +769,22 @@ public partial class calculatrice : MonoBehaviour
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort45_mp(int level)
 	{
 		level = level + 5;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*0.8f)*1.2f);
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*0.8f)*1.2f);
 	}
 		
 	public int sort45_damages(int level, int mode)
@@ -795,22 +795,22 @@ public partial class calculatrice : MonoBehaviour
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort46_mp(int level)
 	{
 		level = level + 6;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*1.2f)*1.6f);
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*1.2f)*1.6f);
 	}
 		
 	public int sort46_damages(int level, int mode)
@@ -821,22 +821,22 @@ public partial class calculatrice : MonoBehaviour
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else 
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 	
 	public int sort47_mp(int level)
 	{
 		level = level + 7;
-		return (int)Mathf.Ceil((float)((float)manabase(level)*0.4f+((float)level-1f)*1.2f)*2.5f);
+		return (int)Mathf.Ceil((float)(manabase(level)*0.4f+(level-1f)*1.2f)*2.5f);
 	}
 		
 	public int sort47_damages(int level, int mode)
@@ -847,15 +847,15 @@ public partial class calculatrice : MonoBehaviour
 		
 		if(mode == 1)
 		{
-			return (int)low;
+			return low;
 		}
 		else if(mode == 2)
 		{
-			return (int)high;
+			return high;
 		}
 		else 
 		{
-			return (int)Mathf.Ceil((float)UnityEngine.Random.Range((int)low, (int)high+1));
+			return (int)Mathf.Ceil(UnityEngine.Random.Range(low, high+1));
 		}
 	}
 
@@ -886,7 +886,7 @@ public partial class calculatrice : MonoBehaviour
 
 	public void releaseHero()
 	{
-		Hero.currentState = 0;
+		Hero.currentState = playerState.m_Active;
 	}
 
 	/// <summary>

@@ -47,49 +47,49 @@ public partial class calculatrice : MonoBehaviour {
 	}
 
 	public int getPlayerDamage(int minDamage, int maxDamage, bool isMagic){
-		float x, y;
+		float damage, absorbed;
 		if(isMagic){
 			// The int overload excludes its upper bound, hence maxDamage+1 so that maxDamage
 			// itself can be rolled.
-			x = Random.Range(minDamage, maxDamage+1);
+			damage = Random.Range(minDamage, maxDamage+1);
 			// Magic damage uses resistance plus the VIT bonus and always caps absorption at a
 			// third of the roll. The armour boost plays no part here.
-			y = PlayerResist + getVitResistBonus(PlayerVIT);
+			absorbed = PlayerResist + getVitResistBonus(PlayerVIT);
 			// Random.Range with float bounds includes both ends, so the absorbed amount lies
 			// between a third of the defence and the defence plus one. Example: defence 9 gives 3
 			// to 10.
-			y = Random.Range(y/3, y+1);
-			if(y > x/3){
-				y = x/3;
+			absorbed = Random.Range(absorbed/3, absorbed+1);
+			if(absorbed > damage/3){
+				absorbed = damage/3;
 			}
-			x -= y;
+			damage -= absorbed;
 		}
 		else{
-			x = Random.Range(minDamage, maxDamage+1);
+			damage = Random.Range(minDamage, maxDamage+1);
 			if(BoostArmor){
 				// The armour boost is added as a flat amount, unlike the speed and damage boosts,
 				// which are percentages.
-				y = PlayerArmor + armorBoostAmount;
+				absorbed = PlayerArmor + armorBoostAmount;
 			}
 			else{
-				y = PlayerArmor;
+				absorbed = PlayerArmor;
 			}
-			y = Random.Range(y/3, y+1);
+			absorbed = Random.Range(absorbed/3, absorbed+1);
 			// Unboosted armour absorbs at most a third of the roll and boosted armour at most
 			// half. Without the boost, a value under the third cap never trips the half test,
 			// since a third is below half.
-			if(!BoostArmor && y > x/3){
-				y = x/3;
+			if(!BoostArmor && absorbed > damage/3){
+				absorbed = damage/3;
 			}
-			else if(y > x/2){
-				y = x/2;
+			else if(absorbed > damage/2){
+				absorbed = damage/2;
 			}
-			x -= y;
+			damage -= absorbed;
 		}
 		// Each point of PlayerMode adds a third to the damage before rounding up. Example: roll 10
 		// against unboosted armour 9 with the cap reached leaves 6.67, so PlayerMode 0 gives 7 and
 		// PlayerMode 1 gives ceil(8.89) = 9.
-		Valeur = (int) Mathf.Ceil(x * (1 + PlayerMode/3f));
+		Valeur = (int) Mathf.Ceil(damage * (1 + PlayerMode/3f));
 		// Any result below 2 becomes 1, so every hit deals at least 1 even when absorption cancels
 		// it.
 		if(Valeur < 2){
@@ -99,18 +99,17 @@ public partial class calculatrice : MonoBehaviour {
 	}
 
 	public int getPlayerSpeed(){
-		float x = PlayerDEX;
 		// DEX times 4/3, rounded down. A speed boost is a percentage rounded up, and stun halves
 		// the result with integer division. Example: DEX 10 gives 13, a 20% boost makes it 16, and
 		// stun makes that 8.
-		int y = (int) Mathf.Floor(x/3 * 4);
+		int speed = (int) Mathf.Floor(PlayerDEX/3f * 4);
 		if(BoostSpeed){
-			y = (int) Mathf.Ceil(y * (1 + speedBoostAmount/100f));
+			speed = (int) Mathf.Ceil(speed * (1 + speedBoostAmount/100f));
 		}
 		if(isStun){
-			y /= 2;
+			speed /= 2;
 		}
-		return y;
+		return speed;
 	}
 
 	public int getMinDMG(){
@@ -134,31 +133,31 @@ public partial class calculatrice : MonoBehaviour {
 	}
 
 	private void GenerateMerchantsStuff(){
-	int MP, MMA;
+	int minLevel, maxLevel;
 	// The stock level window runs from PlayerLevel minus 3 to PlayerLevel plus 3, with the low end
 	// held at 1. Example: level 2 gives 1 to 5, and level 10 gives 7 to 13.
-	MP = PlayerLevel - 3;
-	if(MP < 1){MP = 1;}
-	MMA = PlayerLevel + 3;
+	minLevel = PlayerLevel - 3;
+	if(minLevel < 1){minLevel = 1;}
+	maxLevel = PlayerLevel + 3;
 
-		// Weapon and armour slots run from 1 to 18 and item slots from 1 to 7. Positions start at
+		// Equipment and scroll slots run from 1 to 18 and item slots from 1 to 7. Positions start at
 		// 1 because the tooltip treats only a merchantPosition above 0 as merchant stock.
 		for(int i=1; i<19; i++) // ARMES
 		{
-			GameObject item = generateItem(MP, MMA, -1, 60, 1, 0, -1, -1, -1);
+			GameObject item = generateItem(minLevel, maxLevel, -1, 60, 1, 0, -1, -1, -1);
 			item.GetComponent<itemStuff>().merchantPosition = i;
 			item.GetComponent<itemStuff>().Init();
 		}
-		for(int i=1; i<19; i++) // ARMORS
+		for(int i=1; i<19; i++) // SCROLLS
 		{
-			GameObject item = generateItem(MP, MMA, 0, 0, 3, 0, -1, -1, -1);
+			GameObject item = generateItem(minLevel, maxLevel, 0, 0, 3, 0, -1, -1, -1);
 			item.GetComponent<itemStuff>().merchantPosition = i;
 			item.GetComponent<itemStuff>().Init();
 		}
 		for(int i=0; i<7; i++) // ITEMS
 		{
 			// The sixth argument steps from 20 through 26, one value per item slot.
-			GameObject item = generateItem(MP, MMA, 0, 0, 2, 20+i, -1, -1, -1);
+			GameObject item = generateItem(minLevel, maxLevel, 0, 0, 2, 20+i, -1, -1, -1);
 			item.GetComponent<itemStuff>().merchantPosition = i + 1;
 			item.GetComponent<itemStuff>().Init();
 		}
@@ -534,14 +533,13 @@ public partial class calculatrice : MonoBehaviour {
 	/// equal.
 	/// </summary>
 	public int gps(){
-		float x = PlayerDEX;
-		int y = (int) Mathf.Floor(x/3 * 4);
+		int speed = (int) Mathf.Floor(PlayerDEX/3f * 4);
 		if(BoostSpeed){
-			y = (int) Mathf.Ceil(y * (1 + speedBoostAmount/100f));
+			speed = (int) Mathf.Ceil(speed * (1 + speedBoostAmount/100f));
 		}
 		if(isStun){
-			y /= 2;
+			speed /= 2;
 		}
-		return y;
+		return speed;
 	}
 }

@@ -131,8 +131,7 @@ public partial class calculatrice : MonoBehaviour {
 
 				myGo = GameObject.Find("level_spell_"+i);
 				if(myGo){
-					UILabel auxLabel = myGo.GetComponent<UILabel>();
-					auxLabel.text = "" + this.PlayerSpells[i] + "";
+					myGo.GetComponent<UILabel>().text = "" + this.PlayerSpells[i] + "";
 				}
 			}
 			
@@ -378,30 +377,30 @@ public partial class calculatrice : MonoBehaviour {
 
 		// SPELLS
 		if(Hero.SPELL1 > 0){
-			Transform aux = GameObject.Find("BOXBG1").transform;
-			aux.gameObject.GetComponent<Collider>().enabled = false;
-			GameObject go = (GameObject)Instantiate(SpellsButtons[Hero.SPELL1], new Vector3(aux.position.x, aux.position.y, aux.position.z), Quaternion.Euler(0, 0, 0));
-			go.transform.parent = aux.parent.transform;
+			Transform spellBox = GameObject.Find("BOXBG1").transform;
+			spellBox.gameObject.GetComponent<Collider>().enabled = false;
+			GameObject go = (GameObject)Instantiate(SpellsButtons[Hero.SPELL1], new Vector3(spellBox.position.x, spellBox.position.y, spellBox.position.z), Quaternion.Euler(0, 0, 0));
+			go.transform.parent = spellBox.parent.transform;
 			go.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			go.transform.localRotation = aux.localRotation;
+			go.transform.localRotation = spellBox.localRotation;
 			go.name = "SPELLCAST1";
 		}
 		if(Hero.SPELL2 > 0){
-			Transform aux = GameObject.Find("BOXBG2").transform;
-			aux.gameObject.GetComponent<Collider>().enabled = false;
-			GameObject go = (GameObject)Instantiate(SpellsButtons[Hero.SPELL2], new Vector3(aux.position.x, aux.position.y, aux.position.z), Quaternion.Euler(0, 0, 0));
-			go.transform.parent = aux.parent.transform;
+			Transform spellBox = GameObject.Find("BOXBG2").transform;
+			spellBox.gameObject.GetComponent<Collider>().enabled = false;
+			GameObject go = (GameObject)Instantiate(SpellsButtons[Hero.SPELL2], new Vector3(spellBox.position.x, spellBox.position.y, spellBox.position.z), Quaternion.Euler(0, 0, 0));
+			go.transform.parent = spellBox.parent.transform;
 			go.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			go.transform.localRotation = aux.localRotation;
+			go.transform.localRotation = spellBox.localRotation;
 			go.name = "SPELLCAST2";
 		}
 		if(Hero.SPELL3 > 0){
-			Transform aux = GameObject.Find("BOXBG3").transform;
-			aux.gameObject.GetComponent<Collider>().enabled = false;
-			GameObject go = (GameObject)Instantiate(SpellsButtons[Hero.SPELL3], new Vector3(aux.position.x, aux.position.y, aux.position.z), Quaternion.Euler(0, 0, 0));
-			go.transform.parent = aux.parent.transform;
+			Transform spellBox = GameObject.Find("BOXBG3").transform;
+			spellBox.gameObject.GetComponent<Collider>().enabled = false;
+			GameObject go = (GameObject)Instantiate(SpellsButtons[Hero.SPELL3], new Vector3(spellBox.position.x, spellBox.position.y, spellBox.position.z), Quaternion.Euler(0, 0, 0));
+			go.transform.parent = spellBox.parent.transform;
 			go.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-			go.transform.localRotation = aux.localRotation;
+			go.transform.localRotation = spellBox.localRotation;
 			go.name = "SPELLCAST3";
 		}
 
@@ -409,8 +408,7 @@ public partial class calculatrice : MonoBehaviour {
 			this.PlayerSpells[i] = PlayerPrefs.GetInt("SAVE" + charNumber + "_" + (51 + i));
 			myGo = GameObject.Find("level_spell_"+i);
 			if(myGo){
-				UILabel auxLabel = myGo.GetComponent<UILabel>();
-				auxLabel.text = "" + this.PlayerSpells[i] + "";
+				myGo.GetComponent<UILabel>().text = "" + this.PlayerSpells[i] + "";
 			}
 		}
 
@@ -810,23 +808,23 @@ public partial class calculatrice : MonoBehaviour {
 				int[] v = new int[20];
 				for(int n=1; n<20; n++)
 					v[n] = PlayerPrefs.GetInt(k + n.ToString("00") + "_" + i);
-				GameObject obj = generateItem(1,1,100,100,2,20,1,0,0);
-				itemStuff s = obj.GetComponent<itemStuff>();
+				GameObject itemObject = generateItem(1,1,100,100,2,20,1,0,0);
+				itemStuff s = itemObject.GetComponent<itemStuff>();
 				s.family = v[1]; s.LEVEL = v[2]; s.type = v[3]; s.quality = v[5]; s.stuffEquipable = v[6];
 				s.DMGMin = v[7]; s.DMGMax = v[8]; s.STR = v[9]; s.DEX = v[10]; s.INT = v[11]; s.VIT = v[12];
 				s.RESIST = v[13]; s.HP = v[14]; s.MP = v[15]; s.ARMOR = v[16]; s.PRICE = v[17]; s.sellPrice = v[19];
 				s.stuffName = PlayerPrefs.GetString(k + "04_" + i);
-				obj.transform.Find("Background").GetComponent<UISprite>().spriteName = PlayerPrefs.GetString(k + "18_" + i);
+				itemObject.transform.Find("Background").GetComponent<UISprite>().spriteName = PlayerPrefs.GetString(k + "18_" + i);
 				int visual = int.Parse(PlayerPrefs.GetString(k + "20_" + i));
 				if(visual > -1)
 					s.Visual = Representations[visual];
-				obj.name = "Item_" + s.family.ToString("000") + obj.name.Substring(8);
+				itemObject.name = "Item_" + s.family.ToString("000") + itemObject.name.Substring(8);
 				if(e == 0)
 					s.invPosition = i;
 				else if(e == 1)
 					s.stuffPosition = i;
 				else
-					Stash[i] = obj;
+					Stash[i] = itemObject;
 				s.Init();
 			}
 		}
