@@ -18,7 +18,7 @@ public class optionClose : MonoBehaviour {
     Invoke("releaseHero", 0.1f);
   }
   void releaseHero() {
-    Hero.currentState = 0;
+    Hero.currentState = playerState.m_Active;
   }
 }
 
@@ -385,8 +385,8 @@ public class selectSpell : MonoBehaviour {
      
     }
     // Each gamepad flag is cleared before OnClick, so one press casts once. Input counts only
-    // while currentState is 0.
-    if (heroControl.isConnectedMoga && heroControl.currentState == 0) {
+    // while the hero is active.
+    if (heroControl.isConnectedMoga && heroControl.currentState == playerState.m_Active) {
       if (thisName == "SPELLCAST0" && heroControl.joyspell0) {
         heroControl.joyspell0 = false;
         OnClick();

@@ -16,7 +16,7 @@ public class buttonPotion : MonoBehaviour {
 	}
 
 	void Update () {
-		if (heroControl.isConnectedMoga && heroControl.currentState == 0) {
+		if (heroControl.isConnectedMoga && heroControl.currentState == playerState.m_Active) {
 			if (number == 1 && heroControl.joypotion1) {
 				heroControl.joypotion1 = false;
 				OnClick();

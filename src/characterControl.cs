@@ -49,7 +49,7 @@ public class characterControl : MonoBehaviour
 	private Ray testray ;
 	private RaycastHit[] hits;
 	private RaycastHit[] testhit;
-	private string hitDestination;
+	private string hitObjectName;
     private int runTo = 0;
 	private Vector3 runDestination;
 	private bool clicked = false;
@@ -192,12 +192,12 @@ public class characterControl : MonoBehaviour
 		// destroyed, and isWindows picks which one Update reads.
 		if(SystemInfo.operatingSystem.Contains("Windows")){
 		isWindows=true;
-		GameObject MyBttn=GameObject.Find("JoystickTouch");
-		Destroy(MyBttn);
+		GameObject unusedJoystick=GameObject.Find("JoystickTouch");
+		Destroy(unusedJoystick);
 		}else{
 		isWindows=false;
-		GameObject MyBttn2=GameObject.Find("JoystickWeb");
-		Destroy(MyBttn2);
+		GameObject unusedJoystick=GameObject.Find("JoystickWeb");
+		Destroy(unusedJoystick);
 		}
 		
 		
@@ -320,7 +320,7 @@ public class characterControl : MonoBehaviour
             }
         }
 		navigationAgent.enabled = true;
-        currentState = 0;
+        currentState = playerState.m_Active;
 
        
 
@@ -556,31 +556,31 @@ public class characterControl : MonoBehaviour
         // Applies melee attack AttackNum to cible, the monster the swing reached. The base roll is
         // min + random × (max - min + damagesBoostAmount); min 10, max 20 and no boost gives 10 to
         // 20.
-        monster CibleToHurt = cible.GetComponent<monster>();
+        monster hitMonster = cible.GetComponent<monster>();
         float myRange = (myCalc.PlayerMaxDMG - myCalc.PlayerMinDMG) + myCalc.damagesBoostAmount;
         if (AttackNum == 11)
         {
             myRange = (Random.value * myRange) + myCalc.PlayerMinDMG;
             // 11 deals (50 + 2L) %. L 5 gives 60 %, so a roll of 15 does 9.
-            myRange *= (50f + ((float)myCalc.PlayerSpells[11] * 2f)) / 100f;
-            CibleToHurt.takeDamages((int)Mathf.Floor(myRange));
+            myRange *= (50f + (myCalc.PlayerSpells[11] * 2f)) / 100f;
+            hitMonster.takeDamages((int)Mathf.Floor(myRange));
         }
         else if (AttackNum == 12)
         {
             myRange = (Random.value * myRange) + myCalc.PlayerMinDMG;
             // 12 deals 100 % at L 1 plus 4 % per further level; L 6 gives 120 %.
-            myRange *= 1f + ((float)(myCalc.PlayerSpells[12] - 1f) * 4f) / 100f;
-            CibleToHurt.takeDamages((int)Mathf.Floor(myRange));
+            myRange *= 1f + ((myCalc.PlayerSpells[12] - 1f) * 4f) / 100f;
+            hitMonster.takeDamages((int)Mathf.Floor(myRange));
         }
         if (AttackNum == 13)
         {
             myRange = (Random.value * myRange) + myCalc.PlayerMinDMG;
             // 13 deals (25 + 2L) % and lowers armor by 20·L for 10·L; L 3 gives 60 for 30.
-            myRange *= (25f + ((float)myCalc.PlayerSpells[13] * 2f)) / 100f;
-            CibleToHurt.takeDamages((int)Mathf.Floor(myRange));
-            CibleToHurt.isarmorlowered = true;
-            CibleToHurt.armorlowertime = ((float)myCalc.PlayerSpells[13] * 10f);
-            CibleToHurt.armoramount = 20 * myCalc.PlayerSpells[13];
+            myRange *= (25f + (myCalc.PlayerSpells[13] * 2f)) / 100f;
+            hitMonster.takeDamages((int)Mathf.Floor(myRange));
+            hitMonster.isarmorlowered = true;
+            hitMonster.armorlowertime = (myCalc.PlayerSpells[13] * 10f);
+            hitMonster.armoramount = 20 * myCalc.PlayerSpells[13];
         }
         if (AttackNum == 14)
         {
@@ -588,33 +588,33 @@ public class characterControl : MonoBehaviour
             myCalc.speedBoostAmount = 10 * myCalc.PlayerSpells[14];
             timedBoost(36, 12 + (1 * myCalc.PlayerSpells[14]));
             myRange = (Random.value * myRange) + myCalc.PlayerMinDMG;
-            myRange *= (33f + ((float)myCalc.PlayerSpells[14] * 2f)) / 100f;
-            CibleToHurt.takeDamages((int)Mathf.Floor(myRange));
+            myRange *= (33f + (myCalc.PlayerSpells[14] * 2f)) / 100f;
+            hitMonster.takeDamages((int)Mathf.Floor(myRange));
         }
         if (AttackNum == 15)
         {
             myRange = (Random.value * myRange) + myCalc.PlayerMinDMG;
-            myRange *= (60f + ((float)myCalc.PlayerSpells[15] * 2f)) / 100f;
+            myRange *= (60f + (myCalc.PlayerSpells[15] * 2f)) / 100f;
             // 15 heals 4·L % of the damage, rounded up; L 5 and 70 damage heal 14. The floating
             // text shows the full heal even when HP is then capped at maximum.
-            int extraHP = (int)Mathf.Ceil(myRange * ((4f * (float)myCalc.PlayerSpells[15]) / 100f));
+            int extraHP = (int)Mathf.Ceil(myRange * ((4f * myCalc.PlayerSpells[15]) / 100f));
             myCalc.CurrentPlayerHP += extraHP;
             gainHp(extraHP);
             if (myCalc.CurrentPlayerHP > myCalc.PlayerHP)
             {
                 myCalc.CurrentPlayerHP = myCalc.PlayerHP;
             }
-            CibleToHurt.takeDamages((int)Mathf.Floor(myRange));
+            hitMonster.takeDamages((int)Mathf.Floor(myRange));
         }
         if (AttackNum == 16)
         {
             myRange = (Random.value * myRange) + myCalc.PlayerMinDMG;
-            myRange *= (50f + ((float)myCalc.PlayerSpells[16] * 2f)) / 100f;
+            myRange *= (50f + (myCalc.PlayerSpells[16] * 2f)) / 100f;
             // 16 restores mana only when MP is not already full: 5·L % of the damage, rounded up,
             // then capped at maximum.
             if (myCalc.CurrentPlayerMP < myCalc.PlayerMP)
             {
-                int extraMP = (int)Mathf.Ceil(myRange * ((5f * (float)myCalc.PlayerSpells[16]) / 100f));
+                int extraMP = (int)Mathf.Ceil(myRange * ((5f * myCalc.PlayerSpells[16]) / 100f));
                 myCalc.CurrentPlayerMP += extraMP;
                 gainMp(extraMP);
             }
@@ -622,16 +622,16 @@ public class characterControl : MonoBehaviour
             {
                 myCalc.CurrentPlayerMP = myCalc.PlayerMP;
             }
-            CibleToHurt.takeDamages((int)Mathf.Floor(myRange));
+            hitMonster.takeDamages((int)Mathf.Floor(myRange));
         }
         if (AttackNum == 17)
         {
             // 17 stuns for 2·L and deals (65 + 2L) %.
-            CibleToHurt.istun = true;
-            CibleToHurt.stuntime = (2 * myCalc.PlayerSpells[17]);
+            hitMonster.istun = true;
+            hitMonster.stuntime = (2 * myCalc.PlayerSpells[17]);
             myRange = (Random.value * myRange) + myCalc.PlayerMinDMG;
-            myRange *= (65f + ((float)myCalc.PlayerSpells[17] * 2f)) / 100f;
-            CibleToHurt.takeDamages((int)Mathf.Floor(myRange));
+            myRange *= (65f + (myCalc.PlayerSpells[17] * 2f)) / 100f;
+            hitMonster.takeDamages((int)Mathf.Floor(myRange));
         }
     }
 
@@ -795,7 +795,7 @@ public class characterControl : MonoBehaviour
 			}
             ExternalOpenOptions = false;
 
-            if (currentState == 0)
+            if (currentState == playerState.m_Active)
             {
                 myCalc.hideWindow("all");
                 myCalc.showWindow("options");
@@ -857,7 +857,7 @@ public class characterControl : MonoBehaviour
 					minimap.SetMinimapEnabled(true);
 				}
                 myCalc.showWindow("main");
-                currentState = 0;
+                currentState = playerState.m_Active;
                 Time.timeScale = 1;
                 myCalc.activeItemFamily = 0;
                 myCalc.activeItem = 0;
@@ -913,7 +913,7 @@ public class characterControl : MonoBehaviour
         clicked = false;
         if (externalRunTo == 0)
         {
-            if (currentState == 0)
+            if (currentState == playerState.m_Active)
             {
                 
                 if (Moga_Input.GetMouseButtonDown(0))
@@ -977,16 +977,16 @@ public class characterControl : MonoBehaviour
             // ones. RaycastAll does not sort its results by distance.
             foreach (RaycastHit hit in hits)
             {
-                hitDestination = hit.transform.gameObject.name;
-                if (currentState == 0)
+                hitObjectName = hit.transform.gameObject.name;
+                if (currentState == playerState.m_Active)
                 {
                     bool Attacking = false;
-                    if (hitDestination == "monster")
+                    if (hitObjectName == "monster")
                         Attacking = true;
                     
                     // A ritual is queued when the hero himself is tapped, and only outside a
                     // cooldown.
-                    if (hitDestination == "Hero" && callBackSpells <= 0 && attackSpell > 30 && attackSpell < 40)
+                    if (hitObjectName == "Hero" && callBackSpells <= 0 && attackSpell > 30 && attackSpell < 40)
                     {
                         LastAction = 6;
                         LastTarget = hit.transform;
@@ -1029,7 +1029,7 @@ public class characterControl : MonoBehaviour
                         runTo = 0;
                         TargetArea.SetTarget(hit.transform.gameObject);
                     }
-                    else if (hitDestination == "INTERACT_BOOK")
+                    else if (hitObjectName == "INTERACT_BOOK")
                     {
                         LastAction = 7;
                         LastTarget = hit.transform;
@@ -1037,7 +1037,7 @@ public class characterControl : MonoBehaviour
                         ThisLastAction = LastAction;
                         runTo = 1;
                     }
-                    else if (hitDestination == "INTERACT_CHEST")
+                    else if (hitObjectName == "INTERACT_CHEST")
                     {
                         LastAction = 7;
                         LastTarget = hit.transform;
@@ -1045,7 +1045,7 @@ public class characterControl : MonoBehaviour
                         ThisLastAction = LastAction;
                         runTo = 1;
                     }
-                    else if (hitDestination.Contains( "loot" ) && ThisLastAction != 6)
+                    else if (hitObjectName.Contains( "loot" ) && ThisLastAction != 6)
                     {
                         LastAction = 7;
                         LastTarget = hit.transform;
@@ -1053,7 +1053,7 @@ public class characterControl : MonoBehaviour
                         ThisLastAction = LastAction;
                         runTo = 1;
                     }
-                    else if (hitDestination == "floor" && Joymode == 0 && ThisLastAction == 0)
+                    else if (hitObjectName == "floor" && Joymode == 0 && ThisLastAction == 0)
                     {
                         runTo = 1;
                         ThisLastAction = 0;
@@ -1152,7 +1152,7 @@ public class characterControl : MonoBehaviour
         }
         
         
-        if (isConnectedMoga && currentState == 0)
+        if (isConnectedMoga && currentState == playerState.m_Active)
         {
             if (Moga_Input.GetKeyUp(KeyCode.Joystick1Button6))
             {
@@ -1425,7 +1425,7 @@ public class characterControl : MonoBehaviour
                 FaceMovementDirection();
             }
         }
-        else if( Joymode == 1 && currentState == 0 )
+        else if( Joymode == 1 && currentState == playerState.m_Active )
 		{
             // Angle 0 points along the camera's forward. After the camera transform, y is removed
             // and the vector normalised so camera pitch does not slow the hero.
@@ -1436,13 +1436,13 @@ public class characterControl : MonoBehaviour
 
 			movement.y = 0.0f;
             movement.Normalize();
-            float foo = 0;
+            float joystickForce = 0;
             if (!isWindows)
-                foo = joystickCircle.outputForce;
+                joystickForce = joystickCircle.outputForce;
             else
-                foo = joystickSingle.outputForce;
+                joystickForce = joystickSingle.outputForce;
             // Any force above 0.05 moves at full speed; deflection does not scale it.
-            if (foo > 0.05f)
+            if (joystickForce > 0.05f)
             {
                 if (!isWindows)
                     movement *= 2.90f * myCalc.aniSpeed;
@@ -1494,7 +1494,7 @@ public class characterControl : MonoBehaviour
 			return;
 		}
 
-        if (LastAction > 0 && currentState == 0)
+        if (LastAction > 0 && currentState == playerState.m_Active)
         {
 
             if (LastTarget)
@@ -1635,9 +1635,9 @@ public class characterControl : MonoBehaviour
                             {
                                 missileSpawn.eulerAngles = transform.eulerAngles;
                             }
-                            missileForward missileF2 = missileSpawn.GetComponent<missileForward>();
-                            missileF2.myCalc = myCalc;
-                            missileF2.level = myCalc.PlayerSpells[attackSpell];
+                            missileForward missileScript = missileSpawn.GetComponent<missileForward>();
+                            missileScript.myCalc = myCalc;
+                            missileScript.level = myCalc.PlayerSpells[attackSpell];
                             myCalc.RefreshHPMP();
                         }
                         else
@@ -1752,8 +1752,7 @@ public class characterControl : MonoBehaviour
                                 {
                                     missile = "7_nature_ball";
                                 }
-                                string thepool = string.Empty;
-                                thepool = "elementalLow";
+                                string thepool = "elementalLow";
                                 Transform missileSpawn = (Transform)PoolManager.Pools[thepool].Spawn(missile);
                                 missileSpawn.transform.position = new Vector3(transform.position.x, 0.3f + transform.position.y, transform.position.z);
                                 if (Attacked)
@@ -1764,15 +1763,14 @@ public class characterControl : MonoBehaviour
                                 {
                                     missileSpawn.eulerAngles = transform.eulerAngles;
                                 }
-                                missileForward missileF2 = missileSpawn.GetComponent<missileForward>();
-                                missileF2.myCalc = myCalc;
-                                missileF2.level = myCalc.PlayerSpells[attackSpell];
+                                missileForward missileScript = missileSpawn.GetComponent<missileForward>();
+                                missileScript.myCalc = myCalc;
+                                missileScript.level = myCalc.PlayerSpells[attackSpell];
                             }
                             else if (attackSpell == 42)
                             {
                                 string missile = "2_lightningbolt";
-                                string thepool = string.Empty;
-                                thepool = "elementalLow";
+                                string thepool = "elementalLow";
                                 int iterations;
                                 // Bolt count by spell level: 1 to 4 gives one, 5 to 9 two, 10 to
                                 // 14 three, 15 to 19 four, and 20 and up five. The offsets from
@@ -1825,9 +1823,9 @@ public class characterControl : MonoBehaviour
                                     {
                                         missileSpawn.eulerAngles = new Vector3(missileSpawn.eulerAngles.x, missileSpawn.eulerAngles.y + 40, missileSpawn.eulerAngles.z);
                                     }
-                                    missileForward missileF2 = missileSpawn.GetComponent<missileForward>();
-                                    missileF2.myCalc = myCalc;
-                                    missileF2.level = myCalc.PlayerSpells[attackSpell];
+                                    missileForward missileScript = missileSpawn.GetComponent<missileForward>();
+                                    missileScript.myCalc = myCalc;
+                                    missileScript.level = myCalc.PlayerSpells[attackSpell];
                                 }
                             }
                             else if (attackSpell == 44)
@@ -1837,14 +1835,13 @@ public class characterControl : MonoBehaviour
                                 for (int i = 0; i < 360; i += 30)
                                 {
                                     string missile = "4_chaos_bolt";
-                                    string thepool = string.Empty;
-                                    thepool = "elementalLow";
+                                    string thepool = "elementalLow";
                                     Transform missileSpawn = (Transform)PoolManager.Pools[thepool].Spawn(missile);
                                     missileSpawn.transform.position = new Vector3(transform.position.x, 0.3f + transform.position.y, transform.position.z);
-                                    missileSpawn.eulerAngles = new Vector3(0f, (float)i, 0f);
-                                    missileForward missileF2 = missileSpawn.GetComponent<missileForward>();
-                                    missileF2.myCalc = myCalc;
-                                    missileF2.level = myCalc.PlayerSpells[attackSpell];
+                                    missileSpawn.eulerAngles = new Vector3(0f, i, 0f);
+                                    missileForward missileScript = missileSpawn.GetComponent<missileForward>();
+                                    missileScript.myCalc = myCalc;
+                                    missileScript.level = myCalc.PlayerSpells[attackSpell];
                                 }
                             }
                             else
@@ -1854,13 +1851,12 @@ public class characterControl : MonoBehaviour
                                 if (Attacked)
                                 {
                                     string missile = "5_thunder";
-                                    string thepool = string.Empty;
-                                    thepool = "elementalLow";
+                                    string thepool = "elementalLow";
                                     Transform missileSpawn = (Transform)PoolManager.Pools[thepool].Spawn(missile);
                                     missileSpawn.transform.position = new Vector3(runDestination.x, runDestination.y + 1.5f, runDestination.z);
-                                    missileForward missileF2 = missileSpawn.GetComponent<missileForward>();
-                                    missileF2.myCalc = myCalc;
-                                    missileF2.level = myCalc.PlayerSpells[attackSpell];
+                                    missileForward missileScript = missileSpawn.GetComponent<missileForward>();
+                                    missileScript.myCalc = myCalc;
+                                    missileScript.level = myCalc.PlayerSpells[attackSpell];
                                 }
                             }
                             callBackSpells = 2f - myCalc.aniSpeed;
@@ -2092,7 +2088,7 @@ public class characterControl : MonoBehaviour
 		                    externalRunTo = 0;
 		                    runTo = 0;
 		                    bool willAttack = false;
-		                    int randomMana = 0;
+		                    int manaCost = 0;
 		                    if (attackSpell == 11)
 		                    {
 		                        willAttack = true;
@@ -2101,28 +2097,28 @@ public class characterControl : MonoBehaviour
 		                    {
 		                        // Melee costs by level L: 12 takes 5 + 3(L-1), 14 takes 2 + 2(L-1)
 		                        // and 15 takes 5 + 4(L-1). 11 and 16 cost nothing.
-		                        randomMana = 5 + ((myCalc.PlayerSpells[12] - 1) * 3);
-		                        if (myCalc.CurrentPlayerMP >= randomMana)
+		                        manaCost = 5 + ((myCalc.PlayerSpells[12] - 1) * 3);
+		                        if (myCalc.CurrentPlayerMP >= manaCost)
 		                        {
-		                            myCalc.CurrentPlayerMP -= randomMana;
+		                            myCalc.CurrentPlayerMP -= manaCost;
 		                            willAttack = true;
 		                        }
 		                    }
 		                    else if (attackSpell == 13)
 		                    {
-		                        randomMana = 5 + ((myCalc.PlayerSpells[13] - 1) * 3);
-		                        if (myCalc.CurrentPlayerMP >= randomMana)
+		                        manaCost = 5 + ((myCalc.PlayerSpells[13] - 1) * 3);
+		                        if (myCalc.CurrentPlayerMP >= manaCost)
 		                        {
-		                            myCalc.CurrentPlayerMP -= randomMana;
+		                            myCalc.CurrentPlayerMP -= manaCost;
 		                            willAttack = true;
 		                        }
 		                    }
 		                    else if (attackSpell == 14)
 		                    {
-		                        randomMana = 2 + ((myCalc.PlayerSpells[14] - 1) * 2);
-		                        if (myCalc.CurrentPlayerMP >= randomMana)
+		                        manaCost = 2 + ((myCalc.PlayerSpells[14] - 1) * 2);
+		                        if (myCalc.CurrentPlayerMP >= manaCost)
 		                        {
-		                            myCalc.CurrentPlayerMP -= randomMana;
+		                            myCalc.CurrentPlayerMP -= manaCost;
 		                            willAttack = true;
 		                            myCalc.speedBoostAmount = 10 * myCalc.PlayerSpells[14];
 		                            // timedBoost assigns rather than extends. Striking with 14
@@ -2133,26 +2129,26 @@ public class characterControl : MonoBehaviour
 		                    }
 		                    else if (attackSpell == 15)
 		                    {
-		                        randomMana = 5 + ((myCalc.PlayerSpells[15] - 1) * 4);
-		                        if (myCalc.CurrentPlayerMP >= randomMana)
+		                        manaCost = 5 + ((myCalc.PlayerSpells[15] - 1) * 4);
+		                        if (myCalc.CurrentPlayerMP >= manaCost)
 		                        {
-		                            myCalc.CurrentPlayerMP -= randomMana;
+		                            myCalc.CurrentPlayerMP -= manaCost;
 		                            willAttack = true;
 		                        }
 		                    }
 		                    else if (attackSpell == 16)
 		                    {
-		                        randomMana = 0;
+		                        manaCost = 0;
 		                        willAttack = true;
 		                    }
 		                    else if (attackSpell == 17)
 		                    {
 		                        // 10 + 5(L-1): level 1 costs 10, level 2 costs 15 and level 3 costs
 		                        // 20.
-		                        randomMana = 10 + ((myCalc.PlayerSpells[17] - 1) * 5);
-		                        if (myCalc.CurrentPlayerMP >= randomMana)
+		                        manaCost = 10 + ((myCalc.PlayerSpells[17] - 1) * 5);
+		                        if (myCalc.CurrentPlayerMP >= manaCost)
 		                        {
-		                            myCalc.CurrentPlayerMP -= randomMana;
+		                            myCalc.CurrentPlayerMP -= manaCost;
 		                            willAttack = true;
 		                        }
 		                    }
@@ -2571,7 +2567,7 @@ public class characterControl : MonoBehaviour
 
         // Price is floor(PlayerLevel × 1.2 × 50) × tier; level 10 gives 600, 1200, 1800 and 2400.
         // An unaffordable Play button is moved off-screen to x -3000 rather than disabled.
-        int price = (int)Mathf.Floor( (float) myCalc.PlayerLevel * 1.2f * 50f);
+        int price = (int)Mathf.Floor( myCalc.PlayerLevel * 1.2f * 50f);
         if (myCalc.PlayerGold < price)
         {
             GameObject.Find("LV1Label").GetComponent<UILabel>().text = Localization.instance.Get("ARENA_LV1") + "[FF0000] " + price;
@@ -2583,7 +2579,7 @@ public class characterControl : MonoBehaviour
             GameObject.Find("LV1Play").transform.localPosition = new Vector3(138, -100, 0);
         }
 
-        price = ((int)Mathf.Floor((float)myCalc.PlayerLevel * 1.2f * 50f)) * 2;
+        price = ((int)Mathf.Floor(myCalc.PlayerLevel * 1.2f * 50f)) * 2;
         if (myCalc.PlayerGold < price)
         {
             GameObject.Find("LV2Label").GetComponent<UILabel>().text = Localization.instance.Get("ARENA_LV2") + "[FF0000] " + price;
@@ -2595,7 +2591,7 @@ public class characterControl : MonoBehaviour
             GameObject.Find("LV2Play").transform.localPosition = new Vector3(138, -100, 0);
         }
 
-        price = ((int)Mathf.Floor((float)myCalc.PlayerLevel * 1.2f * 50f)) * 3;
+        price = ((int)Mathf.Floor(myCalc.PlayerLevel * 1.2f * 50f)) * 3;
         if (myCalc.PlayerGold < price)
         {
             GameObject.Find("LV3Label").GetComponent<UILabel>().text = Localization.instance.Get("ARENA_LV3") + "[FF0000] " + price;
@@ -2607,7 +2603,7 @@ public class characterControl : MonoBehaviour
             GameObject.Find("LV3Play").transform.localPosition = new Vector3(138, -100, 0);
         }
 
-        price = ((int)Mathf.Floor((float)myCalc.PlayerLevel * 1.2f * 50f)) * 4;
+        price = ((int)Mathf.Floor(myCalc.PlayerLevel * 1.2f * 50f)) * 4;
         if (myCalc.PlayerGold < price)
         {
             GameObject.Find("LV4Label").GetComponent<UILabel>().text = Localization.instance.Get("ARENA_LV4") + "[FF0000] " + price;
@@ -2731,9 +2727,9 @@ public class characterControl : MonoBehaviour
 
     void incantation()
     {
-        Transform missileSpawn = PoolManager.Pools["commonEffect"].Spawn("pentagramRitual");
-        missileSpawn.parent = transform;
-        missileSpawn.localPosition = new Vector3(0f, 0.03f, 0f);
+        Transform pentagram = PoolManager.Pools["commonEffect"].Spawn("pentagramRitual");
+        pentagram.parent = transform;
+        pentagram.localPosition = new Vector3(0f, 0.03f, 0f);
     }
 
     /// <summary>
@@ -2768,9 +2764,9 @@ public class characterControl : MonoBehaviour
             myCalc.CurrentPlayerHP = myCalc.PlayerHP;
             myCalc.CurrentPlayerMP = myCalc.PlayerMP;
 
-            Transform missileSpawn = PoolManager.Pools["commonEffect"].Spawn("pentagramRitual");
-            missileSpawn.parent = transform;
-            missileSpawn.localPosition = new Vector3(0f, 0.05f, 0f);
+            Transform pentagram = PoolManager.Pools["commonEffect"].Spawn("pentagramRitual");
+            pentagram.parent = transform;
+            pentagram.localPosition = new Vector3(0f, 0.05f, 0f);
 			
 			myCalc.PlayerAvailablePoints+=4;
             PlaySound(31);
@@ -2895,7 +2891,7 @@ public class characterControl : MonoBehaviour
                 this.externalSwitchTarget(monstre.gameObject);
             }
 
-            damages = (int)Mathf.Ceil((float)damages * (1f + myCalc.PlayerMode / 2));
+            damages = (int)Mathf.Ceil(damages * (1f + myCalc.PlayerMode / 2));
             // A negative value is made positive, so this path cannot heal.
             if (damages < 0)
             {
@@ -2907,7 +2903,7 @@ public class characterControl : MonoBehaviour
             // off the hit.
             if (this.myCalc.BoostManashield)
             {
-                int mana_redeemed = (int)Mathf.Ceil((float)damages * ((float)this.myCalc.manaShieldAmount / 100f));
+                int mana_redeemed = (int)Mathf.Ceil(damages * (this.myCalc.manaShieldAmount / 100f));
                 this.myCalc.CurrentPlayerMP = this.myCalc.CurrentPlayerMP - mana_redeemed;
                 if (this.myCalc.CurrentPlayerMP < 1)
                 {
@@ -2958,7 +2954,7 @@ public class characterControl : MonoBehaviour
             }
             if (this.myCalc.BoostManashield)
             {
-                int mana_redeemed = (int)Mathf.Ceil((float)damages * ((float)this.myCalc.manaShieldAmount / 100f));
+                int mana_redeemed = (int)Mathf.Ceil(damages * (this.myCalc.manaShieldAmount / 100f));
                 this.myCalc.CurrentPlayerMP = this.myCalc.CurrentPlayerMP - mana_redeemed;
                 if (this.myCalc.CurrentPlayerMP < 1)
                 {
@@ -2973,7 +2969,7 @@ public class characterControl : MonoBehaviour
 			// survives at least two such hits.
 			if( damages > myCalc.PlayerHP / 3.0f)
 			{
-				damages = (int)Mathf.Ceil((float)myCalc.PlayerHP / 3.0f);
+				damages = (int)Mathf.Ceil(myCalc.PlayerHP / 3.0f);
 			}
             this.myCalc.CurrentPlayerHP -= damages;
             this.mText.Add("-" + damages, Color.red, 0f);
@@ -3010,7 +3006,7 @@ public class characterControl : MonoBehaviour
             else if (myCalc.PlayerMode == 2)
                 loseGold = 15;
             // 1234 gold at 10 % loses 123.
-            int goldlost = (int)Mathf.Floor ( (float)myCalc.PlayerGold * (loseGold / 100f) );
+            int goldlost = (int)Mathf.Floor ( myCalc.PlayerGold * (loseGold / 100f) );
             myCalc.PlayerGold = myCalc.PlayerGold - goldlost;
             showLoot("[FF0000]" + Localization.instance.Get("LOST_GOLD") + " -" + goldlost);
             toAnimate.Stop();
@@ -3031,7 +3027,7 @@ public class characterControl : MonoBehaviour
             cancelDebuf(2);
             cancelDebuf(3);
             navigationAgent.enabled = true;
-            currentState = 0;
+            currentState = playerState.m_Active;
             myCalc.staticPanel(true);
             GameObject.Find("FB_Switch").GetComponent<buffbarengine>().showIfNeeded();
         }
@@ -3050,14 +3046,14 @@ public class characterControl : MonoBehaviour
         }
         else if (retour == 3)
         {
-            float loseGold = 5;
+            float losePercent = 5;
             if (myCalc.PlayerMode == 1)
-                loseGold = 10;
+                losePercent = 10;
             else if (myCalc.PlayerMode == 2)
-                loseGold = 15;
-            int goldlost = (int)Mathf.Floor((float)myCalc.PlayerXP * (loseGold / 100f));
-            myCalc.PlayerXP = myCalc.PlayerXP - goldlost;
-            showLoot("[FF0000]" + Localization.instance.Get("LOST_XP") + " -" + goldlost);
+                losePercent = 15;
+            int xplost = (int)Mathf.Floor(myCalc.PlayerXP * (losePercent / 100f));
+            myCalc.PlayerXP = myCalc.PlayerXP - xplost;
+            showLoot("[FF0000]" + Localization.instance.Get("LOST_XP") + " -" + xplost);
             myCalc.hideWindow("all");
             myCalc.showWindow("main");
             toAnimate.Stop();
@@ -3077,7 +3073,7 @@ public class characterControl : MonoBehaviour
             cancelDebuf(2);
             cancelDebuf(3);
             navigationAgent.enabled = true;
-            currentState = 0;
+            currentState = playerState.m_Active;
             myCalc.staticPanel(true);
             GameObject.Find("FB_Switch").GetComponent<buffbarengine>().showIfNeeded();
         }
@@ -3116,7 +3112,7 @@ public class characterControl : MonoBehaviour
         }
         else
         {
-            currentState = 0;
+            currentState = playerState.m_Active;
             myCalc.hideWindow("all");
             myCalc.showWindow("main");
             if (GameObject.Find("AREA_BACK"))
@@ -3156,7 +3152,7 @@ public class characterControl : MonoBehaviour
     IEnumerator delayReset(int stateToReset)
     {
         yield return new WaitForSeconds(0.25f);
-        currentState = 0;
+        currentState = playerState.m_Active;
     }
 
     public void PlaySound(int mySound)
@@ -3191,7 +3187,7 @@ public class characterControl : MonoBehaviour
         if (zoned == false)
         {
 			zoned = true;
-			currentState = 11;
+			currentState = (int)STATE.SP_GIVEUP;
             navigationAgent.enabled = false;
             myCalc.voidSavePlayer();
             PlayerPrefs.Save();
@@ -3645,8 +3641,7 @@ public class characterControl : MonoBehaviour
         {
             missile = "7_nature_ball";
         }
-        string thepool = string.Empty;
-        thepool = "elementalLow";
+        string thepool = "elementalLow";
         Transform missileSpawn = (Transform)PoolManager.Pools[thepool].Spawn(missile);
         missileSpawn.transform.position = new Vector3(transform.position.x, 0.3f + transform.position.y, transform.position.z);
         if (Attacked)
@@ -3657,9 +3652,9 @@ public class characterControl : MonoBehaviour
         {
             missileSpawn.eulerAngles = transform.eulerAngles;
         }
-        missileForward missileF2 = missileSpawn.GetComponent<missileForward>();
-        missileF2.myCalc = myCalc;
-        missileF2.level = myCalc.PlayerSpells[attackSpell];
+        missileForward missileScript = missileSpawn.GetComponent<missileForward>();
+        missileScript.myCalc = myCalc;
+        missileScript.level = myCalc.PlayerSpells[attackSpell];
     }
 
     /// <summary>
@@ -3696,7 +3691,7 @@ public class characterControl : MonoBehaviour
     void HardCoreDestroy()
     {
         myCalc.showLoader(-1);
-        currentState = -3;
+        currentState = playerState.m_Locked;
         navigationAgent.enabled = false;
         if (GameObject.Find("PLAYER_WEAPON"))
             Destroy(GameObject.Find("PLAYER_WEAPON"));

@@ -104,7 +104,7 @@ public class teleportButton : MonoBehaviour
 		case 11:
 			// Time is unpaused before the WaitForSeconds below, because that wait uses scaled time
 			// and would not finish at timeScale 0.
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 1;
 			// Save keys are prefixed with the LOADCHAR slot, so slot 2 writes "SAVE2_25". The
@@ -121,7 +121,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_1_TYPE_" + PlayerPrefs.GetInt("LEVELS_1_1")));
 			break;
 		case 12:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 2;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -132,7 +132,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_1_TYPE_" + PlayerPrefs.GetInt("LEVELS_1_2")));
 			break;
 		case 13:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 3;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -143,7 +143,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_1_TYPE_" + PlayerPrefs.GetInt("LEVELS_1_3")));
 			break;
 		case 14:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 4;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -154,7 +154,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_1_TYPE_" + PlayerPrefs.GetInt("LEVELS_1_4")));
 			break;
 		case 21:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 5;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -165,7 +165,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_2_TYPE_" + PlayerPrefs.GetInt("LEVELS_2_1")));
 			break;
 		case 22:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 6;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -176,7 +176,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_2_TYPE_" + PlayerPrefs.GetInt("LEVELS_2_2")));
 			break;
 		case 23:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 7;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -187,7 +187,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_2_TYPE_" + PlayerPrefs.GetInt("LEVELS_2_3")));
 			break;
 		case 24:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 8;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -198,7 +198,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_2_TYPE_" + PlayerPrefs.GetInt("LEVELS_2_4")));
 			break;
 		case 31:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 9;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -209,7 +209,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_3_TYPE_" + PlayerPrefs.GetInt("LEVELS_3_1")));
 			break;
 		case 32:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 10;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -220,7 +220,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_3_TYPE_" + PlayerPrefs.GetInt("LEVELS_3_2")));
 			break;
 		case 33:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 11;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -231,7 +231,7 @@ public class teleportButton : MonoBehaviour
 			base.StartCoroutine(this.myCalc.Hero.changeLevel("CHAPTER_3_TYPE_" + PlayerPrefs.GetInt("LEVELS_3_3")));
 			break;
 		case 34:
-			this.myCalc.Hero.currentState = 0;
+			this.myCalc.Hero.currentState = playerState.m_Active;
 			Time.timeScale = 1f;
 			this.myCalc.CurrentLevel = 12;
 			PlayerPrefs.SetInt("SAVE" + PlayerPrefs.GetInt("LOADCHAR") + "_25", this.myCalc.CurrentLevel);
@@ -250,6 +250,6 @@ public class teleportButton : MonoBehaviour
 	/// </summary>
 	private void releaseHero()
 	{
-		this.myCalc.Hero.currentState = 0;
+		this.myCalc.Hero.currentState = playerState.m_Active;
 	}
 }

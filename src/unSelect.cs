@@ -26,7 +26,7 @@ public class unSelect : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if (this.HeroScript.isConnectedMoga && this.HeroScript.currentState == 0 && this.HeroScript.joyswitchTarget)
+		if (this.HeroScript.isConnectedMoga && this.HeroScript.currentState == playerState.m_Active && this.HeroScript.joyswitchTarget)
 		{
 			this.HeroScript.joyswitchTarget = false;
 			this.OnClick();
