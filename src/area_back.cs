@@ -5,7 +5,7 @@ public class area_back : MonoBehaviour
 {
 	public GameObject HUDprefab;
 
-	private GameObject hudPrefab;
+	private GameObject myHud;
 
 	private HUDText mText;
 
@@ -20,9 +20,9 @@ public class area_back : MonoBehaviour
 
 	public void destroyHUD()
 	{
-		if ((bool)this.hudPrefab)
+		if ((bool)this.myHud)
 		{
-			UnityEngine.Object.Destroy(this.hudPrefab);
+			UnityEngine.Object.Destroy(this.myHud);
 		}
 	}
 
@@ -30,10 +30,10 @@ public class area_back : MonoBehaviour
 	{
 		// The label is parented under HUDRoot.go and follows target. Call destroyHUD before
 		// createHUD again, or the earlier label can no longer be reached.
-		this.hudPrefab = NGUITools.AddChild(HUDRoot.go, this.HUDprefab);
-		this.hudPrefab.name = "gatePortal";
-		this.hudPrefab.GetComponent<UIFollowTarget>().target = this.target;
-		this.mText = this.hudPrefab.GetComponentInChildren<HUDText>();
+		this.myHud = NGUITools.AddChild(HUDRoot.go, this.HUDprefab);
+		this.myHud.name = "gatePortal";
+		this.myHud.GetComponent<UIFollowTarget>().target = this.target;
+		this.mText = this.myHud.GetComponentInChildren<HUDText>();
 		// A stay time of 1E+09 seconds keeps the label up for the whole session.
 		this.mText.Add("[FFD700]Teleport Stones", Color.white, 1E+09f);
 	}

@@ -151,9 +151,8 @@ if(colName=="Hero" && source!=0)
 	}
 	else if(spell==24){
 	Hero.magicDamages(myCalc.getPlayerDamage(myCalc.sort24_damages(level,1),myCalc.sort24_damages(level,2), true));
-	int myCal24 = myCalc.sort24_damages(level,1);
 	// Spell 24 burns for level*2 with a tick of floor(damage/10), e.g. 47 gives 4.
-	Hero.timedDebuf(1,level*2,(int)Mathf.Floor(myCal24/10f));
+	Hero.timedDebuf(1,level*2,(int)Mathf.Floor(myCalc.sort24_damages(level,1)/10f));
 	DeSpawnMe();
 	
 	}
@@ -189,8 +188,7 @@ for(int o= 0; o < 360; o += 40)
 	
 	else if(spell==41){
 	Hero.magicDamages(myCalc.getPlayerDamage(myCalc.sort41_damages(level,1),myCalc.sort41_damages(level,2), true));	
-	int myCal41 = myCalc.sort41_damages(level,1);
-	Hero.timedDebuf(2,level*2,(int)Mathf.Floor(myCal41/5f));
+	Hero.timedDebuf(2,level*2,(int)Mathf.Floor(myCalc.sort41_damages(level,1)/5f));
 	DeSpawnMe();
 	}
 	else if(spell==42){
@@ -264,8 +262,7 @@ else if(colName=="monster" && source==0)
 	// Spell 24 burns monsters for level*10, with a tick of one fifth of the index-2 damage,
 	// floored.
 	targetHit.burntime=level*10;
-	int myCalc24 = myCalc.sort24_damages(level,2);
-	targetHit.burnamount = (int)Mathf.Floor(myCalc24/5f);
+	targetHit.burnamount = (int)Mathf.Floor(myCalc.sort24_damages(level,2)/5f);
 	DeSpawnMe();
 	}
 	
@@ -304,8 +301,7 @@ for(int o= 0; o < 360; o += 20)
 	targetHit.takeDamages(myCalc.sort41_damages(level,0));	
 	targetHit.isburning=true;
 	targetHit.burntime=level*8;
-	int myCalc41 = myCalc.sort41_damages(level,1);
-	targetHit.burnamount = (int)Mathf.Floor(myCalc41/5f);
+	targetHit.burnamount = (int)Mathf.Floor(myCalc.sort41_damages(level,1)/5f);
 	DeSpawnMe();
 	}
 	else if(spell==42)
@@ -360,7 +356,7 @@ for(int o= 0; o < 360; o += 20)
 	}
 }
 
-void  explode (Transform myPosition) {
+void  explode (Transform hitTransform) {
 // With genericQuality below 1, no explosion effect is spawned.
 if(myCalc.genericQuality<1)
 return;
@@ -370,7 +366,7 @@ if(!exploded)
 
 	Transform temp = PoolManager.Pools["commonEffect"].Spawn("ExplosionFire");
 	// Parented to the hit object 0.6 above its origin, so the effect follows it.
-	temp.parent = myPosition;
+	temp.parent = hitTransform;
 	temp.transform.localPosition = new Vector3(0f,0.6f,0f);
 	}
 }

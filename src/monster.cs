@@ -104,7 +104,7 @@ public class monster : MonoBehaviour {
   public GameObject HUDprefab;
   public Transform target;
 
-  GameObject hudPrefab;  //HUDText
+  GameObject myHud;  //HUDText
 
   int damagesToShow;
   public bool isQual = false;
@@ -119,7 +119,7 @@ public class monster : MonoBehaviour {
       path4 = null;
       for (int i = 0; i < this.distanceSpell.Length; i++)
       {
-          if ((bool)this.distanceSpell[i])
+          if (this.distanceSpell[i])
           {
               this.distanceSpell[i] = null;
           }
@@ -135,12 +135,12 @@ public class monster : MonoBehaviour {
       thisMonster = null;
       for (int i = 0; i < this.spawner.Length; i++)
       {
-          if ((bool)this.spawner[i])
+          if (this.spawner[i])
           {
               this.spawner[i] = null;
           }
       }
-      hudPrefab = null;
+      myHud = null;
   }
 
   void Start()
@@ -269,7 +269,7 @@ public class monster : MonoBehaviour {
       return;
     }
 
-    if (damagesToShow > 0 && hudPrefab)
+    if (damagesToShow > 0 && myHud)
     {
       mText.Add("[FFD700]-" + damagesToShow, myGrey, 0.0f);
     }
@@ -405,30 +405,30 @@ public class monster : MonoBehaviour {
     {
       //goes to a random position
 
-      Transform key;
+      Transform waypoint;
 
       int rn = (int)Mathf.Floor(Random.value * 4);
 
       if (rn == 0)
       {
-        key = path1;
+        waypoint = path1;
       }
       else if (rn == 1)
       {
-        key = path2;
+        waypoint = path2;
       }
       else if (rn == 2)
       {
-        key = path3;
+        waypoint = path3;
       }
       else
       {
-        key = path4;
+        waypoint = path4;
       }
-      transform.LookAt(key);
+      transform.LookAt(waypoint);
       navigationAgent.enabled = true;
       navigationAgent.stoppingDistance = 0f;
-      navigationAgent.destination = key.position;
+      navigationAgent.destination = waypoint.position;
     }
     else
     {
@@ -686,11 +686,11 @@ public class monster : MonoBehaviour {
   {
     // distance starts at 0 and is first set by Patrol. The floating text object is therefore
     // created only once the hero is within 200 squared, and not again for a corpse.
-    if (hudPrefab == null && alive && distance < 200 && distance > 0)
+    if (myHud == null && alive && distance < 200 && distance > 0)
     {
-      hudPrefab = NGUITools.AddChild(HUDRoot.go, HUDprefab);
-      mText = hudPrefab.GetComponentInChildren<HUDText>();
-      hudPrefab.GetComponent<UIFollowTarget>().target = target;
+      myHud = NGUITools.AddChild(HUDRoot.go, HUDprefab);
+      mText = myHud.GetComponentInChildren<HUDText>();
+      myHud.GetComponent<UIFollowTarget>().target = target;
     }
 
     if (monsterName == "Barrel")
@@ -824,7 +824,7 @@ public class monster : MonoBehaviour {
 
           if (charAnimator == null)
           {
-            animation.Blend("idle", (int)1.0f, 0.1f);
+            animation.Blend("idle", 1.0f, 0.1f);
             animation.Blend("run", run, 0.1f);
             animation["run"].speed = speed / 2f;
           }
@@ -858,7 +858,7 @@ public class monster : MonoBehaviour {
       {
         if (charAnimator == null)
         {
-          animation.Blend("idle", (int)1.0f, 0.1f);
+          animation.Blend("idle", 1.0f, 0.1f);
           animation.Blend("run", 0, 0.1f);
         }
         else
@@ -1009,7 +1009,7 @@ public class monster : MonoBehaviour {
           PlayerPrefs.GetInt("STORY" + PlayerPrefs.GetInt("LOADCHAR") + "_15", 1);
         if (monsterName == "Dagon")
           PlayerPrefs.GetInt("STORY" + PlayerPrefs.GetInt("LOADCHAR") + "_16", 1);
-        Destroy(hudPrefab);
+        Destroy(myHud);
         gameObject.GetComponent<NavMeshAgent>().enabled = false;
 
         // unlink target
@@ -1197,7 +1197,7 @@ public class monster : MonoBehaviour {
         Hero.PlaySound(54);
 
       int maxloot = 2;
-      if (isElite) maxloot = 2 + (int)Level / 6;
+      if (isElite) maxloot = 2 + Level / 6;
       // Random.Range with ints excludes the maximum. A normal monster (maxloot 2) always gets 1
       // roll. An elite of Level 12 (maxloot 4) gets 1 to 3, plus one more below.
       int numLoots = (int)Mathf.Ceil(Random.Range(1, maxloot));
@@ -1377,8 +1377,8 @@ public class monster : MonoBehaviour {
           ld.forceLevel = (int)Mathf.Floor(Random.Range(inf, sup));
           if (qualityMax == 0)
           {
-            float qq = (Random.Range(0, 1001));
-            if (qq > qual)
+            float qualityRoll = (Random.Range(0, 1001));
+            if (qualityRoll > qual)
             {
               ld.forceQuality = 1;
             }
@@ -1389,8 +1389,8 @@ public class monster : MonoBehaviour {
           }
           else if (qualityMax == 1)
           {
-            float qq = (Random.Range(0, 1001));
-            if (qq > qual - 20)
+            float qualityRoll = (Random.Range(0, 1001));
+            if (qualityRoll > qual - 20)
             {
               ld.forceQuality = 1;
             }
@@ -1402,14 +1402,14 @@ public class monster : MonoBehaviour {
           else if (qualityMax == 2)
           {
             //random number between 2 thresholds 970 - 1001 -> 1001 970
-            float qq = (Random.Range(0, 1001));
+            float qualityRoll = (Random.Range(0, 1001));
             // With qual 990, 996-1000 gives quality 2, 941-995 quality 1 and the rest 0. A lower
             // qual, such as 800 for King Lefaric, widens both bands.
-            if (qq > qual + 5)
+            if (qualityRoll > qual + 5)
             {
               ld.forceQuality = 2;
             }
-            else if (qq > qual - 50)
+            else if (qualityRoll > qual - 50)
             {
               ld.forceQuality = 1;
             }
@@ -1431,11 +1431,11 @@ public class monster : MonoBehaviour {
         {
 
           loot.name = "lootGold";
-          float ts = Random.Range(0, 101);
+          float goldRoll = Random.Range(0, 101);
           int multi;
-          if (ts > 99)
+          if (goldRoll > 99)
             multi = 2;
-          else if (ts > 95)
+          else if (goldRoll > 95)
             multi = 1;
           else
             multi = 0;
@@ -1491,9 +1491,9 @@ public class monster : MonoBehaviour {
       Hero.PlaySound(42);
       // Random.Range with ints excludes the maximum, so only spawner[2] or spawner[3] is used.
       // spawner[0] and spawner[1] are the parts swapped when the barrel breaks.
-      int mobls = Random.Range(2, 4);
+      int mobIndex = Random.Range(2, 4);
       // load spawn
-      GameObject clone = ((GameObject)UnityEngine.Object.Instantiate((spawner[ mobls ]) as GameObject));
+      GameObject clone = ((GameObject)UnityEngine.Object.Instantiate(spawner[mobIndex]));
       if (GameObject.Find("SPAWN"))
         clone.transform.parent = GameObject.Find("SPAWN").transform;
       else
@@ -1562,8 +1562,8 @@ public class monster : MonoBehaviour {
         // only when the roll beats 990.
         if (qualityMax == 0)
         {
-          float qq = (Random.Range(0, 1001));
-          if (qq > qual)
+          float qualityRoll = (Random.Range(0, 1001));
+          if (qualityRoll > qual)
           {
             ld.forceQuality = 1;
           }
@@ -1574,8 +1574,8 @@ public class monster : MonoBehaviour {
         }
         else if (qualityMax == 1)
         {
-          float qq = (Random.Range(0, 1001));
-          if (qq > qual - 20)
+          float qualityRoll = (Random.Range(0, 1001));
+          if (qualityRoll > qual - 20)
           {
             ld.forceQuality = 1;
           }
@@ -1587,12 +1587,12 @@ public class monster : MonoBehaviour {
         else if (qualityMax == 2)
         {
           //random number between 2 thresholds 970 - 1001 -> 1001 970
-          float qq = (Random.Range(0, 1001));
-          if (qq > qual + 5)
+          float qualityRoll = (Random.Range(0, 1001));
+          if (qualityRoll > qual + 5)
           {
             ld.forceQuality = 2;
           }
-          else if (qq > qual - 50)
+          else if (qualityRoll > qual - 50)
           {
             ld.forceQuality = 1;
           }
@@ -1614,11 +1614,11 @@ public class monster : MonoBehaviour {
       {
 
         loot.name = "lootGold";
-        float ts = Random.Range(0, 101);
+        float goldRoll = Random.Range(0, 101);
         int multi;
-        if (ts > 99)
+        if (goldRoll > 99)
           multi = 2;
-        else if (ts > 95)
+        else if (goldRoll > 95)
           multi = 1;
         else
           multi = 0;
