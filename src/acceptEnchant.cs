@@ -27,19 +27,19 @@ public class acceptEnchant : MonoBehaviour {
 		itemStuff stuff = itemToEnchant.GetComponent <itemStuff>();
 
 		int boost = 0;
-		int requiredLevel = 0;
+		int levelGain = 0;
 		// Steps through gem counts 0..nombre. If some count above zero lands the item exactly on
-		// level 40, the price is cut to that count. requiredLevel keeps the value of the last
+		// level 40, the price is cut to that count. levelGain keeps the value of the last
 		// count tried.
 		for (int x=0 ; x < nombre+1 ; x++) {
-			// Example: LEVEL 20, quality 0, 10 gems gives boost ceil(10*0.5*1)=5 and requiredLevel
+			// Example: LEVEL 20, quality 0, 10 gems gives boost ceil(10*0.5*1)=5 and levelGain
 			// ceil(5/1.5)=4. At least one boost is always granted.
 			boost = Mathf.CeilToInt(x * (1f - stuff.LEVEL / 40f) * (1f - stuff.quality / 4f));
 			if (boost < 1) {
 				boost = 1;
 			}
-			requiredLevel = Mathf.CeilToInt(boost/1.5f);
-			if (stuff.LEVEL + requiredLevel == 40 && x>0) {
+			levelGain = Mathf.CeilToInt(boost/1.5f);
+			if (stuff.LEVEL + levelGain == 40 && x>0) {
 				nombreEnchant = x;
 				break;
 			}
@@ -55,7 +55,7 @@ public class acceptEnchant : MonoBehaviour {
 
 		// Plus is enabled only while the player has more gems than the price and the upgraded
 		// level stays under 40.
-		if (nombreEnchant < myCalc.PlayerGems && (stuff.LEVEL + requiredLevel) < 40) {
+		if (nombreEnchant < myCalc.PlayerGems && (stuff.LEVEL + levelGain) < 40) {
 			GameObject.Find("GEM_PLUS").GetComponent<UIButton>().isEnabled = true;
 		} else {
 			GameObject.Find("GEM_PLUS").GetComponent<UIButton>().isEnabled = false;
@@ -107,11 +107,11 @@ public class acceptEnchant : MonoBehaviour {
 		if (stuff.quality == 2) {
 			factor = 1.6f;
 		}
-		int requiredLevel = Mathf.CeilToInt(boost/1.5f);
-		stuff.LEVEL += requiredLevel;
+		int levelGain = Mathf.CeilToInt(boost/1.5f);
+		stuff.LEVEL += levelGain;
 		// Item level never ends above 40.
 		if (stuff.LEVEL > 40) {
-			requiredLevel = 40-stuff.LEVEL;
+			levelGain = 40-stuff.LEVEL;
 			stuff.LEVEL = 40;
 		}
 
@@ -120,31 +120,31 @@ public class acceptEnchant : MonoBehaviour {
 			stuff.DMGMin = myCalc.getWeaponMinDamage (stuff.LEVEL, stuff.quality, stuff.family);
 			stuff.DMGMax = myCalc.getWeaponMaxDamage (stuff.LEVEL, stuff.quality, stuff.family);
 		}
-		// Only stats the item already has grow. Example: requiredLevel 4, quality 1 gives STR
+		// Only stats the item already has grow. Example: levelGain 4, quality 1 gives STR
 		// +ceil(5.6)=6, ARMOR +ceil(6.72)=7 and HP +ceil(22.4)=23.
 		if (stuff.STR > 0) {
-			stuff.STR+= Mathf.CeilToInt (requiredLevel * factor);
+			stuff.STR+= Mathf.CeilToInt (levelGain * factor);
 		}
 		if (stuff.DEX > 0) {
-			stuff.DEX+= Mathf.CeilToInt (requiredLevel * factor);
+			stuff.DEX+= Mathf.CeilToInt (levelGain * factor);
 		}
 		if (stuff.INT > 0) {
-			stuff.INT+= Mathf.CeilToInt (requiredLevel * factor);
+			stuff.INT+= Mathf.CeilToInt (levelGain * factor);
 		}
 		if (stuff.VIT > 0) {
-			stuff.VIT+= Mathf.CeilToInt (requiredLevel * factor);
+			stuff.VIT+= Mathf.CeilToInt (levelGain * factor);
 		}
 		if (stuff.ARMOR > 0) {
-			stuff.ARMOR+= Mathf.CeilToInt (requiredLevel * factor * 1.2f);
+			stuff.ARMOR+= Mathf.CeilToInt (levelGain * factor * 1.2f);
 		}
 		if (stuff.RESIST > 0) {
-			stuff.RESIST+= Mathf.CeilToInt (requiredLevel * factor * 1.2f);
+			stuff.RESIST+= Mathf.CeilToInt (levelGain * factor * 1.2f);
 		}
 		if (stuff.HP > 0) {
-			stuff.HP+= Mathf.CeilToInt (requiredLevel * factor * 4f);
+			stuff.HP+= Mathf.CeilToInt (levelGain * factor * 4f);
 		}
 		if (stuff.MP > 0) {
-			stuff.MP+= Mathf.CeilToInt (requiredLevel * factor * 4f);
+			stuff.MP+= Mathf.CeilToInt (levelGain * factor * 4f);
 		}
 
 		GameObject.Find("FALSE_UPGRADE").GetComponent<UISprite>().enabled = false;
@@ -168,7 +168,7 @@ public class acceptEnchant : MonoBehaviour {
 		if (boost < 1) {
 			boost = 1;
 		}
-		int requiredLevel = Mathf.CeilToInt(boost/1.5f);
+		int levelGain = Mathf.CeilToInt(boost/1.5f);
 		
 		float factor = 1.2f;
 		if (stuff.quality == 1) {
@@ -197,58 +197,58 @@ public class acceptEnchant : MonoBehaviour {
 			} else {
 				text = text + "[FFD700]" + Localization.instance.Get ("GAME_ACTUAL_LEVEL") + " ";
 			}
-			if ((stuff.LEVEL+requiredLevel) <= myCalc.PlayerLevel) {
+			if ((stuff.LEVEL+levelGain) <= myCalc.PlayerLevel) {
 				text += "[4169E1]";
 			} else {
 				text += "[FF0000]";
 			}
-			text = text + (stuff.LEVEL + requiredLevel) + "\r\n";
+			text = text + (stuff.LEVEL + levelGain) + "\r\n";
 		} 
 		
 		if (stuff.DMGMin > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("GAME_DMG") + " [FFD700]" + myCalc.getWeaponMinDamage(stuff.LEVEL+requiredLevel, stuff.quality, stuff.family) + "-" + myCalc.getWeaponMaxDamage(stuff.LEVEL+requiredLevel, stuff.quality, stuff.family) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("GAME_DMG") + " [FFD700]" + myCalc.getWeaponMinDamage(stuff.LEVEL+levelGain, stuff.quality, stuff.family) + "-" + myCalc.getWeaponMaxDamage(stuff.LEVEL+levelGain, stuff.quality, stuff.family) + "\r\n";
 		}
 		
 		// A stat shows gold when its current value is above 10 and blue otherwise.
 		if (stuff.STR > 10) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_STR") + " [FFD700]" + (stuff.STR+Mathf.CeilToInt (requiredLevel*factor)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_STR") + " [FFD700]" + (stuff.STR+Mathf.CeilToInt (levelGain*factor)) + "\r\n";
 		} else if (stuff.STR > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_STR") + " [4169E1]" + (stuff.STR+Mathf.CeilToInt (requiredLevel*factor)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_STR") + " [4169E1]" + (stuff.STR+Mathf.CeilToInt (levelGain*factor)) + "\r\n";
 		}
 		if (stuff.DEX > 10) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_DEX") + " [FFD700]" + (stuff.DEX+Mathf.CeilToInt (requiredLevel*factor)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_DEX") + " [FFD700]" + (stuff.DEX+Mathf.CeilToInt (levelGain*factor)) + "\r\n";
 		} else if (stuff.DEX > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_DEX") + " [4169E1]" + (stuff.DEX+Mathf.CeilToInt (requiredLevel*factor)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_DEX") + " [4169E1]" + (stuff.DEX+Mathf.CeilToInt (levelGain*factor)) + "\r\n";
 		}
 		if (stuff.INT > 10) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_INT") + " [FFD700]" + (stuff.INT+Mathf.CeilToInt (requiredLevel*factor)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_INT") + " [FFD700]" + (stuff.INT+Mathf.CeilToInt (levelGain*factor)) + "\r\n";
 		} else if (stuff.INT > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_INT") + " [4169E1]" + (stuff.INT+Mathf.CeilToInt (requiredLevel*factor)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_INT") + " [4169E1]" + (stuff.INT+Mathf.CeilToInt (levelGain*factor)) + "\r\n";
 		}
 		if (stuff.VIT > 10) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_VIT") + " [FFD700]" + (stuff.VIT+Mathf.CeilToInt (requiredLevel*factor)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_VIT") + " [FFD700]" + (stuff.VIT+Mathf.CeilToInt (levelGain*factor)) + "\r\n";
 		} else if (stuff.VIT > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_VIT") + " [4169E1]" + (stuff.VIT+Mathf.CeilToInt (requiredLevel*factor)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_VIT") + " [4169E1]" + (stuff.VIT+Mathf.CeilToInt (levelGain*factor)) + "\r\n";
 		}
 		if (stuff.ARMOR > 10) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_ARMOR") + " [FFD700]" + (stuff.ARMOR+Mathf.CeilToInt (requiredLevel*factor*1.2f)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_ARMOR") + " [FFD700]" + (stuff.ARMOR+Mathf.CeilToInt (levelGain*factor*1.2f)) + "\r\n";
 		} else if (stuff.ARMOR > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_ARMOR") + " [4169E1]" + (stuff.ARMOR+Mathf.CeilToInt (requiredLevel*factor*1.2f)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_ARMOR") + " [4169E1]" + (stuff.ARMOR+Mathf.CeilToInt (levelGain*factor*1.2f)) + "\r\n";
 		}
 		if (stuff.RESIST > 10) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_RESIST") + " [FFD700]" + (stuff.RESIST+Mathf.CeilToInt (requiredLevel*factor*1.2f)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_RESIST") + " [FFD700]" + (stuff.RESIST+Mathf.CeilToInt (levelGain*factor*1.2f)) + "\r\n";
 		} else if (stuff.RESIST > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_RESIST") + " [4169E1]" + (stuff.RESIST+Mathf.CeilToInt (requiredLevel*factor*1.2f)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_RESIST") + " [4169E1]" + (stuff.RESIST+Mathf.CeilToInt (levelGain*factor*1.2f)) + "\r\n";
 		}
 		if (stuff.HP > 10) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_HP") + " [FFD700]" + (stuff.HP+Mathf.CeilToInt (requiredLevel*factor*4)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_HP") + " [FFD700]" + (stuff.HP+Mathf.CeilToInt (levelGain*factor*4)) + "\r\n";
 		} else if (stuff.HP > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_HP") + " [4169E1]" + (stuff.HP+Mathf.CeilToInt (requiredLevel*factor*4)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_HP") + " [4169E1]" + (stuff.HP+Mathf.CeilToInt (levelGain*factor*4)) + "\r\n";
 		}
 		if (stuff.MP > 10) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_MP") + " [FFD700]" + (stuff.MP+Mathf.CeilToInt (requiredLevel*factor*4)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_MP") + " [FFD700]" + (stuff.MP+Mathf.CeilToInt (levelGain*factor*4)) + "\r\n";
 		} else if (stuff.MP > 0) {
-			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_MP") + " [4169E1]" + (stuff.MP+Mathf.CeilToInt (requiredLevel*factor*4)) + "\r\n";
+			text = text + "[FFFFFF]" + Localization.instance.Get ("STATS_MP") + " [4169E1]" + (stuff.MP+Mathf.CeilToInt (levelGain*factor*4)) + "\r\n";
 		}
 		GameObject.Find("UPGRADE_RESULT").GetComponent<UILabel>().text = Localization.instance.Get ("NEW_ITEM") + text;
 	}

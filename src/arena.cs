@@ -152,11 +152,9 @@ public class arena : MonoBehaviour
 			if (this.wave < this.phases)
 			{
 				this.myMessage.text = "Wave over !";
-				potiongenerator[] array = this.potions;
-				for (int i = 0; i < array.Length; i++)
+				foreach (potiongenerator potion in this.potions)
 				{
-					potiongenerator potiongenerator = array[i];
-					potiongenerator.Loot();
+					potion.Loot();
 				}
 				// Potions are restored and the player is saved before the next countdown starts.
 				this.myCalc.voidSavePlayer();

@@ -75,15 +75,15 @@ public class arenaBossSpawner : MonoBehaviour
 		}
 		// Start needs children named spawn_boundary_1 and spawn_boundary_2. Without them, the
 		// reads of boundary1 and boundary2 below fail.
-		foreach (Transform transform in this.thisTransform)
+		foreach (Transform child in this.thisTransform)
 		{
-			if (transform.gameObject.name == "spawn_boundary_1")
+			if (child.gameObject.name == "spawn_boundary_1")
 			{
-				this.boundary1 = transform.gameObject;
+				this.boundary1 = child.gameObject;
 			}
-			else if (transform.gameObject.name == "spawn_boundary_2")
+			else if (child.gameObject.name == "spawn_boundary_2")
 			{
-				this.boundary2 = transform.gameObject;
+				this.boundary2 = child.gameObject;
 			}
 		}
 		// Each axis takes the smaller coordinate and the gap, so marker order does not matter. x
@@ -115,8 +115,8 @@ public class arenaBossSpawner : MonoBehaviour
 		this.monsterLevel = levelToSpawn;
 		for (int i = 0; i < this.toSpawn; i++)
 		{
-			int num = (int)Mathf.Floor(UnityEngine.Random.value * this.arrayToSpawn.Length);
-			this.Monster = (UnityEngine.Object.Instantiate(this.arrayToSpawn[num]) as GameObject);
+			int toUse = (int)Mathf.Floor(UnityEngine.Random.value * this.arrayToSpawn.Length);
+			this.Monster = (UnityEngine.Object.Instantiate(this.arrayToSpawn[toUse]) as GameObject);
 			this.Monster.transform.parent = base.transform;
 			this.Monster.transform.localPosition = new Vector3(UnityEngine.Random.Range(0f, this.distanceX) + this.startX, 0f, UnityEngine.Random.Range(0f, this.distanceZ) + this.startZ);
 			// This name is what arena.CheckWave looks for to decide the wave is over.
@@ -124,28 +124,28 @@ public class arenaBossSpawner : MonoBehaviour
 			this.monsterStats = this.Monster.GetComponent<monster>();
 			this.qualityMonster = 0;
 			// Every boss is spawned one level above the requested level, as elite with quality 1.
-			int num2 = this.monsterLevel;
+			int levToUse = this.monsterLevel;
 			this.qualityMonster = 1;
 			this.monsterStats.isElite = true;
-			num2++;
+			levToUse++;
 			// isQual is true when SOUNDMODE > 0, and it is copied to every spawned monster.
 			this.monsterStats.isQual = this.isQual;
-			this.monsterStats.Level = num2;
+			this.monsterStats.Level = levToUse;
 			this.monsterStats.player = this.player;
 			this.monsterStats.myCalc = this.myCalc;
 			this.monsterStats.Hero = this.Hero;
 			this.monsterStats.autoTargeting = this.autoTargeting;
-			this.monsterStats.HP = this.myCalc.getMonsterHP(num2, this.qualityMonster);
+			this.monsterStats.HP = this.myCalc.getMonsterHP(levToUse, this.qualityMonster);
 			if (this.myCalc.PlayerLevel < 4)
 			{
 				// Below player level 4, HP is divided by 6 - level and rounded up. At level 2, 100
 				// HP becomes 25.
-				this.monsterStats.HP = (int)Mathf.Ceil((float)this.monsterStats.HP / (float)(6 - this.myCalc.PlayerLevel));
+				this.monsterStats.HP = (int)Mathf.Ceil((float)this.monsterStats.HP / (6 - this.myCalc.PlayerLevel));
 			}
-			this.monsterStats.XP = this.myCalc.getMonsterXP(num2, this.qualityMonster);
+			this.monsterStats.XP = this.myCalc.getMonsterXP(levToUse, this.qualityMonster);
 			// Damage is scaled to 80% and rounded up, so 11 becomes 9.
-			this.monsterStats.damageLow = (int)Mathf.Ceil((float)this.myCalc.getMonsterMinDamage(num2, this.qualityMonster) * 0.8f);
-			this.monsterStats.damageHi = (int)Mathf.Ceil((float)this.myCalc.getMonsterMaxDamage(num2, this.qualityMonster) * 0.8f);
+			this.monsterStats.damageLow = (int)Mathf.Ceil(this.myCalc.getMonsterMinDamage(levToUse, this.qualityMonster) * 0.8f);
+			this.monsterStats.damageHi = (int)Mathf.Ceil(this.myCalc.getMonsterMaxDamage(levToUse, this.qualityMonster) * 0.8f);
 		}
 	}
 }

@@ -110,7 +110,7 @@ Destroy(highlight[2]);
 public void Loot () {
 // -1 means no free inventory slot; it only gates the normal-item branch, not gems, gold or
 // potions.
-int zeTotal= myCalc.GetInventoryRoom();
+int freeSlot= myCalc.GetInventoryRoom();
 if(!looted && choiceFamily==5){
 looted=true;
 Hero.PlaySound(44);
@@ -167,7 +167,7 @@ if(forceFamily==20)
    		}
 }
 }
-else if(!looted && zeTotal>-1){
+else if(!looted && freeSlot>-1){
 looted=true;
 
 // Unforced level is half the player level, floored and capped at 7, e.g. level 9 gives 4 and level
@@ -183,31 +183,31 @@ if(forceLevel<0)
 	}
 	
 	
-    GameObject temp = myCalc.generateItem(levelMin, levelMax, superiorChances, exceptionnelChances, choiceFamily, forceFamily, forceLevel, forceType, forceQuality);
-    temp.GetComponent<itemStuff>().invPosition=zeTotal;
-    temp.GetComponent<itemStuff>().Init();
+    GameObject item = myCalc.generateItem(levelMin, levelMax, superiorChances, exceptionnelChances, choiceFamily, forceFamily, forceLevel, forceType, forceQuality);
+    item.GetComponent<itemStuff>().invPosition=freeSlot;
+    item.GetComponent<itemStuff>().Init();
     Hero.PlaySound(54);
     
-    int parite = temp.GetComponent<itemStuff>().quality;
-	string myName = temp.GetComponent<itemStuff>().stuffName;
-	myName = myName.Replace("\n"," ");
+    int quality = item.GetComponent<itemStuff>().quality;
+	string itemName = item.GetComponent<itemStuff>().stuffName;
+	itemName = itemName.Replace("\n"," ");
 	
     // Only qualities 0-2 show a coloured label; any other quality shows nothing.
-    switch(parite)
+    switch(quality)
     {
     case 0:
-    Hero.showLoot("[FFFFFF]"+myName);
+    Hero.showLoot("[FFFFFF]"+itemName);
     break;
     case 1:
-    Hero.showLoot("[4169E1]"+myName);
+    Hero.showLoot("[4169E1]"+itemName);
     break;
     case 2:
-    Hero.showLoot("[FFD700]"+myName);
+    Hero.showLoot("[FFD700]"+itemName);
     break;
     }
     Destroy(gameObject);
 }
-else if(!looted && zeTotal==-1)
+else if(!looted && freeSlot==-1)
 	Hero.InventoryFull();
 }
 }

@@ -18,24 +18,24 @@ public class potiongenerator : MonoBehaviour {
 		// Earlier drops under this object are removed, so calling Loot again replaces the potion.
 		foreach(Transform child in transform) { Destroy(child.gameObject); }
 		if(dice<50){
-			GameObject lootMWInstance = Instantiate(Resources.Load("Loots/lootPotionHP")as GameObject) as GameObject;
-			lootMWInstance.name="lootPotionHP";
-			lootMWInstance.transform.position=transform.position;
-			lootDrop lootMW = lootMWInstance.GetComponent<lootDrop>();
+			GameObject potionInstance = Instantiate(Resources.Load("Loots/lootPotionHP")as GameObject) as GameObject;
+			potionInstance.name="lootPotionHP";
+			potionInstance.transform.position=transform.position;
+			lootDrop potion = potionInstance.GetComponent<lootDrop>();
 			// References are assigned before Init runs.
-			lootMW.myCalc=myCalc;
-			lootMW.Hero=Hero;
-			lootMW.transform.parent=transform;
-			lootMW.Init();
+			potion.myCalc=myCalc;
+			potion.Hero=Hero;
+			potion.transform.parent=transform;
+			potion.Init();
 		}else{
-			GameObject lootMSInstance = Instantiate(Resources.Load("Loots/lootPotionMana")as GameObject) as GameObject;
-			lootMSInstance.name="lootPotionMana";
-			lootMSInstance.transform.position=transform.position;
-			lootDrop lootMS = lootMSInstance.GetComponent<lootDrop>();
-			lootMS.myCalc=myCalc;
-			lootMS.Hero=Hero;
-			lootMS.transform.parent=transform;
-			lootMS.Init();
+			GameObject potionInstance = Instantiate(Resources.Load("Loots/lootPotionMana")as GameObject) as GameObject;
+			potionInstance.name="lootPotionMana";
+			potionInstance.transform.position=transform.position;
+			lootDrop potion = potionInstance.GetComponent<lootDrop>();
+			potion.myCalc=myCalc;
+			potion.Hero=Hero;
+			potion.transform.parent=transform;
+			potion.Init();
 		}
 	}
 }
